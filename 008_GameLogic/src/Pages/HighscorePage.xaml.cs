@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using Microsoft.Phone.Controls;
+
+namespace GameLogic.Pages
+{
+    public partial class HighscorePage : PhoneApplicationPage
+    {
+        /// <summary>
+        /// Back-key handling is attached once here in the constructor, so it applies for the whole
+        /// life of this page.
+        /// </summary>
+        public HighscorePage()
+        {
+            InitializeComponent();
+
+            // A back-key press sends the user to the menu page through NavigationService.
+            BackKeyPress += (s, e) => NavigationService.Navigate(Const.MenuPageUri);
+        }
+    }
+}

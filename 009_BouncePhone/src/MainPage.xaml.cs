@@ -1,0 +1,17 @@
+namespace Bounce.Phone
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Ink;
+    using System.Windows.Media.Animation;
+    using Microsoft.Phone.Controls;
+
+    public partial class MainPage : PhoneApplicationPage
+    {
+        public MainPage()
+        {
+            // Builds the empty LayoutRoot grid declared in the page markup.
+            InitializeComponent();
+        }
+    }
+}

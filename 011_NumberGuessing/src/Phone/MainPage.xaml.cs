@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using Microsoft.Phone.Controls;
+
+namespace NumberGuessing.Phone
+{
+    public partial class MainPage : PhoneApplicationPage
+    {
+        // Konstruktor
+        public MainPage()
+        {
+            // Loads the XAML; this page only holds an empty transparent grid.
+            InitializeComponent();
+        }
+    }
+}

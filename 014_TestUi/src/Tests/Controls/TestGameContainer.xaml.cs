@@ -1,0 +1,15 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace TestUi.Tests.Controls {
+    public partial class TestGameContainer : UserControl {
+        /// <summary>
+        /// Empty grid: the constructor only loads the markup.
+        /// </summary>
+        public TestGameContainer() {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace TestUi.Tests.Logic
+{
+    public partial class FollowMouseTest : UserControl
+    {
+        /// <summary>
+        /// Content comes only from the XAML. The namespace lists it under the "Logic" tab.
+        /// </summary>
+        public FollowMouseTest()
+        {
+            InitializeComponent();
+        }
+    }
+}
