@@ -10,7 +10,7 @@ namespace NumberGuessing.Phone
         // Konstruktor
         public MainPage()
         {
-            // Loads the XAML; this page only holds an empty transparent grid.
+            // Loads the XAML; the page holds the GameContainer that plays NumberGuessingGame.
             InitializeComponent();
         }
     }

@@ -1,0 +1,146 @@
+// Stand-in for System.Windows.Interactivity (Blend SDK): behaviors, triggers and actions attached
+// to elements in XAML or code.
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Markup;
+
+namespace System.Windows.Interactivity
+{
+    public interface IAttachedObject
+    {
+        DependencyObject AssociatedObject { get; }
+        void Attach(DependencyObject dependencyObject);
+        void Detach();
+    }
+
+    public abstract class AttachableCollection<T> : ObservableCollection<T> where T : DependencyObject, IAttachedObject
+    {
+        public DependencyObject AssociatedObject { get; private set; }
+        internal void Attach(DependencyObject owner) { AssociatedObject = owner; foreach (var i in this) i.Attach(owner); }
+        protected override void InsertItem(int index, T item) { base.InsertItem(index, item); if (AssociatedObject != null) item.Attach(AssociatedObject); }
+        protected override void RemoveItem(int index) { var i = this[index]; base.RemoveItem(index); i.Detach(); }
+    }
+
+    public sealed class BehaviorCollection : AttachableCollection<Behavior> { }
+    public sealed class TriggerCollection : AttachableCollection<TriggerBase> { }
+    public class TriggerActionCollection : AttachableCollection<TriggerAction> { }
+
+    public abstract class Behavior : DependencyObject, IAttachedObject
+    {
+        public DependencyObject AssociatedObject { get; private set; }
+        protected Type AssociatedType { get; }
+        protected Behavior(Type t) { AssociatedType = t; }
+        public void Attach(DependencyObject d) { AssociatedObject = d; OnAttached(); }
+        public void Detach() { OnDetaching(); AssociatedObject = null; }
+        protected virtual void OnAttached() { }
+        protected virtual void OnDetaching() { }
+    }
+
+    public abstract class Behavior<T> : Behavior where T : DependencyObject
+    {
+        protected Behavior() : base(typeof(T)) { }
+        protected new T AssociatedObject => (T)base.AssociatedObject;
+    }
+
+    [ContentProperty("Actions")]
+    public abstract class TriggerBase : DependencyObject, IAttachedObject
+    {
+        public DependencyObject AssociatedObject { get; private set; }
+        public TriggerActionCollection Actions { get; } = new TriggerActionCollection();
+        public event EventHandler<PreviewInvokeEventArgs> PreviewInvoke;
+        public void Attach(DependencyObject d) { AssociatedObject = d; Actions.Attach(d); OnAttached(); }
+        public void Detach() { OnDetaching(); AssociatedObject = null; }
+        protected virtual void OnAttached() { }
+        protected virtual void OnDetaching() { }
+        protected void InvokeActions(object parameter)
+        {
+            var e = new PreviewInvokeEventArgs();
+            PreviewInvoke?.Invoke(this, e);
+            if (e.Cancelling) return;
+            foreach (var a in Actions.ToList()) a.CallInvoke(parameter);
+        }
+    }
+
+    public class PreviewInvokeEventArgs : EventArgs { public bool Cancelling { get; set; } }
+
+    public abstract class TriggerBase<T> : TriggerBase where T : DependencyObject
+    {
+        protected new T AssociatedObject => (T)base.AssociatedObject;
+    }
+
+    public abstract class TriggerAction : DependencyObject, IAttachedObject
+    {
+        public DependencyObject AssociatedObject { get; private set; }
+        public bool IsEnabled { get; set; } = true;
+        public void Attach(DependencyObject d) { AssociatedObject = d; OnAttached(); }
+        public void Detach() { OnDetaching(); AssociatedObject = null; }
+        protected virtual void OnAttached() { }
+        protected virtual void OnDetaching() { }
+        protected abstract void Invoke(object parameter);
+        internal void CallInvoke(object parameter) { if (IsEnabled) Invoke(parameter); }
+    }
+
+    public abstract class TriggerAction<T> : TriggerAction where T : DependencyObject
+    {
+        protected new T AssociatedObject => (T)base.AssociatedObject;
+    }
+
+    public abstract class TargetedTriggerAction<T> : TriggerAction<DependencyObject> where T : class
+    {
+        public string TargetName { get; set; }
+        protected T Target => (T)((AssociatedObject as FrameworkElement)?.FindName(TargetName) ?? AssociatedObject);
+    }
+
+    /// <summary>Invokes its actions when the named event of its element (or SourceName) fires.</summary>
+    public class EventTrigger : TriggerBase<DependencyObject>
+    {
+        public string EventName { get; set; } = "Loaded";
+        public string SourceName { get; set; }
+        public EventTrigger() { }
+        public EventTrigger(string eventName) { EventName = eventName; }
+
+        protected override void OnAttached()
+        {
+            var source = (object)AssociatedObject;
+            if (SourceName != null && AssociatedObject is FrameworkElement fe)
+            {
+                fe.Loaded += (s, e) => Hook(fe.FindName(SourceName));
+                return;
+            }
+            Hook(source);
+        }
+
+        void Hook(object source)
+        {
+            var ev = source?.GetType().GetEvent(EventName);
+            if (ev == null) return;
+            var handler = Delegate.CreateDelegate(ev.EventHandlerType, this, typeof(EventTrigger).GetMethod(nameof(OnEvent), BindingFlags.NonPublic | BindingFlags.Instance), false)
+                          ?? Xaml.XamlLoader.Adapt(ev.EventHandlerType, args => InvokeActions(args.Length > 1 ? args[1] : null));
+            ev.AddEventHandler(source, handler);
+        }
+
+        void OnEvent(object sender, EventArgs e) => InvokeActions(e);
+    }
+
+    public static class Interaction
+    {
+        static readonly DependencyProperty BehaviorsProperty = DependencyProperty.RegisterAttached("ShadowBehaviors", typeof(BehaviorCollection), typeof(Interaction), null);
+        static readonly DependencyProperty TriggersProperty = DependencyProperty.RegisterAttached("ShadowTriggers", typeof(TriggerCollection), typeof(Interaction), null);
+
+        public static BehaviorCollection GetBehaviors(DependencyObject obj)
+        {
+            var c = (BehaviorCollection)obj.GetValue(BehaviorsProperty);
+            if (c == null) { c = new BehaviorCollection(); obj.SetValue(BehaviorsProperty, c); c.Attach(obj); }
+            return c;
+        }
+
+        public static TriggerCollection GetTriggers(DependencyObject obj)
+        {
+            var c = (TriggerCollection)obj.GetValue(TriggersProperty);
+            if (c == null) { c = new TriggerCollection(); obj.SetValue(TriggersProperty, c); c.Attach(obj); }
+            return c;
+        }
+    }
+}
