@@ -5,7 +5,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Tasks;
-using Coding4Fun.Phone.Controls;
 
 namespace Basketball
 {

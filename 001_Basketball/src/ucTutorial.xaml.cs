@@ -13,12 +13,11 @@ using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework;
 using Spritehand.FarseerHelper;
 using System.Windows.Threading;
-using Coding4Fun.Phone.Controls;
 using Microsoft.Xna.Framework.Audio;
 
 namespace Basketball
 {
-    public partial class ucTutorial
+    public partial class ucTutorial : UserControl
     {
         public DispatcherTimer timer = null;
         public DispatcherTimer bounceTimer = null;

@@ -19,8 +19,8 @@ namespace ColorReminder.Phone
         /// </summary>
         private List<int> _gameValues;
         /// <summary>
-        /// Counts rounds. Before it is incremented, it is also the score reported for completed
-        /// rounds.
+        /// Counts rounds. Before it is incremented, it also equals the score, one point per
+        /// completed round.
         /// </summary>
         private int _round;
         /// <summary>
@@ -316,7 +316,7 @@ namespace ColorReminder.Phone
         {
            // Score equals completed rounds. After round 3 the score is 3 and the message reads
            // "Round: 4".
-           this.OnScoresChanged(_round);
+           this.OnScoresChanged(1);
             _round++;
             _message.Text = "Round: " + _round.ToString();
             // Removed in _showNextRoundMessage_Completed, so each message leads to exactly one new

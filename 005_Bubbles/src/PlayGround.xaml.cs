@@ -134,8 +134,8 @@ namespace Bubbles
         private void DoBubbleClick(Bubble bubble)
         {
             var surroundingBubbles = new List<Bubble>();
-            GetSurroundingBubbles(bubble, surroundingBubbles);
             surroundingBubbles.Add(bubble);
+            GetSurroundingBubbles(bubble, surroundingBubbles);
             if (surroundingBubbles.Count > 1)
             {
                 RemoveBubbles(surroundingBubbles);

@@ -152,7 +152,7 @@ namespace Push_Things__WP7_
                 return;
             }
             else if (   gem2YPos + (gem2Height / 2) <= (gem1YPos - (gem1Height / 2 - conGemDist)+1)
-                    && gem2YPos + (gem2Height / 2) >= (gem1YPos - (gem1Width / 2 + conGemDist))
+                    && gem2YPos + (gem2Height / 2) >= (gem1YPos - (gem1Height / 2 + conGemDist))
                     && gem2XPos + (gem2Width / 2) >= (gem1XPos - (gem1Width / 2 - conGemDist))
                     && gem2XPos - (gem2Width / 2) <= (gem1XPos + (gem1Width / 2 + conGemDist)))
             {
@@ -161,8 +161,8 @@ namespace Push_Things__WP7_
             }
             else if (   gem2YPos - (gem2Height / 2) >= (gem1YPos + (gem1Height / 2 - conGemDist))
                     && gem2YPos - (gem2Height / 2) <= (gem1YPos + (gem1Height / 2 + conGemDist))
-                    && gem2XPos + (gem2Height / 2) >= (gem1XPos - (gem1Width / 2 - conGemDist))
-                    && gem2XPos - (gem2Height / 2) <= (gem1XPos + (gem1Width / 2 + conGemDist)))
+                    && gem2XPos + (gem2Width / 2) >= (gem1XPos - (gem1Width / 2 - conGemDist))
+                    && gem2XPos - (gem2Width / 2) <= (gem1XPos + (gem1Width / 2 + conGemDist)))
             {
                 conGemMatch++;
                 return;

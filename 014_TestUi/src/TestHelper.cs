@@ -52,7 +52,8 @@ namespace TestUi
 
                             items.Add(cat, box);
                         }
-                        if (!type.Name.StartsWith("<>")) // ignore compiler-generated types
+                        // ignore compiler-generated types and helpers such as DrawPathControl: only pages can be opened
+                        if (!type.Name.StartsWith("<>") && typeof(Microsoft.Phone.Controls.PhoneApplicationPage).IsAssignableFrom(type))
                         {
                             TextBlock tb = new TextBlock();
                             // The Type is read back from Tag when the entry is selected.

@@ -147,16 +147,25 @@ namespace System.Windows.Controls
             return max;
         }
 
-        internal Rect CellRect(FrameworkElement child)
+        /// <summary>Offset and size of the child's cell along one axis (one axis alone keeps nested grids linear).</summary>
+        (double At, double Size) Cell(FrameworkElement child, bool rows)
         {
-            var rows = Split(ActualHeight, RowDefinitions.Select(r => r.Height).ToList(), i => AutoSize(i, true));
-            var cols = Split(ActualWidth, ColumnDefinitions.Select(c => c.Width).ToList(), i => AutoSize(i, false));
-            int r = Math.Min(GetRow(child), rows.Length - 1), c = Math.Min(GetColumn(child), cols.Length - 1);
-            int rs = Math.Min(GetRowSpan(child), rows.Length - r), cs = Math.Min(GetColumnSpan(child), cols.Length - c);
-            return new Rect(cols.Take(c).Sum(), rows.Take(r).Sum(), cols.Skip(c).Take(cs).Sum(), rows.Skip(r).Take(rs).Sum());
+            var sizes = rows ? Split(ActualHeight, RowDefinitions.Select(r => r.Height).ToList(), i => AutoSize(i, true))
+                             : Split(ActualWidth, ColumnDefinitions.Select(c => c.Width).ToList(), i => AutoSize(i, false));
+            int k = Math.Min(rows ? GetRow(child) : GetColumn(child), sizes.Length - 1);
+            int n = Math.Min(rows ? GetRowSpan(child) : GetColumnSpan(child), sizes.Length - k);
+            return (sizes.Take(k).Sum(), sizes.Skip(k).Take(n).Sum());
         }
 
-        internal Size CellSize(FrameworkElement child) { var r = CellRect(child); return new Size(r.Width, r.Height); }
+        internal Rect CellRect(FrameworkElement child)
+        {
+            var c = Cell(child, false);
+            var r = Cell(child, true);
+            return new Rect(c.At, r.At, c.Size, r.Size);
+        }
+
+        internal double CellWidth(FrameworkElement child) => Cell(child, false).Size;
+        internal double CellHeight(FrameworkElement child) => Cell(child, true).Size;
         internal override Rect SlotOf(FrameworkElement child) => CellRect(child);
 
         internal override Size NaturalSize()
@@ -535,6 +544,7 @@ namespace System.Windows.Controls
         public SelectionMode SelectionMode { get; set; }
         internal override UIElement ContainerFor(object item)
         {
+            if (item is UIElement u && u.parent is ListBoxItem kept && kept.owner == this) return kept;
             var c = item as ListBoxItem ?? new ListBoxItem { Content = ItemTemplate == null ? item : base.ContainerFor(item), DataContext = item };
             c.owner = this;
             return c;

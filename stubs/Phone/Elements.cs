@@ -226,7 +226,7 @@ namespace System.Windows
                 if (HorizontalAlignment != HorizontalAlignment.Stretch) return NaturalSize().Width;
                 var p = parent as FrameworkElement;
                 var m = Margin;
-                var slot = p is Grid g ? g.CellSize(this).Width : p is StackPanel sp && sp.Orientation == Orientation.Horizontal ? NaturalSize().Width : p.ActualWidth - p.PaddingSize().Width;
+                var slot = p is Grid g ? g.CellWidth(this) : p is StackPanel sp && sp.Orientation == Orientation.Horizontal ? NaturalSize().Width : p.ActualWidth - p.PaddingSize().Width;
                 return Math.Max(0, slot - m.Left - m.Right);
             }
         }
@@ -240,7 +240,7 @@ namespace System.Windows
                 if (VerticalAlignment != VerticalAlignment.Stretch) return NaturalSize().Height;
                 var p = parent as FrameworkElement;
                 var m = Margin;
-                var slot = p is Grid g ? g.CellSize(this).Height : p is StackPanel sp && sp.Orientation == Orientation.Vertical ? NaturalSize().Height : p.ActualHeight - p.PaddingSize().Height;
+                var slot = p is Grid g ? g.CellHeight(this) : p is StackPanel sp && sp.Orientation == Orientation.Vertical ? NaturalSize().Height : p.ActualHeight - p.PaddingSize().Height;
                 return Math.Max(0, slot - m.Top - m.Bottom);
             }
         }

@@ -112,6 +112,10 @@ namespace System.IO.IsolatedStorage
         public static IsolatedStorageSettings ApplicationSettings => current ??= Load();
 
         internal static void Reset() => current = null;
+        // The phone saves the settings when the app closes.
+        internal static void SaveLoaded() => current?.Save();
+
+        public bool Contains(string key) => ContainsKey(key);
 
         static IsolatedStorageSettings Load()
         {

@@ -221,10 +221,29 @@ namespace Microsoft.Phone.Controls
     {
         public object Title { get; set; }
         public event EventHandler<PivotItemEventArgs> LoadedPivotItem;
-        public Pivot() { SelectionChanged += (s, e) => Show(); }
+        /// <summary>The header row: one TextBlock per item; tapping one selects its item.</summary>
+        readonly StackPanel headers = new StackPanel { Orientation = Orientation.Horizontal, VerticalAlignment = VerticalAlignment.Top };
+        public Pivot() { SelectionChanged += (s, e) => Show(); AddChild(headers); }
         internal override UIElement ContainerFor(object item) => item as PivotItem ?? new PivotItem { Content = item };
-        internal override void OnItemsChanged() { if (SelectedIndex < 0 && Items.Count > 0) SelectedIndex = 0; Show(); }
+        internal override void OnItemsChanged()
+        {
+            headers.Children.Clear();
+            foreach (var c in containers)
+            {
+                var h = new TextBlock { Text = (c as PivotItem)?.Header?.ToString() ?? "", FontSize = 40, Margin = new Thickness(10, 0, 10, 0), VerticalAlignment = VerticalAlignment.Top };
+                h.MouseLeftButtonUp += (s, e) => SelectedIndex = headers.Children.IndexOf(h);
+                headers.Children.Add(h);
+            }
+            if (SelectedIndex < 0 && Items.Count > 0) SelectedIndex = 0;
+            Show();
+        }
         void Show() { for (int i = 0; i < containers.Count; i++) containers[i].Visibility = i == SelectedIndex ? Visibility.Visible : Visibility.Collapsed; }
+        internal override IEnumerable<UIElement> VisualChildren => new UIElement[] { headers }.Concat(base.VisualChildren);
+        internal override Rect SlotOf(FrameworkElement child)
+        {
+            var top = headers.NaturalSize().Height;
+            return child == headers ? new Rect(0, 0, ActualWidth, top) : new Rect(0, top, ActualWidth, Math.Max(0, ActualHeight - top));
+        }
         internal override string ScreenText => Title?.ToString();
     }
 
@@ -233,7 +252,6 @@ namespace Microsoft.Phone.Controls
     public class PivotItem : ContentControl
     {
         public object Header { get; set; }
-        internal override string ScreenText => Header?.ToString();
     }
 
     public class Panorama : Pivot { public object Background { get; set; } }

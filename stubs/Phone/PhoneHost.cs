@@ -97,6 +97,7 @@ namespace PhoneStandIn
             if (closed) return;
             closed = true;
             if (App != null) Guard(() => Service(App)?.RaiseClosing());
+            Guard(IsolatedStorageSettings.SaveLoaded);
             DispatcherTimer.running.Clear();
             Storyboard.active.Clear();
             CompositionTarget.Reset();

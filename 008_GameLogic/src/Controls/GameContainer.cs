@@ -32,6 +32,7 @@ namespace GameLogic.Controls
         /// </summary>
         public static NavigationService NavigationService;
         bool _loaded;
+        bool _menuOpened;
         GameContainerState currentGameContainerState;
 
         public static FrameworkElement GameControlStatic;
@@ -48,10 +49,13 @@ namespace GameLogic.Controls
             _loaded = false;
 
             DefaultStyleKey = typeof(GameContainer);
-            // Every Loaded event navigates to the menu page again.
+            // Only the first Loaded opens the menu: Loaded comes again when Back leaves the menu,
+            // and opening the menu then would trap the Back key.
             Loaded += (s, e) =>
             {
                 NavigationService = GameLogic.Logic.Helper.GetNavigationService(this);
+                if (_menuOpened) return;
+                _menuOpened = true;
                 NavigationService.Navigate(Const.MenuPageUri);
             };
 

@@ -39,9 +39,6 @@ namespace GameLogic.Pages
                 };
 
                 _gameFinished = false;
-                // Starts the game each time the page loads, which happens again after navigating
-                // back.
-                _game.Start();
                                 
                 NavigationService.Navigating += (s1, e1) =>
                 {

@@ -42,7 +42,7 @@ namespace Push_Things__WP7_.Behaviour
         /// </summary>
         private int step = 10;
         private int xLimit = 200;
-        private int yLimit = 280;
+        private int yLimit = 100;
 
         #endregion
 
@@ -136,8 +136,7 @@ namespace Push_Things__WP7_.Behaviour
             } 
             #endregion
             #region move up
-            // Lower zone is Y > 200. With yLimit 280 on a 480 page the zones overlap, so every Y
-            // above 200 takes this branch and every other Y takes the next.
+            // Lower zone is Y > 380, upper zone Y < 100, with a still band between.
             if (mousePoint.Y > (pageHeight - yLimit))
             {
                 // set limit

@@ -9,9 +9,10 @@ using System.Windows.Shapes;
 using GameLogic.Dev;
 using GameLogic.Controls;
 using GameLogic;
+using Microsoft.Phone.Controls;
 
 namespace TestUi.Tests.Controls {
-    public partial class MoveObjectOnPathTest : UserControl {
+    public partial class MoveObjectOnPathTest : PhoneApplicationPage {
         public MoveObjectOnPathTest() {
             InitializeComponent();
 

@@ -2,10 +2,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
+using Microsoft.Phone.Controls;
 
 namespace TestUi.Tests.Controls
 {
-    public partial class TestLifeControl : UserControl
+    public partial class TestLifeControl : PhoneApplicationPage
     {
         public TestLifeControl()
         {

@@ -3,9 +3,10 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using GameLogic.Controls;
+using Microsoft.Phone.Controls;
 
 namespace TestUi.Tests.Controls {
-    public partial class TestScoreControl : UserControl {
+    public partial class TestScoreControl : PhoneApplicationPage {
         public TestScoreControl() {
             InitializeComponent();
 

@@ -4,9 +4,10 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using GameLogic.Controls;
+using Microsoft.Phone.Controls;
 
 namespace TestUi.Tests.Controls {
-    public partial class TestTimerControl : UserControl {
+    public partial class TestTimerControl : PhoneApplicationPage {
         public TestTimerControl() {
             InitializeComponent();
 

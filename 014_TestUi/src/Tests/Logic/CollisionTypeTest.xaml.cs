@@ -1,12 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
 using GameLogic.Controls;
-using GameLogic.Graph;
-using GameLogic.Sprites;
+using Microsoft.Phone.Controls;
 
 namespace TestUi.Tests.Logic
 {
-    public partial class CollisionTypeTest : UserControl
+    public partial class CollisionTypeTest : PhoneApplicationPage
     {
         /// <summary>
         /// Content comes only from the XAML. The namespace lists it under the "Logic" tab.
