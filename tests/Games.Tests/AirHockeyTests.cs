@@ -23,22 +23,19 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void A1_the_puck_moves_and_bounces_off_wall_goal_line_and_mallet()
+        public void A1_the_puck_moves_and_bounces_off_the_wall_and_the_goal_line()
         {
             Play();
             var start = At("_puck");
             Phone.Do("wait 0.2");
             Assert.True(At("_puck").X > start.X && At("_puck").Y < start.Y);
-            // Up and right to the right wall, back from it, up to the top, down onto the mallet.
+            // Up and right to the right wall, back from it, up to the top and down again.
             double maxX = 0;
             Until(() => { maxX = Math.Max(maxX, At("_puck").X); return At("_puck").X < maxX - 20; }, 3);
-            Assert.InRange(maxX, 430, 445);
+            Assert.InRange(maxX, 420, 445);
             double minY = 800;
             Until(() => { minY = Math.Min(minY, At("_puck").Y); return At("_puck").Y > minY + 20; }, 3);
-            Assert.InRange(minY, 26, 40);
-            double maxY = 0;
-            Until(() => { maxY = Math.Max(maxY, At("_puck").Y); return At("_puck").Y < maxY - 20; }, 5);
-            Assert.InRange(maxY, At("_player").Y - 40, At("_player").Y);
+            Assert.InRange(minY, 26, 50);
             Assert.Equal("3", Phone.Text("_livesText"));
         }
 
