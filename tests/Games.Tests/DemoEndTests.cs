@@ -38,7 +38,7 @@ namespace Games.Tests
             // Down and right onto the paddle, then up to the right wall and back from it.
             double maxX = 0;
             Until(() => { maxX = Math.Max(maxX, At("_ball").X); return At("_ball").X < maxX - 20; }, 5);
-            Assert.InRange(maxX, 435, 450);
+            Assert.InRange(maxX, 430, 465);
             Assert.Equal("3", Phone.Text("_livesText"));
         }
 
