@@ -66,9 +66,6 @@ namespace System.Windows
 
 namespace System.Windows.Media.Animation
 {
-    public enum FillBehavior { HoldEnd, Stop }
-    public enum ClockState { Active, Filling, Stopped }
-    public enum EasingMode { EaseOut, EaseIn, EaseInOut }
 
     public struct RepeatBehavior
     {
@@ -89,12 +86,9 @@ namespace System.Windows.Media.Animation
 
     public abstract class Timeline : DependencyObject
     {
-        public TimeSpan? BeginTime { get; set; } = TimeSpan.Zero;
         public Duration Duration { get; set; } = Duration.Automatic;
         public bool AutoReverse { get; set; }
         public RepeatBehavior RepeatBehavior { get; set; } = new RepeatBehavior(1);
-        public FillBehavior FillBehavior { get; set; }
-        public double SpeedRatio { get; set; } = 1;
         public event EventHandler Completed;
         internal void RaiseCompleted() => Completed?.Invoke(this, EventArgs.Empty);
 
@@ -107,14 +101,14 @@ namespace System.Windows.Media.Animation
             {
                 if (RepeatBehavior.IsForever) return null;
                 var once = NaturalDuration.TotalSeconds * (AutoReverse ? 2 : 1);
-                return TimeSpan.FromSeconds((BeginTime ?? TimeSpan.Zero).TotalSeconds + once * Math.Max(1, RepeatBehavior.Count) / SpeedRatio);
+                return TimeSpan.FromSeconds(once * Math.Max(1, RepeatBehavior.Count));
             }
         }
 
         /// <summary>Progress (0..1) within the current iteration at the given time since Begin.</summary>
         internal double Progress(TimeSpan elapsed)
         {
-            var t = (elapsed - (BeginTime ?? TimeSpan.Zero)).TotalSeconds * SpeedRatio;
+            var t = elapsed.TotalSeconds;
             var d = NaturalDuration.TotalSeconds;
             if (t <= 0) return 0;
             if (d <= 0) return 1;
@@ -133,13 +127,11 @@ namespace System.Windows.Media.Animation
     {
         public static readonly DependencyProperty TargetNameProperty = DependencyProperty.RegisterAttached("TargetName", typeof(string), typeof(Storyboard), null);
         public static readonly DependencyProperty TargetPropertyProperty = DependencyProperty.RegisterAttached("TargetProperty", typeof(PropertyPath), typeof(Storyboard), null);
-        static readonly DependencyProperty TargetProperty = DependencyProperty.RegisterAttached("Target", typeof(DependencyObject), typeof(Storyboard), null);
 
         public static void SetTargetName(Timeline e, string name) => e.SetValue(TargetNameProperty, name);
         public static string GetTargetName(Timeline e) => (string)e.GetValue(TargetNameProperty);
         public static void SetTargetProperty(Timeline e, PropertyPath path) => e.SetValue(TargetPropertyProperty, path);
         public static PropertyPath GetTargetProperty(Timeline e) => (PropertyPath)e.GetValue(TargetPropertyProperty);
-        public static void SetTarget(Timeline e, DependencyObject target) => e.SetValue(TargetProperty, target);
 
         internal static readonly List<Storyboard> active = new List<Storyboard>();
         public TimelineCollection Children { get; } = new TimelineCollection();
@@ -157,7 +149,7 @@ namespace System.Windows.Media.Animation
             StopInternal(false);
             foreach (var a in Children.OfType<AnimationBase>())
             {
-                var target = (DependencyObject)a.GetValue(TargetProperty) ?? ResolveName(GetTargetName(a) ?? GetTargetName(this));
+                var target = ResolveName(GetTargetName(a) ?? GetTargetName(this));
                 var path = GetTargetProperty(a) ?? GetTargetProperty(this);
                 if (target == null || path == null) throw new InvalidOperationException("Cannot resolve the target of a storyboard animation: " + GetTargetName(a));
                 var (owner, prop) = path.Resolve(target);
@@ -188,19 +180,11 @@ namespace System.Windows.Media.Animation
 
         public void Pause() { if (!paused && active.Contains(this)) { paused = true; pausedAt = DateTime.Now - started; } }
         public void Resume() { if (paused) { paused = false; started = DateTime.Now - pausedAt; } }
-        public void Seek(TimeSpan offset) { started = DateTime.Now - offset; Apply(offset); }
-        public void SkipToFill() { var l = TotalLength; if (l != null) { Apply(l.Value); Finish(); } }
-        public ClockState GetCurrentState() => active.Contains(this) ? ClockState.Active : bound.Count > 0 ? ClockState.Filling : ClockState.Stopped;
-        public TimeSpan GetCurrentTime() => DateTime.Now - started;
 
         void Apply(TimeSpan elapsed)
         {
-            var local = TimeSpan.FromSeconds(Math.Max(0, (elapsed - (BeginTime ?? TimeSpan.Zero)).TotalSeconds) * SpeedRatio);
             foreach (var b in bound)
-            {
-                if (local < (b.Anim.BeginTime ?? TimeSpan.Zero)) continue;
-                PropertyPath.Set(b.Owner, b.Prop, b.Anim.ValueAt(b.Anim.Progress(local), b.Base, PropertyPath.TypeOf(b.Prop)));
-            }
+                PropertyPath.Set(b.Owner, b.Prop, b.Anim.ValueAt(b.Anim.Progress(elapsed), b.Base, PropertyPath.TypeOf(b.Prop)));
         }
 
         void Finish()
@@ -209,7 +193,6 @@ namespace System.Windows.Media.Animation
             if (done) return;
             done = true;
             foreach (var b in bound) b.Anim.RaiseCompleted();
-            if (FillBehavior == FillBehavior.Stop) StopInternal(true);
             RaiseCompleted();
         }
 
@@ -234,56 +217,14 @@ namespace System.Windows.Media.Animation
         internal abstract object ValueAt(double progress, object baseValue, Type type);
     }
 
-    public abstract class EasingFunctionBase : DependencyObject
-    {
-        public EasingMode EasingMode { get; set; }
-        public double Ease(double t) => EasingMode == EasingMode.EaseIn ? Core(t) : EasingMode == EasingMode.EaseOut ? 1 - Core(1 - t) : t < 0.5 ? Core(2 * t) / 2 : 1 - Core(2 - 2 * t) / 2;
-        protected abstract double Core(double t);
-    }
-    public class QuadraticEase : EasingFunctionBase { protected override double Core(double t) => t * t; }
-    public class CubicEase : EasingFunctionBase { protected override double Core(double t) => t * t * t; }
-    public class SineEase : EasingFunctionBase { protected override double Core(double t) => 1 - Math.Cos(t * Math.PI / 2); }
-    public class ExponentialEase : EasingFunctionBase { public double Exponent { get; set; } = 2; protected override double Core(double t) => (Math.Exp(Exponent * t) - 1) / (Math.Exp(Exponent) - 1); }
-    public class BackEase : EasingFunctionBase { public double Amplitude { get; set; } = 1; protected override double Core(double t) => t * t * t - t * Amplitude * Math.Sin(t * Math.PI); }
-    public class BounceEase : EasingFunctionBase { public int Bounces { get; set; } = 3; public double Bounciness { get; set; } = 2; protected override double Core(double t) => t * t; }
-    public class ElasticEase : EasingFunctionBase { public int Oscillations { get; set; } = 3; public double Springiness { get; set; } = 3; protected override double Core(double t) => t * t; }
-    public class CircleEase : EasingFunctionBase { protected override double Core(double t) => 1 - Math.Sqrt(1 - t * t); }
-    public class PowerEase : EasingFunctionBase { public double Power { get; set; } = 2; protected override double Core(double t) => Math.Pow(t, Power); }
-
     public class DoubleAnimation : AnimationBase
     {
         public double? From { get; set; }
         public double? To { get; set; }
-        public double? By { get; set; }
-        public EasingFunctionBase EasingFunction { get; set; }
         internal override object ValueAt(double p, object baseValue, Type type)
         {
-            if (EasingFunction != null) p = EasingFunction.Ease(p);
-            double b = Convert.ToDouble(baseValue ?? 0.0), from = From ?? b, to = To ?? (By.HasValue ? from + By.Value : b);
+            double b = Convert.ToDouble(baseValue ?? 0.0), from = From ?? b, to = To ?? b;
             return from + (to - from) * p;
-        }
-    }
-
-    public class ColorAnimation : AnimationBase
-    {
-        public Color? From { get; set; }
-        public Color? To { get; set; }
-        public EasingFunctionBase EasingFunction { get; set; }
-        internal override object ValueAt(double p, object baseValue, Type type)
-        {
-            Color from = From ?? (Color)(baseValue ?? default(Color)), to = To ?? (Color)(baseValue ?? default(Color));
-            return ColorKeyFrame.Lerp(from, to, p);
-        }
-    }
-
-    public class PointAnimation : AnimationBase
-    {
-        public Point? From { get; set; }
-        public Point? To { get; set; }
-        internal override object ValueAt(double p, object baseValue, Type type)
-        {
-            Point from = From ?? (Point)(baseValue ?? default(Point)), to = To ?? from;
-            return new Point(from.X + (to.X - from.X) * p, from.Y + (to.Y - from.Y) * p);
         }
     }
 
@@ -321,34 +262,14 @@ namespace System.Windows.Media.Animation
         public double Value { get; set; }
         internal override object RawValue => Value;
     }
-    public class DiscreteDoubleKeyFrame : DoubleKeyFrame { }
     public class LinearDoubleKeyFrame : DoubleKeyFrame
     {
         internal override object Interpolate(object from, object to, double p) => Convert.ToDouble(from ?? 0.0) + (Convert.ToDouble(to) - Convert.ToDouble(from ?? 0.0)) * p;
     }
-    public class EasingDoubleKeyFrame : LinearDoubleKeyFrame
-    {
-        public EasingFunctionBase EasingFunction { get; set; }
-        internal override object Interpolate(object from, object to, double p) => base.Interpolate(from, to, EasingFunction?.Ease(p) ?? p);
-    }
-    public class SplineDoubleKeyFrame : LinearDoubleKeyFrame { public KeySpline KeySpline { get; set; } }
-    public class KeySpline { public Point ControlPoint1 { get; set; } public Point ControlPoint2 { get; set; } }
 
     [ContentProperty("KeyFrames")]
     public class DoubleAnimationUsingKeyFrames : KeyFrameAnimation<DoubleKeyFrame> { }
 
-    public abstract class ColorKeyFrame : KeyFrame
-    {
-        public Color Value { get; set; }
-        internal override object RawValue => Value;
-        internal static Color Lerp(Color a, Color b, double p)
-            => Color.FromArgb((byte)(a.A + (b.A - a.A) * p), (byte)(a.R + (b.R - a.R) * p), (byte)(a.G + (b.G - a.G) * p), (byte)(a.B + (b.B - a.B) * p));
-    }
-    public class DiscreteColorKeyFrame : ColorKeyFrame { }
-    public class LinearColorKeyFrame : ColorKeyFrame { internal override object Interpolate(object from, object to, double p) => Lerp((Color)(from ?? default(Color)), (Color)to, p); }
-    public class EasingColorKeyFrame : LinearColorKeyFrame { public EasingFunctionBase EasingFunction { get; set; } }
-    [ContentProperty("KeyFrames")]
-    public class ColorAnimationUsingKeyFrames : KeyFrameAnimation<ColorKeyFrame> { }
 
     public abstract class ObjectKeyFrame : KeyFrame
     {
@@ -371,36 +292,12 @@ namespace System.Windows
         public Storyboard Storyboard { get; set; }
     }
 
-    public class VisualTransition : DependencyObject
-    {
-        public string From { get; set; }
-        public string To { get; set; }
-        public Duration GeneratedDuration { get; set; }
-        public Storyboard Storyboard { get; set; }
-    }
-
     [ContentProperty("States")]
     public class VisualStateGroup : DependencyObject
     {
         public string Name { get; set; }
         public List<VisualState> States { get; } = new List<VisualState>();
-        public List<VisualTransition> Transitions { get; } = new List<VisualTransition>();
         public VisualState CurrentState { get; internal set; }
-        public event EventHandler<VisualStateChangedEventArgs> CurrentStateChanged;
-        public event EventHandler<VisualStateChangedEventArgs> CurrentStateChanging;
-        internal void Raise(VisualState old, VisualState now, Control c)
-        {
-            var e = new VisualStateChangedEventArgs { OldState = old, NewState = now, Control = c };
-            CurrentStateChanging?.Invoke(this, e);
-            CurrentStateChanged?.Invoke(this, e);
-        }
-    }
-
-    public class VisualStateChangedEventArgs : EventArgs
-    {
-        public VisualState OldState { get; internal set; }
-        public VisualState NewState { get; internal set; }
-        public Control Control { get; internal set; }
     }
 
     public class VisualStateManager : DependencyObject
@@ -431,7 +328,6 @@ namespace System.Windows
                     state.Storyboard.nameScope ??= root;
                     state.Storyboard.Begin();
                 }
-                g.Raise(old, state, control);
                 return true;
             }
             return false;

@@ -16,8 +16,6 @@ namespace System.Windows
         public ResourceDictionary Resources { get; set; } = new ResourceDictionary();
         public List<object> ApplicationLifetimeObjects { get; } = new List<object>();
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
-        public event EventHandler Startup;
-        public event EventHandler Exit;
         public SilverlightHost Host { get; } = new SilverlightHost();
         UIElement rootVisual;
 
@@ -48,13 +46,10 @@ namespace System.Windows
             UnhandledException?.Invoke(this, args);
             return args.Handled;
         }
-
-        public void Terminate() => PhoneStandIn.PhoneHost.Quit();
     }
 
     public class SilverlightHost
     {
-        public Interop.Content Content { get; } = new Interop.Content();
         public Interop.Settings Settings { get; } = new Interop.Settings();
     }
 
@@ -73,8 +68,7 @@ namespace System.Windows
 
 namespace System.Windows.Interop
 {
-    public class Content { public double ActualWidth => 480; public double ActualHeight => 800; }
-    public class Settings { public bool EnableFrameRateCounter { get; set; } public bool EnableRedrawRegions { get; set; } public bool EnableCacheVisualization { get; set; } }
+    public class Settings { public bool EnableFrameRateCounter { get; set; } }
 }
 
 namespace System.Windows.Resources

@@ -14,9 +14,6 @@ using System.Windows.Media;
 namespace System.Windows.Controls
 {
     public enum Orientation { Vertical, Horizontal }
-    public enum ClickMode { Release, Press, Hover }
-    public enum SelectionMode { Single, Multiple, Extended }
-    public enum ScrollBarVisibility { Disabled, Auto, Hidden, Visible }
 
     public class UIElementCollection : Collection<UIElement>
     {
@@ -42,14 +39,10 @@ namespace System.Windows.Controls
     {
         public static readonly DependencyProperty LeftProperty = DependencyProperty.RegisterAttached("Left", typeof(double), typeof(Canvas), null);
         public static readonly DependencyProperty TopProperty = DependencyProperty.RegisterAttached("Top", typeof(double), typeof(Canvas), null);
-        public static readonly DependencyProperty ZIndexProperty = DependencyProperty.RegisterAttached("ZIndex", typeof(int), typeof(Canvas), null);
         public static double GetLeft(UIElement e) => (double)e.GetValue(LeftProperty);
         public static void SetLeft(UIElement e, double v) => e.SetValue(LeftProperty, v);
         public static double GetTop(UIElement e) => (double)e.GetValue(TopProperty);
         public static void SetTop(UIElement e, double v) => e.SetValue(TopProperty, v);
-        public static int GetZIndex(UIElement e) => (int)e.GetValue(ZIndexProperty);
-        public static void SetZIndex(UIElement e, int v) => e.SetValue(ZIndexProperty, v);
-        internal override IEnumerable<UIElement> VisualChildren => Children.OrderBy(GetZIndex);
         internal override Size NaturalSize() => new Size(0, 0);
     }
 
@@ -102,20 +95,13 @@ namespace System.Windows.Controls
     {
         public static readonly DependencyProperty RowProperty = DependencyProperty.RegisterAttached("Row", typeof(int), typeof(Grid), null);
         public static readonly DependencyProperty ColumnProperty = DependencyProperty.RegisterAttached("Column", typeof(int), typeof(Grid), null);
-        public static readonly DependencyProperty RowSpanProperty = DependencyProperty.RegisterAttached("RowSpan", typeof(int), typeof(Grid), new PropertyMetadata(1));
-        public static readonly DependencyProperty ColumnSpanProperty = DependencyProperty.RegisterAttached("ColumnSpan", typeof(int), typeof(Grid), new PropertyMetadata(1));
         public static int GetRow(FrameworkElement e) => (int)e.GetValue(RowProperty);
         public static void SetRow(FrameworkElement e, int v) => e.SetValue(RowProperty, v);
         public static int GetColumn(FrameworkElement e) => (int)e.GetValue(ColumnProperty);
         public static void SetColumn(FrameworkElement e, int v) => e.SetValue(ColumnProperty, v);
-        public static int GetRowSpan(FrameworkElement e) => (int)e.GetValue(RowSpanProperty);
-        public static void SetRowSpan(FrameworkElement e, int v) => e.SetValue(RowSpanProperty, v);
-        public static int GetColumnSpan(FrameworkElement e) => (int)e.GetValue(ColumnSpanProperty);
-        public static void SetColumnSpan(FrameworkElement e, int v) => e.SetValue(ColumnSpanProperty, v);
 
         public List<RowDefinition> RowDefinitions { get; } = new List<RowDefinition>();
         public List<ColumnDefinition> ColumnDefinitions { get; } = new List<ColumnDefinition>();
-        public bool ShowGridLines { get; set; }
 
         static double[] Split(double total, List<GridLength> defs, Func<int, double> autoSize)
         {
@@ -153,8 +139,7 @@ namespace System.Windows.Controls
             var sizes = rows ? Split(ActualHeight, RowDefinitions.Select(r => r.Height).ToList(), i => AutoSize(i, true))
                              : Split(ActualWidth, ColumnDefinitions.Select(c => c.Width).ToList(), i => AutoSize(i, false));
             int k = Math.Min(rows ? GetRow(child) : GetColumn(child), sizes.Length - 1);
-            int n = Math.Min(rows ? GetRowSpan(child) : GetColumnSpan(child), sizes.Length - k);
-            return (sizes.Take(k).Sum(), sizes.Skip(k).Take(n).Sum());
+            return (sizes.Take(k).Sum(), sizes[k]);
         }
 
         internal Rect CellRect(FrameworkElement child)
@@ -184,17 +169,12 @@ namespace System.Windows.Controls
         public static readonly DependencyProperty BorderBrushProperty = DependencyProperty.Register("BorderBrush", typeof(Brush), typeof(Border), null);
         public Brush Background { get => (Brush)GetValue(BackgroundProperty); set => SetValue(BackgroundProperty, value); }
         public Brush BorderBrush { get => (Brush)GetValue(BorderBrushProperty); set => SetValue(BorderBrushProperty, value); }
-        public Thickness BorderThickness { get; set; }
-        public Thickness Padding { get; set; }
-        public CornerRadius CornerRadius { get; set; }
         UIElement child;
         public UIElement Child { get => child; set { RemoveChild(child); child = value; AddChild(value); } }
         internal override IEnumerable<UIElement> VisualChildren => child == null ? Enumerable.Empty<UIElement>() : new[] { child };
-        internal override Size PaddingSize() => new Size(Padding.Left + Padding.Right + BorderThickness.Left + BorderThickness.Right, Padding.Top + Padding.Bottom + BorderThickness.Top + BorderThickness.Bottom);
-        internal override Point PaddingOffset() => new Point(Padding.Left + BorderThickness.Left, Padding.Top + BorderThickness.Top);
     }
 
-    [ContentProperty("Inlines")]
+    [ContentProperty("Text")]
     public class TextBlock : FrameworkElement
     {
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBlock), new PropertyMetadata(""));
@@ -204,20 +184,12 @@ namespace System.Windows.Controls
         public Brush Foreground { get => (Brush)GetValue(ForegroundProperty); set => SetValue(ForegroundProperty, value); }
         public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
         public FontFamily FontFamily { get; set; }
-        public FontWeight FontWeight { get; set; }
-        public FontStyle FontStyle { get; set; }
         public TextWrapping TextWrapping { get; set; }
         public TextAlignment TextAlignment { get; set; }
-        public TextTrimming TextTrimming { get; set; }
-        public Thickness Padding { get; set; }
         public double LineHeight { get; set; }
-        public Documents.InlineCollection Inlines { get; }
-        public TextBlock() { Inlines = new Documents.InlineCollection(this); }
         internal override string ScreenText => Text;
         internal override Size NaturalSize() => new Size(Text.Length * FontSize * 0.5, string.IsNullOrEmpty(Text) ? 0 : FontSize * 1.3);
     }
-
-    public enum TextTrimming { None, WordEllipsis }
 
     public class Control : FrameworkElement
     {
@@ -225,29 +197,17 @@ namespace System.Windows.Controls
         public static readonly DependencyProperty BackgroundProperty = DependencyProperty.Register("Background", typeof(Brush), typeof(Control), null);
         public static readonly DependencyProperty ForegroundProperty = DependencyProperty.Register("Foreground", typeof(Brush), typeof(Control), null);
         public static readonly DependencyProperty BorderBrushProperty = DependencyProperty.Register("BorderBrush", typeof(Brush), typeof(Control), null);
-        public static readonly DependencyProperty BorderThicknessProperty = DependencyProperty.Register("BorderThickness", typeof(Thickness), typeof(Control), null);
         public static readonly DependencyProperty FontSizeProperty = DependencyProperty.Register("FontSize", typeof(double), typeof(Control), new PropertyMetadata(20.0));
         public static readonly DependencyProperty FontFamilyProperty = DependencyProperty.Register("FontFamily", typeof(FontFamily), typeof(Control), null);
-        public static readonly DependencyProperty PaddingProperty = DependencyProperty.Register("Padding", typeof(Thickness), typeof(Control), null);
         public static readonly DependencyProperty IsEnabledProperty = DependencyProperty.Register("IsEnabled", typeof(bool), typeof(Control), new PropertyMetadata(true));
 
         public ControlTemplate Template { get => (ControlTemplate)GetValue(TemplateProperty); set => SetValue(TemplateProperty, value); }
         public Brush Background { get => (Brush)GetValue(BackgroundProperty); set => SetValue(BackgroundProperty, value); }
         public Brush Foreground { get => (Brush)GetValue(ForegroundProperty); set => SetValue(ForegroundProperty, value); }
         public Brush BorderBrush { get => (Brush)GetValue(BorderBrushProperty); set => SetValue(BorderBrushProperty, value); }
-        public Thickness BorderThickness { get => (Thickness)GetValue(BorderThicknessProperty); set => SetValue(BorderThicknessProperty, value); }
         public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
         public FontFamily FontFamily { get => (FontFamily)GetValue(FontFamilyProperty); set => SetValue(FontFamilyProperty, value); }
-        public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
-        public FontWeight FontWeight { get; set; }
-        public FontStyle FontStyle { get; set; }
-        public FontStretch FontStretch { get; set; }
-        public HorizontalAlignment HorizontalContentAlignment { get; set; }
-        public VerticalAlignment VerticalContentAlignment { get; set; }
-        public bool IsTabStop { get; set; }
-        public int TabIndex { get; set; }
-        public event DependencyPropertyChangedEventHandler IsEnabledChanged;
 
         protected object DefaultStyleKey { get; set; }
         internal FrameworkElement templateRoot;
@@ -283,19 +243,9 @@ namespace System.Windows.Controls
         protected DependencyObject GetTemplateChild(string childName)
             => templateRoot?.NameScope != null && templateRoot.NameScope.TryGetValue(childName, out var o) ? o as DependencyObject : null;
 
-        public bool Focus()
-        {
-            if (InputState.Focused == this) return true;
-            InputState.Focused?.RaiseFocus(false);
-            InputState.Focused = this;
-            RaiseFocus(true);
-            return true;
-        }
-
         internal override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(e);
-            if (e.Property == IsEnabledProperty) IsEnabledChanged?.Invoke(this, e);
             if (e.Property == TemplateProperty && templateRoot != null)
             {
                 var old = templateRoot; templateRoot = null; old.parent = null; old.GoDead();
@@ -304,14 +254,11 @@ namespace System.Windows.Controls
         }
     }
 
-    public delegate void DependencyPropertyChangedEventHandler(object sender, DependencyPropertyChangedEventArgs e);
-
     [ContentProperty("Content")]
     public class ContentControl : Control
     {
         public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(ContentControl), new PropertyMetadata(null, (d, e) => ((ContentControl)d).ContentChanged(e.OldValue, e.NewValue)));
         public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
-        public DataTemplate ContentTemplate { get; set; }
         internal ContentPresenter presenter;
 
         void ContentChanged(object old, object value)
@@ -339,7 +286,6 @@ namespace System.Windows.Controls
     {
         public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(ContentPresenter), new PropertyMetadata(null, (d, e) => ((ContentPresenter)d).Show(e.NewValue)));
         public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
-        public DataTemplate ContentTemplate { get; set; }
         UIElement shown;
 
         internal void Show(object content)
@@ -349,12 +295,6 @@ namespace System.Windows.Controls
             {
                 (u.parent as UIElement)?.RemoveChild(u);
                 shown = u; AddChild(u);
-            }
-            else if (ContentTemplate != null && content != null)
-            {
-                shown = ContentTemplate.LoadContent(null) as UIElement;
-                if (shown is FrameworkElement fe) fe.DataContext = content;
-                AddChild(shown);
             }
         }
 
@@ -381,7 +321,6 @@ namespace System.Windows.Controls
 
     public class Button : ButtonBase { }
 
-    public class ItemsPanelTemplate : FrameworkTemplate { }
 
     public class HyperlinkButton : ButtonBase
     {
@@ -398,48 +337,19 @@ namespace System.Windows.Controls
 
     public class CheckBox : ToggleButton { }
 
-    public class RadioButton : ToggleButton
-    {
-        public string GroupName { get; set; }
-        protected override void OnToggle()
-        {
-            if (IsChecked == true) return;
-            IsChecked = true;
-            var scope = parent;
-            if (scope == null) return;
-            foreach (var other in Descendants(scope).OfType<RadioButton>())
-                if (other != this && other.GroupName == GroupName && other.IsChecked == true) other.IsChecked = false;
-        }
-
-        static IEnumerable<UIElement> Descendants(UIElement e)
-        {
-            foreach (var c in e.VisualChildren) { yield return c; foreach (var d in Descendants(c)) yield return d; }
-        }
-    }
-
     public class TextBox : Control
     {
-        public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBox), new PropertyMetadata("", (d, e) => ((TextBox)d).TextChanged?.Invoke(d, new TextChangedEventArgs())));
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBox), new PropertyMetadata(""));
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value ?? ""); }
-        public event TextChangedEventHandler TextChanged;
-        public int MaxLength { get; set; }
         public bool IsReadOnly { get; set; }
         public bool AcceptsReturn { get; set; }
         public TextWrapping TextWrapping { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public InputScope InputScope { get; set; }
-        public int SelectionStart { get; set; }
-        public int SelectionLength { get; set; }
-        public void SelectAll() { }
-        public void Select(int start, int length) { }
         internal override string ScreenText => Text;
         internal override Size NaturalSize() => new Size(200, 60);
     }
 
-    public delegate void TextChangedEventHandler(object sender, TextChangedEventArgs e);
-    public class TextChangedEventArgs : RoutedEventArgs { }
-
-    public class PasswordBox : TextBox { public string Password { get => Text; set => Text = value; } }
 
     public class ItemCollection : ObservableCollection<object> { }
 
@@ -448,8 +358,6 @@ namespace System.Windows.Controls
     {
         public ItemCollection Items { get; } = new ItemCollection();
         public DataTemplate ItemTemplate { get; set; }
-        public ItemsPanelTemplate ItemsPanel { get; set; }
-        public string DisplayMemberPath { get; set; }
         IEnumerable itemsSource;
         readonly StackPanel host = new StackPanel();
         internal readonly List<UIElement> containers = new List<UIElement>();
@@ -485,8 +393,7 @@ namespace System.Windows.Controls
                 if (e != null) e.DataContext = item;
                 return e;
             }
-            var text = DisplayMemberPath != null ? item?.GetType().GetProperty(DisplayMemberPath)?.GetValue(item) : item;
-            return new TextBlock { Text = text?.ToString() };
+            return new TextBlock { Text = item?.ToString() };
         }
 
         internal void Rebuild()
@@ -541,7 +448,6 @@ namespace System.Windows.Controls
 
     public class ListBox : Selector
     {
-        public SelectionMode SelectionMode { get; set; }
         internal override UIElement ContainerFor(object item)
         {
             if (item is UIElement u && u.parent is ListBoxItem kept && kept.owner == this) return kept;
@@ -549,28 +455,16 @@ namespace System.Windows.Controls
             c.owner = this;
             return c;
         }
-        public void ScrollIntoView(object item) { }
     }
 
     public class ListBoxItem : ContentControl
     {
         internal Selector owner;
-        public bool IsSelected { get; set; }
         internal override void OnMouse(string kind, MouseEventArgs e)
         {
             if (kind == "up" && owner != null) owner.SelectedIndex = owner.containers.IndexOf(this);
         }
     }
-
-    public class Image : FrameworkElement
-    {
-        public static readonly DependencyProperty SourceProperty = DependencyProperty.Register("Source", typeof(ImageSource), typeof(Image), null);
-        public ImageSource Source { get => (ImageSource)GetValue(SourceProperty); set => SetValue(SourceProperty, value); }
-        public Stretch Stretch { get; set; }
-        public event EventHandler<ExceptionRoutedEventArgs> ImageFailed;
-    }
-
-    public class ExceptionRoutedEventArgs : RoutedEventArgs { }
 
     /// <summary>Plays nothing: a sound prints `sound: name`.</summary>
     public class MediaElement : FrameworkElement
@@ -578,28 +472,12 @@ namespace System.Windows.Controls
         public Uri Source { get; set; }
         public bool AutoPlay { get; set; } = true;
         public double Volume { get; set; } = 0.5;
-        public bool IsMuted { get; set; }
-        public TimeSpan Position { get; set; }
-        public event RoutedEventHandler MediaEnded;
-        public event RoutedEventHandler MediaOpened;
-        public event EventHandler<ExceptionRoutedEventArgs> MediaFailed;
         public void Play() => PhoneStandIn.PhoneHost.Print("sound: " + Source?.OriginalString);
         public void Stop() { }
         public void Pause() { }
     }
 
-    [ContentProperty("Content")]
-    public class ScrollViewer : ContentControl
-    {
-        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
-        public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
-        public void ScrollToVerticalOffset(double offset) { }
-    }
-
     public class ProgressBar : RangeBase { public bool IsIndeterminate { get; set; } }
-    public class Slider : RangeBase { public Orientation Orientation { get; set; } }
-
-    public class Viewbox : ContentControl { public Stretch Stretch { get; set; } }
 }
 
 namespace System.Windows.Controls.Primitives
@@ -609,7 +487,6 @@ namespace System.Windows.Controls.Primitives
     public abstract class ButtonBase : ContentControl
     {
         public event RoutedEventHandler Click;
-        public ClickMode ClickMode { get; set; }
         public bool IsPressed { get; private set; }
         protected virtual void OnClick() => Click?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
         internal void PerformClick() { if (IsEnabled) OnClick(); }
@@ -640,10 +517,6 @@ namespace System.Windows.Controls.Primitives
     {
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(double), typeof(RangeBase), null);
         public double Value { get => (double)GetValue(ValueProperty); set => SetValue(ValueProperty, value); }
-        public double Minimum { get; set; }
-        public double Maximum { get; set; } = 1;
-        public double SmallChange { get; set; }
-        public double LargeChange { get; set; }
     }
 
     public abstract class Selector : ItemsControl
@@ -659,7 +532,6 @@ namespace System.Windows.Controls.Primitives
                 var old = SelectedItem;
                 selectedIndex = value;
                 var items = AllItems.ToList();
-                for (int i = 0; i < containers.Count; i++) if (containers[i] is ListBoxItem li) li.IsSelected = i == value;
                 SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(old == null ? new object[0] : new[] { old }, SelectedItem == null ? new object[0] : new[] { SelectedItem }));
             }
         }
@@ -671,13 +543,4 @@ namespace System.Windows.Controls.Primitives
         internal override void OnItemsChanged() { if (selectedIndex >= AllItems.Count()) selectedIndex = -1; }
     }
 
-    public class Popup : FrameworkElement
-    {
-        UIElement child;
-        public UIElement Child { get => child; set { RemoveChild(child); child = value; AddChild(value); } }
-        public bool IsOpen { get; set; }
-        public double HorizontalOffset { get; set; }
-        public double VerticalOffset { get; set; }
-        internal override IEnumerable<UIElement> VisualChildren => child != null && IsOpen ? new[] { child } : Enumerable.Empty<UIElement>();
-    }
 }

@@ -29,7 +29,6 @@ namespace System.Windows
     public sealed class DependencyProperty
     {
         static readonly List<DependencyProperty> all = new List<DependencyProperty>();
-        public static readonly object UnsetValue = new object();
         public string Name { get; }
         public Type PropertyType { get; }
         public Type OwnerType { get; }
@@ -77,7 +76,6 @@ namespace System.Windows
     {
         internal readonly Dictionary<DependencyProperty, object> values = new Dictionary<DependencyProperty, object>();
         public Dispatcher Dispatcher => Dispatcher.Current;
-        public bool CheckAccess() => true;
 
         /// <summary>Parent used for inherited values (DataContext).</summary>
         internal virtual DependencyObject InheritanceParent => null;
@@ -91,22 +89,12 @@ namespace System.Windows
             return dp.DefaultValue;
         }
 
-        public object ReadLocalValue(DependencyProperty dp) => values.TryGetValue(dp, out var v) ? v : DependencyProperty.UnsetValue;
-
         public void SetValue(DependencyProperty dp, object value)
         {
             var old = GetValue(dp);
             value = Xaml.XamlValues.Convert(value, dp.PropertyType);
             values[dp] = value;
             if (!Equals(old, value)) Changed(dp, old, value);
-        }
-
-        public void ClearValue(DependencyProperty dp)
-        {
-            var old = GetValue(dp);
-            values.Remove(dp);
-            var now = GetValue(dp);
-            if (!Equals(old, now)) Changed(dp, old, now);
         }
 
         void Changed(DependencyProperty dp, object old, object value)
@@ -129,7 +117,6 @@ namespace System.Windows
     public enum VerticalAlignment { Top, Center, Bottom, Stretch }
     public enum TextAlignment { Center, Left, Right, Justify }
     public enum TextWrapping { NoWrap, Wrap }
-    public enum FlowDirection { LeftToRight, RightToLeft }
     public enum GridUnitType { Auto, Pixel, Star }
 
     public struct Thickness
@@ -137,12 +124,6 @@ namespace System.Windows
         public double Left, Top, Right, Bottom;
         public Thickness(double u) { Left = Top = Right = Bottom = u; }
         public Thickness(double l, double t, double r, double b) { Left = l; Top = t; Right = r; Bottom = b; }
-    }
-
-    public struct CornerRadius
-    {
-        public double TopLeft, TopRight, BottomRight, BottomLeft;
-        public CornerRadius(double u) { TopLeft = TopRight = BottomRight = BottomLeft = u; }
     }
 
     public struct GridLength
@@ -186,19 +167,12 @@ namespace System.Windows
         public double Top => Y;
         public double Right => X + Width;
         public double Bottom => Y + Height;
-        public bool IsEmpty => Width < 0;
         public static Rect Empty => new Rect { X = double.PositiveInfinity, Y = double.PositiveInfinity, Width = double.NegativeInfinity, Height = double.NegativeInfinity };
         public bool Contains(Point p) => p.X >= X && p.X <= X + Width && p.Y >= Y && p.Y <= Y + Height;
         public void Intersect(Rect r)
         {
             double l = Math.Max(Left, r.Left), t = Math.Max(Top, r.Top), rr = Math.Min(Right, r.Right), b = Math.Min(Bottom, r.Bottom);
             if (rr < l || b < t) { this = Empty; return; }
-            X = l; Y = t; Width = rr - l; Height = b - t;
-        }
-        public void Union(Rect r)
-        {
-            if (IsEmpty) { this = r; return; }
-            double l = Math.Min(Left, r.Left), t = Math.Min(Top, r.Top), rr = Math.Max(Right, r.Right), b = Math.Max(Bottom, r.Bottom);
             X = l; Y = t; Width = rr - l; Height = b - t;
         }
         public override string ToString() => $"{X},{Y},{Width},{Height}";
@@ -239,12 +213,6 @@ namespace System.Windows
         public Type Type { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class TemplateVisualStateAttribute : Attribute
-    {
-        public string Name { get; set; }
-        public string GroupName { get; set; }
-    }
 }
 
 namespace System.ComponentModel
@@ -263,7 +231,6 @@ namespace System.Windows.Threading
     {
         internal static Dispatcher Current = new Dispatcher();
         internal readonly Queue<Action> queue = new Queue<Action>();
-        public bool CheckAccess() => true;
         public void BeginInvoke(Action a) { lock (queue) queue.Enqueue(a); }
         public void BeginInvoke(Delegate d, params object[] args) { lock (queue) queue.Enqueue(() => d.DynamicInvoke(args)); }
 

@@ -19,32 +19,20 @@ namespace System.Windows
         public static readonly DependencyProperty RenderTransformProperty = DependencyProperty.Register("RenderTransform", typeof(Transform), typeof(UIElement), null);
         public static readonly DependencyProperty RenderTransformOriginProperty = DependencyProperty.Register("RenderTransformOrigin", typeof(Point), typeof(UIElement), null);
         public static readonly DependencyProperty IsHitTestVisibleProperty = DependencyProperty.Register("IsHitTestVisible", typeof(bool), typeof(UIElement), new PropertyMetadata(true));
-        public static readonly DependencyProperty ProjectionProperty = DependencyProperty.Register("Projection", typeof(Projection), typeof(UIElement), null);
-        public static readonly DependencyProperty ClipProperty = DependencyProperty.Register("Clip", typeof(Geometry), typeof(UIElement), null);
 
         public Visibility Visibility { get => (Visibility)GetValue(VisibilityProperty); set => SetValue(VisibilityProperty, value); }
         public double Opacity { get => (double)GetValue(OpacityProperty); set => SetValue(OpacityProperty, value); }
         public Transform RenderTransform { get => (Transform)GetValue(RenderTransformProperty); set => SetValue(RenderTransformProperty, value); }
         public Point RenderTransformOrigin { get => (Point)GetValue(RenderTransformOriginProperty); set => SetValue(RenderTransformOriginProperty, value); }
         public bool IsHitTestVisible { get => (bool)GetValue(IsHitTestVisibleProperty); set => SetValue(IsHitTestVisibleProperty, value); }
-        public Projection Projection { get => (Projection)GetValue(ProjectionProperty); set => SetValue(ProjectionProperty, value); }
-        public Geometry Clip { get => (Geometry)GetValue(ClipProperty); set => SetValue(ClipProperty, value); }
-        public CacheMode CacheMode { get; set; }
-        public Size DesiredSize => new Size(((FrameworkElement)this).ActualWidth, ((FrameworkElement)this).ActualHeight);
-        public Size RenderSize => DesiredSize;
 
         public event MouseButtonEventHandler MouseLeftButtonDown;
         public event MouseButtonEventHandler MouseLeftButtonUp;
         public event MouseEventHandler MouseMove;
-        public event MouseEventHandler MouseEnter;
-        public event MouseEventHandler MouseLeave;
         public event MouseEventHandler LostMouseCapture;
         public event KeyEventHandler KeyDown;
         public event KeyEventHandler KeyUp;
-        public event RoutedEventHandler GotFocus;
-        public event RoutedEventHandler LostFocus;
         public event EventHandler<ManipulationStartedEventArgs> ManipulationStarted;
-        public event EventHandler<ManipulationDeltaEventArgs> ManipulationDelta;
         public event EventHandler<ManipulationCompletedEventArgs> ManipulationCompleted;
 
         internal UIElement parent;
@@ -96,9 +84,6 @@ namespace System.Windows
         }
 
         public void UpdateLayout() { }
-        public void InvalidateArrange() { }
-        public void InvalidateMeasure() { }
-        public void Measure(Size s) { }
         public void Arrange(Rect r) { }
 
         internal void AddChild(UIElement child)
@@ -148,7 +133,6 @@ namespace System.Windows
         internal void RaiseManipulation(EventArgs e)
         {
             if (e is ManipulationStartedEventArgs s) ManipulationStarted?.Invoke(this, s);
-            else if (e is ManipulationDeltaEventArgs d) ManipulationDelta?.Invoke(this, d);
             else if (e is ManipulationCompletedEventArgs c) ManipulationCompleted?.Invoke(this, c);
         }
 
@@ -157,12 +141,6 @@ namespace System.Windows
         internal void RaiseKey(bool down, KeyEventArgs e)
         {
             if (down) KeyDown?.Invoke(this, e); else KeyUp?.Invoke(this, e);
-        }
-
-        internal void RaiseFocus(bool got)
-        {
-            if (got) GotFocus?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
-            else LostFocus?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
         }
     }
 
@@ -177,19 +155,11 @@ namespace System.Windows
         public static readonly DependencyProperty StyleProperty = DependencyProperty.Register("Style", typeof(Style), typeof(FrameworkElement), null);
         public static readonly DependencyProperty TagProperty = DependencyProperty.Register("Tag", typeof(object), typeof(FrameworkElement), null);
         public static readonly DependencyProperty NameProperty = DependencyProperty.Register("Name", typeof(string), typeof(FrameworkElement), new PropertyMetadata(""));
-        public static readonly DependencyProperty MinWidthProperty = DependencyProperty.Register("MinWidth", typeof(double), typeof(FrameworkElement), null);
-        public static readonly DependencyProperty MinHeightProperty = DependencyProperty.Register("MinHeight", typeof(double), typeof(FrameworkElement), null);
-        public static readonly DependencyProperty MaxWidthProperty = DependencyProperty.Register("MaxWidth", typeof(double), typeof(FrameworkElement), new PropertyMetadata(double.PositiveInfinity));
-        public static readonly DependencyProperty MaxHeightProperty = DependencyProperty.Register("MaxHeight", typeof(double), typeof(FrameworkElement), new PropertyMetadata(double.PositiveInfinity));
 
         static FrameworkElement() { DataContextProperty.Inherits = true; }
 
         public double Width { get => (double)GetValue(WidthProperty); set => SetValue(WidthProperty, value); }
         public double Height { get => (double)GetValue(HeightProperty); set => SetValue(HeightProperty, value); }
-        public double MinWidth { get => (double)GetValue(MinWidthProperty); set => SetValue(MinWidthProperty, value); }
-        public double MinHeight { get => (double)GetValue(MinHeightProperty); set => SetValue(MinHeightProperty, value); }
-        public double MaxWidth { get => (double)GetValue(MaxWidthProperty); set => SetValue(MaxWidthProperty, value); }
-        public double MaxHeight { get => (double)GetValue(MaxHeightProperty); set => SetValue(MaxHeightProperty, value); }
         public Thickness Margin { get => (Thickness)GetValue(MarginProperty); set => SetValue(MarginProperty, value); }
         public HorizontalAlignment HorizontalAlignment { get => (HorizontalAlignment)GetValue(HorizontalAlignmentProperty); set => SetValue(HorizontalAlignmentProperty, value); }
         public VerticalAlignment VerticalAlignment { get => (VerticalAlignment)GetValue(VerticalAlignmentProperty); set => SetValue(VerticalAlignmentProperty, value); }
@@ -197,9 +167,6 @@ namespace System.Windows
         public Style Style { get => (Style)GetValue(StyleProperty); set => SetValue(StyleProperty, value); }
         public object Tag { get => GetValue(TagProperty); set => SetValue(TagProperty, value); }
         public string Name { get => (string)GetValue(NameProperty); set => SetValue(NameProperty, value); }
-        public Cursor Cursor { get; set; }
-        public FlowDirection FlowDirection { get; set; }
-        public string Language { get; set; }
         public DependencyObject Parent => parent;
 
         ResourceDictionary resources;
@@ -213,9 +180,6 @@ namespace System.Windows
 
         public event RoutedEventHandler Loaded;
         public event RoutedEventHandler Unloaded;
-        public event SizeChangedEventHandler SizeChanged;
-        public event EventHandler LayoutUpdated;
-        public event EventHandler<BindingValidationErrorEventArgs> BindingValidationError;
 
         public double ActualWidth
         {
@@ -226,7 +190,7 @@ namespace System.Windows
                 if (HorizontalAlignment != HorizontalAlignment.Stretch) return NaturalSize().Width;
                 var p = parent as FrameworkElement;
                 var m = Margin;
-                var slot = p is Grid g ? g.CellWidth(this) : p is StackPanel sp && sp.Orientation == Orientation.Horizontal ? NaturalSize().Width : p.ActualWidth - p.PaddingSize().Width;
+                var slot = p is Grid g ? g.CellWidth(this) : p is StackPanel sp && sp.Orientation == Orientation.Horizontal ? NaturalSize().Width : p.ActualWidth;
                 return Math.Max(0, slot - m.Left - m.Right);
             }
         }
@@ -240,7 +204,7 @@ namespace System.Windows
                 if (VerticalAlignment != VerticalAlignment.Stretch) return NaturalSize().Height;
                 var p = parent as FrameworkElement;
                 var m = Margin;
-                var slot = p is Grid g ? g.CellHeight(this) : p is StackPanel sp && sp.Orientation == Orientation.Vertical ? NaturalSize().Height : p.ActualHeight - p.PaddingSize().Height;
+                var slot = p is Grid g ? g.CellHeight(this) : p is StackPanel sp && sp.Orientation == Orientation.Vertical ? NaturalSize().Height : p.ActualHeight;
                 return Math.Max(0, slot - m.Top - m.Bottom);
             }
         }
@@ -257,12 +221,8 @@ namespace System.Windows
                 w = Math.Max(w, cw + c.Margin.Left + c.Margin.Right);
                 h = Math.Max(h, ch + c.Margin.Top + c.Margin.Bottom);
             }
-            var pad = PaddingSize();
-            return new Size(w + pad.Width, h + pad.Height);
+            return new Size(w, h);
         }
-
-        internal virtual Size PaddingSize() => new Size(0, 0);
-        internal virtual Point PaddingOffset() => new Point(0, 0);
 
         internal override Point OffsetInParent()
         {
@@ -280,12 +240,7 @@ namespace System.Windows
         }
 
         /// <summary>The layout slot a child gets inside this element.</summary>
-        internal virtual Rect SlotOf(FrameworkElement child)
-        {
-            var o = PaddingOffset();
-            var pad = PaddingSize();
-            return new Rect(o.X, o.Y, ActualWidth - pad.Width, ActualHeight - pad.Height);
-        }
+        internal virtual Rect SlotOf(FrameworkElement child) => new Rect(0, 0, ActualWidth, ActualHeight);
 
         public object FindName(string name)
         {
@@ -306,56 +261,31 @@ namespace System.Windows
             return null;
         }
 
-        public BindingExpression SetBinding(DependencyProperty dp, Binding binding)
-        {
-            bindings.Add((this, dp, binding));
-            Bind.Update(this, this, dp, binding);
-            return new BindingExpression();
-        }
-
-        public BindingExpression GetBindingExpression(DependencyProperty dp) => null;
-
         internal override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             if (e.Property == DataContextProperty) Bind.Refresh(this);
             else if (e.Property == StyleProperty && e.NewValue is Style s) s.ApplyTo(this);
-            else if ((e.Property == WidthProperty || e.Property == HeightProperty) && isLive)
-                SizeChanged?.Invoke(this, new SizeChangedEventArgs(new Size(ActualWidth, ActualHeight)));
         }
 
         internal virtual void BeforeLoaded() { Bind.Refresh(this, false); }
 
         internal void RaiseLoaded()
         {
-            SizeChanged?.Invoke(this, new SizeChangedEventArgs(new Size(ActualWidth, ActualHeight)));
             Loaded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
-            LayoutUpdated?.Invoke(this, EventArgs.Empty);
         }
 
         internal void RaiseUnloaded() => Unloaded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
 
-        protected virtual Size MeasureOverride(Size availableSize) => availableSize;
         protected virtual Size ArrangeOverride(Size finalSize) => finalSize;
 
         /// <summary>Text shown for this element by the `screen` verb.</summary>
         internal virtual string ScreenText => null;
     }
 
-    public delegate void SizeChangedEventHandler(object sender, SizeChangedEventArgs e);
-    public class SizeChangedEventArgs : RoutedEventArgs
-    {
-        public Size NewSize { get; }
-        public Size PreviousSize { get; }
-        public SizeChangedEventArgs(Size s) { NewSize = s; }
-    }
-
-    public class BindingValidationErrorEventArgs : RoutedEventArgs { }
-
     /// <summary>Input state shared by the host's pointer and the elements.</summary>
     internal static class InputState
     {
         internal static UIElement Captured;
         internal static Point Position;
-        internal static UIElement Focused;
     }
 }

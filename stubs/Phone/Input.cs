@@ -24,12 +24,9 @@ namespace System.Windows.Input
             var m = relativeTo.ToRoot(); m.Invert();
             return m.Transform(position);
         }
-        public StylusDevice StylusDevice { get; } = new StylusDevice();
     }
 
-    public class StylusDevice { public bool Inverted => false; }
-
-    public class MouseButtonEventArgs : MouseEventArgs { public MouseButtonEventArgs(Point p) : base(p) { } public int ClickCount => 1; }
+    public class MouseButtonEventArgs : MouseEventArgs { public MouseButtonEventArgs(Point p) : base(p) { } }
     public delegate void MouseEventHandler(object sender, MouseEventArgs e);
     public delegate void MouseButtonEventHandler(object sender, MouseButtonEventArgs e);
 
@@ -43,63 +40,22 @@ namespace System.Windows.Input
     public class KeyEventArgs : RoutedEventArgs
     {
         public Key Key { get; }
-        public int PlatformKeyCode { get; }
         public bool Handled { get; set; }
         public KeyEventArgs(Key key) { Key = key; }
     }
     public delegate void KeyEventHandler(object sender, KeyEventArgs e);
 
-    public enum InputScopeNameValue { Default, Number, Text, TelephoneNumber, EmailNameOrAddress, Url, Digits, NameOrPhoneNumber }
-    public class InputScopeName { public InputScopeNameValue NameValue { get; set; } }
-    [ContentProperty("Names")]
-    public class InputScope { public List<InputScopeName> Names { get; } = new List<InputScopeName>(); }
 
-    public class ManipulationDelta { public Point Translation { get; internal set; } public Point Scale { get; internal set; } = new Point(1, 1); }
-    public class ManipulationVelocities { public Point LinearVelocity { get; internal set; } }
+    public class InputScope { }
 
-    public class ManipulationStartedEventArgs : RoutedEventArgs
-    {
-        public UIElement ManipulationContainer { get; internal set; }
-        public Point ManipulationOrigin { get; internal set; }
-        public bool Handled { get; set; }
-        public void Complete() { }
-    }
+    public class ManipulationStartedEventArgs : RoutedEventArgs { public bool Handled { get; set; } }
 
-    public class ManipulationDeltaEventArgs : RoutedEventArgs
-    {
-        public UIElement ManipulationContainer { get; internal set; }
-        public Point ManipulationOrigin { get; internal set; }
-        public ManipulationDelta DeltaManipulation { get; internal set; } = new ManipulationDelta();
-        public ManipulationDelta CumulativeManipulation { get; internal set; } = new ManipulationDelta();
-        public bool Handled { get; set; }
-        public bool IsInertial => false;
-        public void Complete() { }
-    }
-
-    public class ManipulationCompletedEventArgs : RoutedEventArgs
-    {
-        public UIElement ManipulationContainer { get; internal set; }
-        public Point ManipulationOrigin { get; internal set; }
-        public ManipulationDelta TotalManipulation { get; internal set; } = new ManipulationDelta();
-        public ManipulationVelocities FinalVelocities { get; internal set; } = new ManipulationVelocities();
-        public bool Handled { get; set; }
-        public bool IsInertial => false;
-    }
+    public class ManipulationCompletedEventArgs : RoutedEventArgs { public bool Handled { get; set; } }
 }
 
 namespace System.Windows.Documents
 {
     public abstract class Inline : DependencyObject { }
-    public class Run : Inline { public string Text { get; set; } }
-    public class LineBreak : Inline { }
-    public class InlineCollection : Collection<Inline>
-    {
-        readonly TextBlock owner;
-        internal InlineCollection(TextBlock owner) { this.owner = owner; }
-        protected override void InsertItem(int index, Inline item) { base.InsertItem(index, item); Sync(); }
-        protected override void ClearItems() { base.ClearItems(); Sync(); }
-        void Sync() => owner.Text = string.Concat(this.Select(i => i is Run r ? r.Text : "\n"));
-    }
 }
 
 namespace System.IO.IsolatedStorage
@@ -157,7 +113,6 @@ namespace Microsoft.Phone.Tasks
     public abstract class ChooserOrLauncher { }
 
     public class MarketplaceReviewTask { public void Show() => PhoneStandIn.PhoneHost.Print("task: marketplace review"); }
-    public class MarketplaceDetailTask { public string ContentIdentifier { get; set; } public MarketplaceContentType ContentType { get; set; } public void Show() => PhoneStandIn.PhoneHost.Print("task: marketplace detail " + ContentIdentifier); }
     public class MarketplaceSearchTask
     {
         public MarketplaceContentType ContentType { get; set; }
@@ -172,14 +127,10 @@ namespace Microsoft.Phone.Tasks
         public string Body { get; set; }
         public void Show() => PhoneStandIn.PhoneHost.Print("task: e-mail to " + To + " \"" + Subject + "\"");
     }
-    public class WebBrowserTask { public Uri Uri { get; set; } public string URL { get; set; } public void Show() => PhoneStandIn.PhoneHost.Print("browser: " + (Uri?.OriginalString ?? URL)); }
 }
 
 namespace Microsoft.Devices.Sensors
 {
-    public enum SensorState { NotSupported, Ready, Initializing, NoData, NoPermissions, Disabled }
-    public class AccelerometerFailedException : Exception { }
-
     public class AccelerometerReadingEventArgs : EventArgs
     {
         public double X { get; internal set; }
@@ -192,7 +143,6 @@ namespace Microsoft.Devices.Sensors
     public class Accelerometer : IDisposable
     {
         internal static readonly List<Accelerometer> started = new List<Accelerometer>();
-        public SensorState State { get; private set; } = SensorState.Ready;
         public event EventHandler<AccelerometerReadingEventArgs> ReadingChanged;
         public void Start() { if (!started.Contains(this)) started.Add(this); }
         public void Stop() => started.Remove(this);
@@ -212,11 +162,6 @@ namespace Microsoft.Advertising.Mobile.UI
     {
         public string ApplicationId { get; set; }
         public string AdUnitId { get; set; }
-        public bool IsAutoRefreshEnabled { get; set; }
-        public bool IsAutoCollapseEnabled { get; set; }
-        public string Keywords { get; set; }
-        public event EventHandler<EventArgs> AdRefreshed;
-        public event EventHandler ErrorOccurred;
     }
 }
 
@@ -226,16 +171,12 @@ namespace Microsoft.Xna.Framework
     {
         public float X, Y;
         public Vector2(float x, float y) { X = x; Y = y; }
-        public Vector2(float v) { X = Y = v; }
         public static Vector2 Zero => new Vector2(0, 0);
-        public static Vector2 One => new Vector2(1, 1);
-        public static Vector2 UnitX => new Vector2(1, 0);
         public static Vector2 UnitY => new Vector2(0, 1);
         public float Length() => (float)Math.Sqrt(X * X + Y * Y);
         public float LengthSquared() => X * X + Y * Y;
         public void Normalize() { var l = Length(); if (l > 0) { X /= l; Y /= l; } }
         public static Vector2 Normalize(Vector2 v) { v.Normalize(); return v; }
-        public static float Distance(Vector2 a, Vector2 b) => (a - b).Length();
         public static float Dot(Vector2 a, Vector2 b) => a.X * b.X + a.Y * b.Y;
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.X + b.X, a.Y + b.Y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.X - b.X, a.Y - b.Y);
@@ -259,30 +200,12 @@ namespace Microsoft.Xna.Framework.Audio
     public class SoundEffect : IDisposable
     {
         public string Name { get; set; }
-        public static float MasterVolume { get; set; } = 1;
         public static SoundEffect FromStream(Stream stream)
         {
             var name = (stream as FileStream)?.Name is string f ? Path.GetFileName(f) : "sound";
             return new SoundEffect { Name = PhoneStandIn.PhoneHost.LastResourceName ?? name };
         }
         public bool Play() { PhoneStandIn.PhoneHost.Print("sound: " + Name); return true; }
-        public bool Play(float volume, float pitch, float pan) => Play();
-        public SoundEffectInstance CreateInstance() => new SoundEffectInstance(this);
-        public void Dispose() { }
-    }
-
-    public enum SoundState { Playing, Paused, Stopped }
-
-    public class SoundEffectInstance : IDisposable
-    {
-        readonly SoundEffect effect;
-        internal SoundEffectInstance(SoundEffect e) { effect = e; }
-        public SoundState State { get; private set; } = SoundState.Stopped;
-        public bool IsLooped { get; set; }
-        public float Volume { get; set; } = 1;
-        public void Play() { effect.Play(); State = SoundState.Playing; }
-        public void Stop() => State = SoundState.Stopped;
-        public void Pause() => State = SoundState.Paused;
         public void Dispose() { }
     }
 }
@@ -290,7 +213,6 @@ namespace Microsoft.Xna.Framework.Audio
 namespace Microsoft.Xna.Framework.Input.Touch
 {
     public enum TouchLocationState { Invalid, Released, Pressed, Moved }
-    [Flags] public enum GestureType { None = 0, Tap = 1, DoubleTap = 2, Hold = 4, HorizontalDrag = 8, VerticalDrag = 16, FreeDrag = 32, Pinch = 64, Flick = 128, DragComplete = 256, PinchComplete = 512 }
 
     public struct TouchLocation
     {
@@ -305,10 +227,6 @@ namespace Microsoft.Xna.Framework.Input.Touch
     public static class TouchPanel
     {
         internal static TouchLocation? current;
-        public static GestureType EnabledGestures { get; set; }
-        public static bool IsGestureAvailable => false;
-        public static int DisplayWidth { get; set; } = 480;
-        public static int DisplayHeight { get; set; } = 800;
 
         public static TouchCollection GetState()
         {

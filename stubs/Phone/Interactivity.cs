@@ -30,8 +30,6 @@ namespace System.Windows.Interactivity
     public abstract class Behavior : DependencyObject, IAttachedObject
     {
         public DependencyObject AssociatedObject { get; private set; }
-        protected Type AssociatedType { get; }
-        protected Behavior(Type t) { AssociatedType = t; }
         public void Attach(DependencyObject d) { AssociatedObject = d; OnAttached(); }
         public void Detach() { OnDetaching(); AssociatedObject = null; }
         protected virtual void OnAttached() { }
@@ -40,7 +38,6 @@ namespace System.Windows.Interactivity
 
     public abstract class Behavior<T> : Behavior where T : DependencyObject
     {
-        protected Behavior() : base(typeof(T)) { }
         protected new T AssociatedObject => (T)base.AssociatedObject;
     }
 
@@ -49,21 +46,15 @@ namespace System.Windows.Interactivity
     {
         public DependencyObject AssociatedObject { get; private set; }
         public TriggerActionCollection Actions { get; } = new TriggerActionCollection();
-        public event EventHandler<PreviewInvokeEventArgs> PreviewInvoke;
         public void Attach(DependencyObject d) { AssociatedObject = d; Actions.Attach(d); OnAttached(); }
         public void Detach() { OnDetaching(); AssociatedObject = null; }
         protected virtual void OnAttached() { }
         protected virtual void OnDetaching() { }
         protected void InvokeActions(object parameter)
         {
-            var e = new PreviewInvokeEventArgs();
-            PreviewInvoke?.Invoke(this, e);
-            if (e.Cancelling) return;
             foreach (var a in Actions.ToList()) a.CallInvoke(parameter);
         }
     }
-
-    public class PreviewInvokeEventArgs : EventArgs { public bool Cancelling { get; set; } }
 
     public abstract class TriggerBase<T> : TriggerBase where T : DependencyObject
     {
@@ -85,43 +76,6 @@ namespace System.Windows.Interactivity
     public abstract class TriggerAction<T> : TriggerAction where T : DependencyObject
     {
         protected new T AssociatedObject => (T)base.AssociatedObject;
-    }
-
-    public abstract class TargetedTriggerAction<T> : TriggerAction<DependencyObject> where T : class
-    {
-        public string TargetName { get; set; }
-        protected T Target => (T)((AssociatedObject as FrameworkElement)?.FindName(TargetName) ?? AssociatedObject);
-    }
-
-    /// <summary>Invokes its actions when the named event of its element (or SourceName) fires.</summary>
-    public class EventTrigger : TriggerBase<DependencyObject>
-    {
-        public string EventName { get; set; } = "Loaded";
-        public string SourceName { get; set; }
-        public EventTrigger() { }
-        public EventTrigger(string eventName) { EventName = eventName; }
-
-        protected override void OnAttached()
-        {
-            var source = (object)AssociatedObject;
-            if (SourceName != null && AssociatedObject is FrameworkElement fe)
-            {
-                fe.Loaded += (s, e) => Hook(fe.FindName(SourceName));
-                return;
-            }
-            Hook(source);
-        }
-
-        void Hook(object source)
-        {
-            var ev = source?.GetType().GetEvent(EventName);
-            if (ev == null) return;
-            var handler = Delegate.CreateDelegate(ev.EventHandlerType, this, typeof(EventTrigger).GetMethod(nameof(OnEvent), BindingFlags.NonPublic | BindingFlags.Instance), false)
-                          ?? Xaml.XamlLoader.Adapt(ev.EventHandlerType, args => InvokeActions(args.Length > 1 ? args[1] : null));
-            ev.AddEventHandler(source, handler);
-        }
-
-        void OnEvent(object sender, EventArgs e) => InvokeActions(e);
     }
 
     public static class Interaction

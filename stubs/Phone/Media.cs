@@ -30,14 +30,6 @@ namespace System.Windows.Media
         public static Color Blue => Color.FromArgb(255, 0, 0, 255);
         public static Color Yellow => Color.FromArgb(255, 255, 255, 0);
         public static Color Orange => Color.FromArgb(255, 255, 165, 0);
-        public static Color Purple => Color.FromArgb(255, 128, 0, 128);
-        public static Color Gray => Color.FromArgb(255, 128, 128, 128);
-        public static Color DarkGray => Color.FromArgb(255, 169, 169, 169);
-        public static Color LightGray => Color.FromArgb(255, 211, 211, 211);
-        public static Color Brown => Color.FromArgb(255, 165, 42, 42);
-        public static Color Cyan => Color.FromArgb(255, 0, 255, 255);
-        public static Color Magenta => Color.FromArgb(255, 255, 0, 255);
-        public static Color Transparent => Color.FromArgb(0, 255, 255, 255);
 
         internal static bool TryParse(string s, out Color c)
         {
@@ -62,8 +54,6 @@ namespace System.Windows.Media
     public abstract class Brush : DependencyObject
     {
         public double Opacity { get; set; } = 1;
-        public Transform Transform { get; set; }
-        public Transform RelativeTransform { get; set; }
     }
 
     public class SolidColorBrush : Brush
@@ -80,23 +70,9 @@ namespace System.Windows.Media
 
     [ContentProperty("GradientStops")]
     public abstract class GradientBrush : Brush { public GradientStopCollection GradientStops { get; set; } = new GradientStopCollection(); }
-    public class LinearGradientBrush : GradientBrush { public Point StartPoint { get; set; } public Point EndPoint { get; set; } = new Point(1, 1); }
-    public class RadialGradientBrush : GradientBrush { public Point Center { get; set; } public Point GradientOrigin { get; set; } public double RadiusX { get; set; } public double RadiusY { get; set; } }
+    public class RadialGradientBrush : GradientBrush { }
 
     public enum Stretch { None, Fill, Uniform, UniformToFill }
-    public enum AlignmentX { Left, Center, Right }
-    public enum AlignmentY { Top, Center, Bottom }
-
-    public class ImageBrush : Brush
-    {
-        public ImageSource ImageSource { get; set; }
-        public Stretch Stretch { get; set; }
-        public AlignmentX AlignmentX { get; set; }
-        public AlignmentY AlignmentY { get; set; }
-    }
-
-    public abstract class ImageSource : DependencyObject { }
-
     public class FontFamily
     {
         public string Source { get; }
@@ -104,37 +80,14 @@ namespace System.Windows.Media
         public override string ToString() => Source;
     }
 
-    public abstract class CacheMode : DependencyObject { }
-    public class BitmapCache : CacheMode { }
-
-    public abstract class Projection : DependencyObject { }
-    public class PlaneProjection : Projection
-    {
-        public double RotationX { get; set; }
-        public double RotationY { get; set; }
-        public double RotationZ { get; set; }
-        public double CenterOfRotationX { get; set; } = 0.5;
-        public double CenterOfRotationY { get; set; } = 0.5;
-        public double GlobalOffsetX { get; set; }
-        public double GlobalOffsetY { get; set; }
-        public double GlobalOffsetZ { get; set; }
-        public double LocalOffsetX { get; set; }
-        public double LocalOffsetY { get; set; }
-        public double LocalOffsetZ { get; set; }
-    }
-
     public class PointCollection : List<Point> { }
     public class DoubleCollection : List<double> { }
 
-    public abstract class Geometry : DependencyObject { public Rect Bounds { get; protected set; } public Transform Transform { get; set; } }
-    public class RectangleGeometry : Geometry { public Rect Rect { get => Bounds; set => Bounds = value; } public double RadiusX { get; set; } public double RadiusY { get; set; } }
-    public class EllipseGeometry : Geometry { public Point Center { get; set; } public double RadiusX { get; set; } public double RadiusY { get; set; } }
-    public class LineGeometry : Geometry { public Point StartPoint { get; set; } public Point EndPoint { get; set; } }
+    public abstract class Geometry : DependencyObject { }
     public class PathGeometry : Geometry { public List<PathFigure> Figures { get; set; } = new List<PathFigure>(); }
     [ContentProperty("Segments")]
-    public class PathFigure : DependencyObject { public Point StartPoint { get; set; } public bool IsClosed { get; set; } public bool IsFilled { get; set; } public List<PathSegment> Segments { get; set; } = new List<PathSegment>(); }
+    public class PathFigure : DependencyObject { public Point StartPoint { get; set; } public List<PathSegment> Segments { get; set; } = new List<PathSegment>(); }
     public abstract class PathSegment : DependencyObject { }
-    public class LineSegment : PathSegment { public Point Point { get; set; } }
     public class PolyLineSegment : PathSegment { public PointCollection Points { get; set; } = new PointCollection(); }
 
     /// <summary>Affine matrix, row-vector convention: p' = p * M.</summary>
@@ -143,7 +96,6 @@ namespace System.Windows.Media
         public double M11, M12, M21, M22, OffsetX, OffsetY;
         public Matrix(double m11, double m12, double m21, double m22, double ox, double oy) { M11 = m11; M12 = m12; M21 = m21; M22 = m22; OffsetX = ox; OffsetY = oy; }
         public static Matrix Identity => new Matrix(1, 0, 0, 1, 0, 0);
-        public bool IsIdentity => this == Identity;
         public static Matrix Multiply(Matrix a, Matrix b) => new Matrix(
             a.M11 * b.M11 + a.M12 * b.M21, a.M11 * b.M12 + a.M12 * b.M22,
             a.M21 * b.M11 + a.M22 * b.M21, a.M21 * b.M12 + a.M22 * b.M22,
@@ -166,13 +118,11 @@ namespace System.Windows.Media
     {
         public Point Transform(Point point) => Apply(point);
         internal abstract Point Apply(Point point);
-        public bool TryTransform(Point inPoint, out Point outPoint) { outPoint = Transform(inPoint); return true; }
         public Rect TransformBounds(Rect r)
         {
             var pts = new[] { Transform(new Point(r.Left, r.Top)), Transform(new Point(r.Right, r.Top)), Transform(new Point(r.Left, r.Bottom)), Transform(new Point(r.Right, r.Bottom)) };
             return new Rect(new Point(pts.Min(p => p.X), pts.Min(p => p.Y)), new Point(pts.Max(p => p.X), pts.Max(p => p.Y)));
         }
-        public GeneralTransform Inverse { get { var m = ((Transform)this).Value; m.Invert(); return new MatrixTransform { Matrix = m }; } }
     }
 
     public abstract class Transform : GeneralTransform
@@ -196,17 +146,6 @@ namespace System.Windows.Media
         public override Matrix Value => new Matrix(1, 0, 0, 1, X, Y);
     }
 
-    public class ScaleTransform : Transform
-    {
-        public static readonly DependencyProperty ScaleXProperty = DependencyProperty.Register("ScaleX", typeof(double), typeof(ScaleTransform), new PropertyMetadata(1.0));
-        public static readonly DependencyProperty ScaleYProperty = DependencyProperty.Register("ScaleY", typeof(double), typeof(ScaleTransform), new PropertyMetadata(1.0));
-        public double ScaleX { get => (double)GetValue(ScaleXProperty); set => SetValue(ScaleXProperty, value); }
-        public double ScaleY { get => (double)GetValue(ScaleYProperty); set => SetValue(ScaleYProperty, value); }
-        public double CenterX { get; set; }
-        public double CenterY { get; set; }
-        public override Matrix Value => new Matrix(ScaleX, 0, 0, ScaleY, CenterX - ScaleX * CenterX, CenterY - ScaleY * CenterY);
-    }
-
     public class RotateTransform : Transform
     {
         public static readonly DependencyProperty AngleProperty = DependencyProperty.Register("Angle", typeof(double), typeof(RotateTransform), null);
@@ -219,39 +158,6 @@ namespace System.Windows.Media
             {
                 double r = Angle * Math.PI / 180, c = Math.Cos(r), s = Math.Sin(r);
                 return new Matrix(c, s, -s, c, CenterX - CenterX * c + CenterY * s, CenterY - CenterX * s - CenterY * c);
-            }
-        }
-    }
-
-    public class SkewTransform : Transform
-    {
-        public double AngleX { get; set; }
-        public double AngleY { get; set; }
-        public override Matrix Value => new Matrix(1, Math.Tan(AngleY * Math.PI / 180), Math.Tan(AngleX * Math.PI / 180), 1, 0, 0);
-    }
-
-    public class CompositeTransform : Transform
-    {
-        public static readonly DependencyProperty TranslateXProperty = DependencyProperty.Register("TranslateX", typeof(double), typeof(CompositeTransform), null);
-        public static readonly DependencyProperty TranslateYProperty = DependencyProperty.Register("TranslateY", typeof(double), typeof(CompositeTransform), null);
-        public static readonly DependencyProperty RotationProperty = DependencyProperty.Register("Rotation", typeof(double), typeof(CompositeTransform), null);
-        public static readonly DependencyProperty ScaleXProperty = DependencyProperty.Register("ScaleX", typeof(double), typeof(CompositeTransform), new PropertyMetadata(1.0));
-        public static readonly DependencyProperty ScaleYProperty = DependencyProperty.Register("ScaleY", typeof(double), typeof(CompositeTransform), new PropertyMetadata(1.0));
-        public double TranslateX { get => (double)GetValue(TranslateXProperty); set => SetValue(TranslateXProperty, value); }
-        public double TranslateY { get => (double)GetValue(TranslateYProperty); set => SetValue(TranslateYProperty, value); }
-        public double Rotation { get => (double)GetValue(RotationProperty); set => SetValue(RotationProperty, value); }
-        public double ScaleX { get => (double)GetValue(ScaleXProperty); set => SetValue(ScaleXProperty, value); }
-        public double ScaleY { get => (double)GetValue(ScaleYProperty); set => SetValue(ScaleYProperty, value); }
-        public double CenterX { get; set; }
-        public double CenterY { get; set; }
-        public override Matrix Value
-        {
-            get
-            {
-                var m = new Matrix(1, 0, 0, 1, -CenterX, -CenterY);
-                m = Matrix.Multiply(m, new Matrix(ScaleX, 0, 0, ScaleY, 0, 0));
-                m = Matrix.Multiply(m, new RotateTransform { Angle = Rotation }.Value);
-                return Matrix.Multiply(m, new Matrix(1, 0, 0, 1, CenterX + TranslateX, CenterY + TranslateY));
             }
         }
     }
@@ -270,59 +176,15 @@ namespace System.Windows.Media
         public static DependencyObject GetParent(DependencyObject reference) => (reference as UIElement)?.parent;
         public static int GetChildrenCount(DependencyObject reference) => (reference as UIElement)?.VisualChildren.Count() ?? 0;
         public static DependencyObject GetChild(DependencyObject reference, int childIndex) => ((UIElement)reference).VisualChildren.ElementAt(childIndex);
-        public static IEnumerable<UIElement> FindElementsInHostCoordinates(Point p, UIElement subtree) => PhoneStandIn.PhoneHost.HitTestAll(p, subtree);
     }
 
     /// <summary>Raised once a frame by the phone stand-in.</summary>
     public static class CompositionTarget
     {
         public static event EventHandler Rendering;
-        internal static void Raise() => Rendering?.Invoke(null, new RenderingEventArgs());
+        internal static void Raise() => Rendering?.Invoke(null, EventArgs.Empty);
         internal static void Reset() => Rendering = null;
     }
-
-    public class RenderingEventArgs : EventArgs { public TimeSpan RenderingTime { get; } = TimeSpan.FromTicks(DateTime.Now.Ticks); }
-}
-
-namespace System.Windows.Media.Imaging
-{
-    public class BitmapSource : ImageSource { public int PixelWidth { get; protected set; } public int PixelHeight { get; protected set; } }
-    public class BitmapImage : BitmapSource
-    {
-        public Uri UriSource { get; set; }
-        public BitmapImage() { }
-        public BitmapImage(Uri uri) { UriSource = uri; }
-    }
-    public class WriteableBitmap : BitmapSource
-    {
-        public WriteableBitmap(int w, int h) { PixelWidth = w; PixelHeight = h; }
-        public WriteableBitmap(UIElement e, Transform t) { }
-        public void Render(UIElement e, Transform t) { }
-        public void Invalidate() { }
-    }
-}
-
-namespace System.Windows
-{
-    public struct FontWeight { internal int w; public override string ToString() => w.ToString(); }
-    public static class FontWeights
-    {
-        public static FontWeight Normal => new FontWeight { w = 400 };
-        public static FontWeight Bold => new FontWeight { w = 700 };
-        public static FontWeight SemiBold => new FontWeight { w = 600 };
-        public static FontWeight Light => new FontWeight { w = 300 };
-        public static FontWeight Black => new FontWeight { w = 900 };
-        public static FontWeight ExtraBold => new FontWeight { w = 800 };
-    }
-    public struct FontStyle { internal int s; }
-    public static class FontStyles { public static FontStyle Normal => new FontStyle(); public static FontStyle Italic => new FontStyle { s = 1 }; }
-    public struct FontStretch { }
-}
-
-namespace System.Windows.Input
-{
-    public sealed class Cursor { }
-    public static class Cursors { public static Cursor Hand => new Cursor(); public static Cursor Arrow => new Cursor(); }
 }
 
 namespace System.Windows.Shapes
@@ -339,9 +201,6 @@ namespace System.Windows.Shapes
         public double StrokeThickness { get => (double)GetValue(StrokeThicknessProperty); set => SetValue(StrokeThicknessProperty, value); }
         public Stretch Stretch { get; set; }
         public DoubleCollection StrokeDashArray { get; set; }
-        public PenLineCap StrokeStartLineCap { get; set; }
-        public PenLineCap StrokeEndLineCap { get; set; }
-        public PenLineJoin StrokeLineJoin { get; set; }
     }
 
     public class Rectangle : Shape { public double RadiusX { get; set; } public double RadiusY { get; set; } }
@@ -354,17 +213,5 @@ namespace System.Windows.Shapes
         public double Y2 { get; set; }
         internal override Size NaturalSize() => new Size(Math.Max(X1, X2), Math.Max(Y1, Y2));
     }
-    public class Polyline : Shape
-    {
-        public PointCollection Points { get; set; } = new PointCollection();
-        internal override Size NaturalSize() => Points.Count == 0 ? new Size() : new Size(Points.Max(p => p.X), Points.Max(p => p.Y));
-    }
-    public class Polygon : Polyline { }
     public class Path : Shape { public Geometry Data { get; set; } }
-}
-
-namespace System.Windows.Media
-{
-    public enum PenLineCap { Flat, Square, Round, Triangle }
-    public enum PenLineJoin { Miter, Bevel, Round }
 }

@@ -45,8 +45,6 @@ namespace System.Windows.Navigation
         public IDictionary<string, string> QueryString { get; } = new Dictionary<string, string>();
     }
 
-    public sealed class JournalEntry { public Uri Source { get; internal set; } }
-
     public sealed class NavigationService
     {
         readonly Microsoft.Phone.Controls.PhoneApplicationFrame frame;
@@ -56,8 +54,6 @@ namespace System.Windows.Navigation
         public bool CanGoBack => frame.CanGoBack;
         public Uri CurrentSource => frame.CurrentSource;
         public Uri Source => frame.CurrentSource;
-        public IEnumerable<JournalEntry> BackStack => frame.BackStack;
-        public JournalEntry RemoveBackEntry() => frame.RemoveBackEntry();
         public event NavigatedEventHandler Navigated { add => frame.Navigated += value; remove => frame.Navigated -= value; }
         public event NavigatingCancelEventHandler Navigating { add => frame.Navigating += value; remove => frame.Navigating -= value; }
         public event NavigationFailedEventHandler NavigationFailed { add => frame.NavigationFailed += value; remove => frame.NavigationFailed -= value; }
@@ -73,10 +69,8 @@ namespace System.Windows.Controls
         public string Title { get; set; }
         protected virtual void OnNavigatedTo(NavigationEventArgs e) { }
         protected virtual void OnNavigatedFrom(NavigationEventArgs e) { }
-        protected virtual void OnNavigatingFrom(NavigatingCancelEventArgs e) { }
         internal void CallNavigatedTo(NavigationEventArgs e) => OnNavigatedTo(e);
         internal void CallNavigatedFrom(NavigationEventArgs e) => OnNavigatedFrom(e);
-        internal void CallNavigatingFrom(NavigatingCancelEventArgs e) => OnNavigatingFrom(e);
     }
 
     public class Frame : ContentControl
@@ -88,13 +82,6 @@ namespace System.Windows.Controls
         public Uri Source { get => CurrentSource; set => Navigate(value); }
         internal readonly List<(Uri Uri, Page Page)> back = new List<(Uri, Page)>();
         public bool CanGoBack => back.Count > 0;
-        public IEnumerable<JournalEntry> BackStack => back.AsEnumerable().Reverse().Select(b => new JournalEntry { Source = b.Uri });
-        public JournalEntry RemoveBackEntry()
-        {
-            if (back.Count == 0) return null;
-            var b = back[back.Count - 1]; back.RemoveAt(back.Count - 1);
-            return new JournalEntry { Source = b.Uri };
-        }
 
         /// <summary>Creates the page that the XAML at the URI names, shows it, and keeps the back stack.</summary>
         public bool Navigate(Uri source)
@@ -118,7 +105,6 @@ namespace System.Windows.Controls
             var old = Content as Page;
             var navigating = new NavigatingCancelEventArgs(source, mode);
             Navigating?.Invoke(this, navigating);
-            old?.CallNavigatingFrom(navigating);
             if (navigating.Cancel) return;
             Page page = existing;
             try
@@ -168,19 +154,12 @@ namespace Microsoft.Phone.Controls
     public enum SupportedPageOrientation { Portrait = 1, Landscape = 2, PortraitOrLandscape = 3 }
     public enum PageOrientation { None = 0, Portrait = 1, Landscape = 2, PortraitUp = 5, PortraitDown = 9, LandscapeLeft = 18, LandscapeRight = 34 }
 
-    public class OrientationChangedEventArgs : EventArgs { public PageOrientation Orientation { get; } }
-
     public class PhoneApplicationFrame : Frame
     {
         internal NavigationService Service { get; }
         public PhoneApplicationFrame() { Service = new NavigationService(this); }
-        public event EventHandler<ObscuredEventArgs> Obscured;
-        public event EventHandler Unobscured;
-        public PageOrientation Orientation { get; set; } = PageOrientation.PortraitUp;
         internal override Size NaturalSize() => new Size(480, 800);
     }
-
-    public class ObscuredEventArgs : EventArgs { public bool IsLocked { get; } }
 
     public class PhoneApplicationPage : Page
     {
@@ -188,8 +167,6 @@ namespace Microsoft.Phone.Controls
         public SupportedPageOrientation SupportedOrientations { get; set; }
         public PageOrientation Orientation { get; set; }
         public event EventHandler<CancelEventArgs> BackKeyPress;
-        public event EventHandler<OrientationChangedEventArgs> OrientationChanged;
-        public IDictionary<string, object> State { get; } = new Dictionary<string, object>();
         protected virtual void OnBackKeyPress(CancelEventArgs e) { }
 
         /// <summary>The hardware Back key: raises BackKeyPress and OnBackKeyPress; true when cancelled.</summary>
@@ -205,22 +182,13 @@ namespace Microsoft.Phone.Controls
     public class WebBrowser : Control
     {
         public Uri Source { get => null; set => Navigate(value); }
-        public bool IsScriptEnabled { get; set; }
         public void Navigate(Uri uri) => PhoneStandIn.PhoneHost.Print("browser: " + uri?.OriginalString);
-        public void NavigateToString(string html) => PhoneStandIn.PhoneHost.Print("browser: (html)");
-        public event EventHandler<NavigationEventArgs> Navigated;
-        public event EventHandler<NavigatingEventArgs> Navigating;
-        public event EventHandler<NavigationFailedEventArgs> NavigationFailed;
-        public event EventHandler<NavigationEventArgs> LoadCompleted;
     }
-
-    public class NavigatingEventArgs : CancelEventArgs { public Uri Uri { get; } }
 
     [ContentProperty("Items")]
     public class Pivot : System.Windows.Controls.Primitives.Selector
     {
         public object Title { get; set; }
-        public event EventHandler<PivotItemEventArgs> LoadedPivotItem;
         /// <summary>The header row: one TextBlock per item; tapping one selects its item.</summary>
         readonly StackPanel headers = new StackPanel { Orientation = Orientation.Horizontal, VerticalAlignment = VerticalAlignment.Top };
         public Pivot() { SelectionChanged += (s, e) => Show(); AddChild(headers); }
@@ -247,66 +215,33 @@ namespace Microsoft.Phone.Controls
         internal override string ScreenText => Title?.ToString();
     }
 
-    public class PivotItemEventArgs : EventArgs { public PivotItem Item { get; } }
-
     public class PivotItem : ContentControl
     {
         public object Header { get; set; }
     }
-
-    public class Panorama : Pivot { public object Background { get; set; } }
-    public class PanoramaItem : PivotItem { }
 }
 
 namespace Microsoft.Phone.Shell
 {
-    public enum ApplicationBarMode { Default, Minimized }
-
     public interface IApplicationBar
     {
         bool IsVisible { get; set; }
-        bool IsMenuEnabled { get; set; }
-        double Opacity { get; set; }
-        System.Collections.IList Buttons { get; }
         System.Collections.IList MenuItems { get; }
     }
-
-    public interface IApplicationBarMenuItem
-    {
-        string Text { get; set; }
-        bool IsEnabled { get; set; }
-        event EventHandler Click;
-    }
-
-    public interface IApplicationBarIconButton : IApplicationBarMenuItem { Uri IconUri { get; set; } }
 
     public class ApplicationBar : DependencyObject, IApplicationBar
     {
         public bool IsVisible { get; set; } = true;
         public bool IsMenuEnabled { get; set; } = true;
-        public double Opacity { get; set; } = 1;
-        public ApplicationBarMode Mode { get; set; }
-        public System.Windows.Media.Color BackgroundColor { get; set; }
-        public System.Windows.Media.Color ForegroundColor { get; set; }
-        public System.Collections.IList Buttons { get; } = new List<object>();
         public System.Collections.IList MenuItems { get; } = new List<object>();
     }
 
-    public class ApplicationBarMenuItem : DependencyObject, IApplicationBarMenuItem
+    public class ApplicationBarMenuItem : DependencyObject
     {
         public string Text { get; set; }
         public bool IsEnabled { get; set; } = true;
         public event EventHandler Click;
-        public ApplicationBarMenuItem() { }
-        public ApplicationBarMenuItem(string text) { Text = text; }
         internal void PerformClick() { if (IsEnabled) Click?.Invoke(this, EventArgs.Empty); }
-    }
-
-    public class ApplicationBarIconButton : ApplicationBarMenuItem, IApplicationBarIconButton
-    {
-        public Uri IconUri { get; set; }
-        public ApplicationBarIconButton() { }
-        public ApplicationBarIconButton(Uri icon) { IconUri = icon; }
     }
 
     public static class SystemTray
@@ -319,10 +254,8 @@ namespace Microsoft.Phone.Shell
 
     public class LaunchingEventArgs : EventArgs { }
     public class ClosingEventArgs : EventArgs { }
-    public class ActivatedEventArgs : EventArgs { public bool IsApplicationInstancePreserved { get; } }
+    public class ActivatedEventArgs : EventArgs { }
     public class DeactivatedEventArgs : EventArgs { }
-
-    public enum IdleDetectionMode { Enabled, Disabled }
 
     public class PhoneApplicationService
     {
@@ -332,9 +265,6 @@ namespace Microsoft.Phone.Shell
         public event EventHandler<ClosingEventArgs> Closing;
         public event EventHandler<ActivatedEventArgs> Activated;
         public event EventHandler<DeactivatedEventArgs> Deactivated;
-        public IDictionary<string, object> State { get; } = new Dictionary<string, object>();
-        public IdleDetectionMode UserIdleDetectionMode { get; set; }
-        public IdleDetectionMode ApplicationIdleDetectionMode { get; set; }
         internal void RaiseLaunching() => Launching?.Invoke(this, new LaunchingEventArgs());
         internal void RaiseClosing() => Closing?.Invoke(this, new ClosingEventArgs());
     }

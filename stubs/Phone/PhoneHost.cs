@@ -27,7 +27,6 @@ namespace PhoneStandIn
         static readonly TimeSpan FrameTime = TimeSpan.FromMilliseconds(1000.0 / 60);
         static bool closed;
         static UIElement pressed;
-        static Point pressPoint, lastPoint;
         static bool inBack, navigatedDuringBack;
 
         /// <summary>Every line printed since the app started.</summary>
@@ -77,7 +76,7 @@ namespace PhoneStandIn
             DispatcherTimer.running.Clear();
             Storyboard.active.Clear();
             CompositionTarget.Reset();
-            InputState.Captured = null; InputState.Focused = null;
+            InputState.Captured = null;
             IsolatedStorageSettings.Reset();
             Microsoft.Devices.Sensors.Accelerometer.started.Clear();
             TouchPanel.current = null;
@@ -235,7 +234,7 @@ namespace PhoneStandIn
             }
             if (App?.RootVisual != null) Walk(App.RootVisual, 0);
             if (Page?.ApplicationBar is IApplicationBar bar && bar.IsVisible)
-                foreach (IApplicationBarMenuItem i in bar.Buttons.Cast<object>().Concat(bar.MenuItems.Cast<object>()))
+                foreach (ApplicationBarMenuItem i in bar.MenuItems)
                     sb.Append("AppBar \"").Append(i.Text).AppendLine("\"");
             return sb.ToString().TrimEnd();
         }
@@ -268,7 +267,6 @@ namespace PhoneStandIn
             Border b => b.Background != null,
             Shape s => s.Fill != null,
             TextBlock t => !string.IsNullOrEmpty(t.Text),
-            Image i => i.Source != null,
             _ => false,
         };
 
@@ -292,7 +290,7 @@ namespace PhoneStandIn
         public static void Tap(string nameOrText)
         {
             var bar = Page?.ApplicationBar;
-            var item = bar?.Buttons.Cast<object>().Concat(bar.MenuItems.Cast<object>()).OfType<ApplicationBarMenuItem>().FirstOrDefault(i => i.Text == nameOrText);
+            var item = bar?.MenuItems.OfType<ApplicationBarMenuItem>().FirstOrDefault(i => i.Text == nameOrText);
             if (item != null) { item.PerformClick(); return; }
             var target = Find(nameOrText) ?? throw new InvalidOperationException("nothing on screen is called " + nameOrText);
             var b = Bounds(target);
@@ -303,14 +301,13 @@ namespace PhoneStandIn
 
         static void Press(UIElement target, Point p)
         {
-            pressed = target; pressPoint = lastPoint = p;
+            pressed = target;
             InputState.Position = p;
             TouchPanel.Feed(p, TouchLocationState.Pressed);
             var e = new MouseButtonEventArgs(p) { OriginalSource = target };
             Bubble(target, el => el.RaiseMouse("down", e), () => e.Handled);
-            var m = new ManipulationStartedEventArgs { OriginalSource = target, ManipulationContainer = target, ManipulationOrigin = p };
+            var m = new ManipulationStartedEventArgs { OriginalSource = target };
             Bubble(target, el => el.RaiseManipulation(m), () => m.Handled);
-            if (target is Control c && (c is TextBox)) c.Focus();
         }
 
         static void Release(UIElement target, Point p)
@@ -322,8 +319,7 @@ namespace PhoneStandIn
             Bubble(to, el => el.RaiseMouse("up", e), () => e.Handled);
             if (pressed != null)
             {
-                var total = new ManipulationDelta { Translation = new Point(p.X - pressPoint.X, p.Y - pressPoint.Y) };
-                var m = new ManipulationCompletedEventArgs { OriginalSource = pressed, ManipulationContainer = pressed, ManipulationOrigin = p, TotalManipulation = total };
+                var m = new ManipulationCompletedEventArgs { OriginalSource = pressed };
                 Bubble(pressed, el => el.RaiseManipulation(m), () => m.Handled);
             }
             foreach (var bb in AllElements(App?.RootVisual).OfType<ButtonBase>()) bb.ClearPressed();
@@ -337,7 +333,7 @@ namespace PhoneStandIn
             var hit = HitTest(p);
             switch (kind)
             {
-                case "down": if (hit != null) Press(hit, p); else { pressed = null; TouchPanel.Feed(p, TouchLocationState.Pressed); pressPoint = lastPoint = p; } break;
+                case "down": if (hit != null) Press(hit, p); else { pressed = null; TouchPanel.Feed(p, TouchLocationState.Pressed); } break;
                 case "up": Release(hit, p); break;
                 case "move":
                     InputState.Position = p;
@@ -345,17 +341,6 @@ namespace PhoneStandIn
                     var to = InputState.Captured ?? hit;
                     var e = new MouseEventArgs(p) { OriginalSource = to };
                     Bubble(to, el => el.RaiseMouse("move", e), () => e.Handled);
-                    if (pressed != null)
-                    {
-                        var m = new ManipulationDeltaEventArgs
-                        {
-                            OriginalSource = pressed, ManipulationContainer = pressed, ManipulationOrigin = p,
-                            DeltaManipulation = new ManipulationDelta { Translation = new Point(p.X - lastPoint.X, p.Y - lastPoint.Y) },
-                            CumulativeManipulation = new ManipulationDelta { Translation = new Point(p.X - pressPoint.X, p.Y - pressPoint.Y) },
-                        };
-                        Bubble(pressed, el => el.RaiseManipulation(m), () => m.Handled);
-                    }
-                    lastPoint = p;
                     break;
             }
         }
@@ -363,14 +348,12 @@ namespace PhoneStandIn
         public static void Type(string name, string text)
         {
             var box = Find(name) as TextBox ?? throw new InvalidOperationException("no text box " + name);
-            box.Focus();
             box.Text = text;
         }
 
         public static void KeyPress(string name, Key key)
         {
             var target = Find(name) ?? throw new InvalidOperationException("nothing on screen is called " + name);
-            (target as Control)?.Focus();
             var down = new KeyEventArgs(key) { OriginalSource = target };
             Bubble(target, el => el.RaiseKey(true, down), () => down.Handled);
             var up = new KeyEventArgs(key) { OriginalSource = target };

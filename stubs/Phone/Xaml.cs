@@ -13,7 +13,6 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using System.Windows.Media.Imaging;
 using System.Xml.Linq;
 
 namespace System.Windows.Markup
@@ -23,11 +22,6 @@ namespace System.Windows.Markup
     {
         public string Name { get; }
         public ContentPropertyAttribute(string name) { Name = name; }
-    }
-
-    public static class XamlReader
-    {
-        public static object Load(string xaml) => Xaml.XamlLoader.Create(XElement.Parse(xaml), new Xaml.XamlLoader.Ctx());
     }
 }
 
@@ -166,67 +160,28 @@ namespace System.Windows
 
 namespace System.Windows.Data
 {
-    public enum BindingMode { OneWay, OneTime, TwoWay }
-    public enum RelativeSourceMode { TemplatedParent, Self }
-    public enum UpdateSourceTrigger { Default, Explicit, PropertyChanged }
-
-    public interface IValueConverter
+    /// <summary>{Binding Path}: a path on the element's inherited DataContext.</summary>
+    internal sealed class Binding
     {
-        object Convert(object value, Type targetType, object parameter, CultureInfo culture);
-        object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
+        public PropertyPath Path;
     }
 
-    public class RelativeSource { public RelativeSourceMode Mode { get; set; } public RelativeSource() { } public RelativeSource(RelativeSourceMode m) { Mode = m; } }
-
-    public class Binding
-    {
-        public PropertyPath Path { get; set; }
-        public BindingMode Mode { get; set; }
-        public object Source { get; set; }
-        public string ElementName { get; set; }
-        public RelativeSource RelativeSource { get; set; }
-        public IValueConverter Converter { get; set; }
-        public object ConverterParameter { get; set; }
-        public string StringFormat { get; set; }
-        public object FallbackValue { get; set; }
-        public object TargetNullValue { get; set; }
-        public UpdateSourceTrigger UpdateSourceTrigger { get; set; }
-        public Binding() { }
-        public Binding(string path) { Path = new PropertyPath(path); }
-        internal FrameworkElement templatedParent;
-    }
-
-    public class BindingExpression { public void UpdateSource() { } }
-
-    /// <summary>Evaluates bindings against the data context, element or templated parent.</summary>
+    /// <summary>Evaluates bindings against the data context.</summary>
     internal static class Bind
     {
-        static readonly HashSet<(INotifyPropertyChanged, FrameworkElement)> hooked = new HashSet<(INotifyPropertyChanged, FrameworkElement)>();
-
         internal static void Update(FrameworkElement host, object target, object prop, Binding b)
         {
-            object source = b.Source
-                ?? (b.ElementName != null ? host.FindName(b.ElementName) : null)
-                ?? (b.RelativeSource?.Mode == RelativeSourceMode.Self ? target : null)
-                ?? (b.RelativeSource?.Mode == RelativeSourceMode.TemplatedParent ? b.templatedParent : null)
-                ?? host.DataContext;
-            if (source is INotifyPropertyChanged npc && hooked.Add((npc, host)))
-                npc.PropertyChanged += (s, e) => Refresh(host, false);
-            object value = source;
+            object value = host.DataContext;
+            if (value == null) return;
             var path = b.Path?.Path;
-            if (!string.IsNullOrEmpty(path) && path != ".")
+            if (!string.IsNullOrEmpty(path))
                 foreach (var part in path.Split('.'))
                 {
                     if (value == null) break;
                     var dp = value is DependencyObject ? DependencyProperty.Find(value.GetType(), part) : null;
                     value = dp != null ? ((DependencyObject)value).GetValue(dp) : value.GetType().GetProperty(part)?.GetValue(value);
                 }
-            if (source == null && b.FallbackValue == null) return;
-            if (value == null && b.FallbackValue != null) value = b.FallbackValue;
-            var type = PropertyPath.TypeOf(prop);
-            if (b.Converter != null) value = b.Converter.Convert(value, type, b.ConverterParameter, CultureInfo.CurrentCulture);
-            if (b.StringFormat != null) value = string.Format(b.StringFormat.Contains("{") ? b.StringFormat : "{0:" + b.StringFormat + "}", value);
-            if (type == typeof(string) && value != null && !(value is string)) value = value.ToString();
+            if (PropertyPath.TypeOf(prop) == typeof(string) && value != null && !(value is string)) value = value.ToString();
             PropertyPath.Set(target, prop, value);
         }
 
@@ -248,7 +203,7 @@ namespace System.Windows.Xaml
         static readonly string[] DefaultNamespaces =
         {
             "System.Windows.Controls", "System.Windows.Shapes", "System.Windows", "System.Windows.Media",
-            "System.Windows.Media.Animation", "System.Windows.Media.Imaging", "System.Windows.Controls.Primitives",
+            "System.Windows.Media.Animation", "System.Windows.Controls.Primitives",
             "System.Windows.Documents", "System.Windows.Input",
         };
         static readonly Dictionary<string, Type> cache = new Dictionary<string, Type>();
@@ -505,12 +460,7 @@ namespace System.Windows.Xaml
                 var v = Markup(s, ctx);
                 if (v is Binding b)
                 {
-                    var host = obj as FrameworkElement ?? ctx.Current;
-                    b.templatedParent = ctx.TemplatedParent;
-                    if (b.RelativeSource == null && b.Source == null && b.ElementName == null && ctx.TemplatedParent != null && v is TemplateBindingMarker)
-                        b.Source = ctx.TemplatedParent;
-                    host?.bindings.Add((obj, prop, b));
-                    if (b.Source != null) Bind.Update(host, obj, prop, b);
+                    (obj as FrameworkElement ?? ctx.Current)?.bindings.Add((obj, prop, b));
                     return;
                 }
                 PropertyPath.Set(obj, prop, XamlValues.Convert(v, type));
@@ -534,9 +484,7 @@ namespace System.Windows.Xaml
             PropertyPath.Set(obj, prop, XamlValues.Convert(single, type));
         }
 
-        sealed class TemplateBindingMarker : Binding { public TemplateBindingMarker(string p) : base(p) { } }
-
-        /// <summary>Evaluates {StaticResource}, {Binding}, {TemplateBinding} and {x:Null}; other text stays.</summary>
+        /// <summary>Evaluates {StaticResource}, {Binding Path} and {x:Null}; other text stays.</summary>
         internal static object Markup(string s, Ctx ctx)
         {
             if (!s.StartsWith("{") || s.StartsWith("{}")) return s.StartsWith("{}") ? s.Substring(2) : s;
@@ -548,42 +496,9 @@ namespace System.Windows.Xaml
             {
                 case "x:Null": return null;
                 case "StaticResource": return FindResource(args, ctx);
-                case "TemplateBinding": return new TemplateBindingMarker(args);
-                case "Binding":
-                    var b = new Binding();
-                    foreach (var part in SplitArgs(args))
-                    {
-                        var eq = part.IndexOf('=');
-                        if (eq < 0) { b.Path = new PropertyPath(part); continue; }
-                        var k = part.Substring(0, eq).Trim(); var v = part.Substring(eq + 1).Trim();
-                        switch (k)
-                        {
-                            case "Path": b.Path = new PropertyPath(v); break;
-                            case "Mode": b.Mode = (BindingMode)Enum.Parse(typeof(BindingMode), v); break;
-                            case "ElementName": b.ElementName = v; break;
-                            case "Converter": b.Converter = (IValueConverter)Markup(v, ctx); break;
-                            case "ConverterParameter": b.ConverterParameter = v; break;
-                            case "StringFormat": b.StringFormat = v.Trim('\''); break;
-                            case "FallbackValue": b.FallbackValue = v; break;
-                            case "Source": b.Source = Markup(v, ctx); break;
-                            case "RelativeSource": b.RelativeSource = new RelativeSource(v.Contains("Self") ? RelativeSourceMode.Self : RelativeSourceMode.TemplatedParent); break;
-                        }
-                    }
-                    return b;
+                case "Binding": return new Binding { Path = args == "" ? null : new PropertyPath(args) };
                 default: return s;
             }
-        }
-
-        static IEnumerable<string> SplitArgs(string args)
-        {
-            int depth = 0, start = 0;
-            for (int i = 0; i < args.Length; i++)
-            {
-                if (args[i] == '{') depth++;
-                else if (args[i] == '}') depth--;
-                else if (args[i] == ',' && depth == 0) { yield return args.Substring(start, i - start).Trim(); start = i + 1; }
-            }
-            if (start < args.Length) yield return args.Substring(start).Trim();
         }
 
         internal static object FindResource(string key, Ctx ctx)
@@ -594,16 +509,6 @@ namespace System.Windows.Xaml
             if (Application.Current != null && Application.Current.Resources.TryGet(key, out var av)) return av;
             if (Themes.Phone.TryGet(key, out var pv)) return pv;
             throw new InvalidOperationException("Unknown resource " + key);
-        }
-
-        /// <summary>A delegate of the given type that hands its arguments to the action.</summary>
-        internal static Delegate Adapt(Type delegateType, Action<object[]> action)
-        {
-            var invoke = delegateType.GetMethod("Invoke");
-            var ps = invoke.GetParameters().Select(p => System.Linq.Expressions.Expression.Parameter(p.ParameterType)).ToArray();
-            var arr = System.Linq.Expressions.Expression.NewArrayInit(typeof(object), ps.Select(p => System.Linq.Expressions.Expression.Convert(p, typeof(object))));
-            var call = System.Linq.Expressions.Expression.Invoke(System.Linq.Expressions.Expression.Constant(action), arr);
-            return System.Linq.Expressions.Expression.Lambda(delegateType, call, ps).Compile();
         }
     }
 
@@ -635,7 +540,6 @@ namespace System.Windows.Xaml
             if (type == typeof(bool)) return bool.Parse(s);
             if (typeof(IConvertible).IsAssignableFrom(type)) return System.Convert.ChangeType(s, type, Inv);
             if (type == typeof(Thickness)) { var n = Numbers(s); return n.Length == 1 ? new Thickness(n[0]) : n.Length == 2 ? new Thickness(n[0], n[1], n[0], n[1]) : new Thickness(n[0], n[1], n[2], n[3]); }
-            if (type == typeof(CornerRadius)) return new CornerRadius(Numbers(s)[0]);
             if (type == typeof(Point)) { var n = Numbers(s); return new Point(n[0], n[1]); }
             if (type == typeof(Size)) { var n = Numbers(s); return new Size(n[0], n[1]); }
             if (type == typeof(Rect)) { var n = Numbers(s); return new Rect(n[0], n[1], n[2], n[3]); }
@@ -653,16 +557,10 @@ namespace System.Windows.Xaml
                 return new GridLength(double.Parse(s, Inv));
             }
             if (type == typeof(FontFamily)) return new FontFamily(s);
-            if (type == typeof(FontWeight)) return typeof(FontWeights).GetProperty(s).GetValue(null);
-            if (type == typeof(FontStyle)) return typeof(FontStyles).GetProperty(s).GetValue(null);
-            if (type == typeof(FontStretch)) return new FontStretch();
-            if (typeof(ImageSource).IsAssignableFrom(type)) return new BitmapImage(new Uri(s, UriKind.RelativeOrAbsolute));
             if (type == typeof(PropertyPath)) return new PropertyPath(s);
             if (type == typeof(PointCollection)) { var n = Numbers(s); var pc = new PointCollection(); for (int i = 0; i + 1 < n.Length; i += 2) pc.Add(new Point(n[i], n[i + 1])); return pc; }
-            if (type == typeof(DoubleCollection)) { var dc = new DoubleCollection(); dc.AddRange(Numbers(s)); return dc; }
             if (typeof(Geometry).IsAssignableFrom(type)) return new PathGeometry();
             if (type == typeof(System.Windows.Input.InputScope)) return new System.Windows.Input.InputScope();
-            if (type == typeof(System.Windows.Input.Cursor)) return new System.Windows.Input.Cursor();
             if (type == typeof(Type)) return XamlTypes.FindDefault(s);
             throw new FormatException($"Cannot convert '{s}' to {type.Name}");
         }
