@@ -7,15 +7,6 @@ namespace Games.Tests
 {
     public class AirHockeyTests
     {
-        static Rect At(string name) => PhoneHost.Bounds(PhoneHost.Find(name));
-
-        /// <summary>Runs frames until the condition holds or the seconds are up.</summary>
-        static void Until(Func<bool> done, double seconds)
-        {
-            for (int i = 0; i < seconds * 20 && !done(); i++) Phone.Do("wait 0.05");
-            Assert.True(done());
-        }
-
         static void Play()
         {
             Phone.Start<AirHockey.Phone.App>();
@@ -26,15 +17,15 @@ namespace Games.Tests
         public void A1_the_puck_moves_and_bounces_off_the_wall_and_the_goal_line()
         {
             Play();
-            var start = At("_puck");
+            var start = Phone.At("_puck");
             Phone.Do("wait 0.2");
-            Assert.True(At("_puck").X > start.X && At("_puck").Y < start.Y);
+            Assert.True(Phone.At("_puck").X > start.X && Phone.At("_puck").Y < start.Y);
             // Up and right to the right wall, back from it, up to the top and down again.
             double maxX = 0;
-            Until(() => { maxX = Math.Max(maxX, At("_puck").X); return At("_puck").X < maxX - 20; }, 3);
+            Phone.Until(() => { maxX = Math.Max(maxX, Phone.At("_puck").X); return Phone.At("_puck").X < maxX - 20; }, 3);
             Assert.InRange(maxX, 420, 445);
             double minY = 800;
-            Until(() => { minY = Math.Min(minY, At("_puck").Y); return At("_puck").Y > minY + 20; }, 3);
+            Phone.Until(() => { minY = Math.Min(minY, Phone.At("_puck").Y); return Phone.At("_puck").Y > minY + 20; }, 3);
             Assert.InRange(minY, 26, 50);
             Assert.Equal("3", Phone.Text("_livesText"));
         }
@@ -43,11 +34,11 @@ namespace Games.Tests
         public void A2_the_finger_moves_the_mallet()
         {
             Play();
-            var p = At("_player");
+            var p = Phone.At("_player");
             var y = (int)(p.Y + p.Height / 2);
             Phone.Do($"down {(int)(p.X + p.Width / 2)} {y}", $"move 200 {y}", $"move 150 {y}", $"move 100 {y}", $"up 100 {y}");
             Phone.Do("wait 1.5");
-            var now = At("_player");
+            var now = Phone.At("_player");
             Assert.Equal(100, now.X + now.Width / 2, tolerance: 2);
             Assert.Equal(y, now.Y + now.Height / 2, tolerance: 2);
         }
@@ -56,10 +47,10 @@ namespace Games.Tests
         public void A3_goals_score_or_cost_a_life_and_no_lives_end_on_the_highscore_page()
         {
             Play();
-            Until(() => Phone.Text("_scoresText") == "1", 3);
+            Phone.Until(() => Phone.Text("_scoresText") == "1", 3);
             Assert.Equal("3", Phone.Text("_livesText"));
-            Until(() => Phone.Text("_livesText") == "2", 12);
-            Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 12);
+            Phone.Until(() => Phone.Text("_livesText") == "2", 12);
+            Phone.Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 12);
         }
 
         [Fact]

@@ -7,8 +7,6 @@ namespace Games.Tests
 {
     public class BounceTests
     {
-        static Rect At(string name) => PhoneHost.Bounds(PhoneHost.Find(name));
-
         /// <summary>Starts the app and taps Start in the menu and on the Start overlay.</summary>
         static void Play()
         {
@@ -19,7 +17,7 @@ namespace Games.Tests
         /// <summary>Draws a stroke from the paddle's middle to the left edge.</summary>
         static void DrawPaddleLeft()
         {
-            var p = At("_paddle");
+            var p = Phone.At("_paddle");
             var y = (int)(p.Y + p.Height / 2);
             Phone.Do($"down {(int)(p.X + p.Width / 2)} {y}", $"move 140 {y}", $"move 100 {y}", $"move 60 {y}", $"up 60 {y}");
         }
@@ -27,8 +25,7 @@ namespace Games.Tests
         /// <summary>Runs the game until the ball has reached the bottom (the Continue overlay shows).</summary>
         static void UntilMiss()
         {
-            for (int i = 0; i < 50 && PhoneHost.Find("_continueGameBtn") == null; i++) Phone.Do("wait 0.1");
-            Assert.NotNull(PhoneHost.Find("_continueGameBtn"));
+            Phone.Until(() => PhoneHost.Find("_continueGameBtn") != null, 5);
         }
 
         [Fact]
@@ -37,12 +34,12 @@ namespace Games.Tests
             Phone.Start<Bounce.Phone.App>();
             Phone.Do("tap Start");
             Assert.Contains("#_startGameBtn", Phone.Screen);
-            var start = At("_ball");
+            var start = Phone.At("_ball");
             Phone.Do("wait 0.2");
-            Assert.Equal(start, At("_ball"));
+            Assert.Equal(start, Phone.At("_ball"));
             Phone.Do("tap _startGameBtn", "wait 0.2");
             Assert.DoesNotContain("#_gameReady", Phone.Screen);
-            Assert.True(At("_ball").X > start.X && At("_ball").Y > start.Y);
+            Assert.True(Phone.At("_ball").X > start.X && Phone.At("_ball").Y > start.Y);
         }
 
         [Fact]
@@ -55,8 +52,8 @@ namespace Games.Tests
             for (int i = 0; i < 500 && minY > 110; i++)
             {
                 Phone.Do("wait 0.01");
-                var ball = At("_ball");
-                Assert.Equal(Math.Min(Math.Max(ball.X - 60, 0), 380), At("_enemy").X, 3);
+                var ball = Phone.At("_ball");
+                Assert.Equal(Math.Min(Math.Max(ball.X - 60, 0), 380), Phone.At("_enemy").X, 3);
                 maxX = Math.Max(maxX, ball.X);
                 if (ball.X < maxX - 100) { maxY = Math.Max(maxY, ball.Y); minY = Math.Min(minY, ball.Y); }
             }
@@ -64,7 +61,7 @@ namespace Games.Tests
             Assert.InRange(maxY, 700, 750);
             Assert.InRange(minY, 95, 110);
             Phone.Do("wait 0.3");
-            Assert.True(At("_ball").Y > minY);
+            Assert.True(Phone.At("_ball").Y > minY);
             Assert.Equal("3", Phone.Text("_livesText"));
         }
 
@@ -72,10 +69,10 @@ namespace Games.Tests
         public void Bo3_paddle_moves_by_finger()
         {
             Play();
-            Assert.Equal(190, At("_paddle").X);
+            Assert.Equal(190, Phone.At("_paddle").X);
             DrawPaddleLeft();
             Phone.Do("wait 1");
-            Assert.True(At("_paddle").X < 150);
+            Assert.True(Phone.At("_paddle").X < 150);
         }
 
         [Fact]

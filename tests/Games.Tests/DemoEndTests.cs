@@ -11,16 +11,7 @@ namespace Games.Tests
 {
     public class DemoEndTests
     {
-        static Rect At(string name) => PhoneHost.Bounds(PhoneHost.Find(name));
-
         static double Speed => Interaction.GetBehaviors(PhoneHost.Find("_ball")).OfType<MovingCollidableBehavior>().Single().Velocity.Length;
-
-        /// <summary>Runs frames until the condition holds or the seconds are up.</summary>
-        static void Until(Func<bool> done, double seconds)
-        {
-            for (int i = 0; i < seconds * 20 && !done(); i++) Phone.Do("wait 0.05");
-            Assert.True(done());
-        }
 
         static void Play()
         {
@@ -32,12 +23,12 @@ namespace Games.Tests
         public void E1_game_start_sets_the_ball_moving_and_it_bounces_off_the_walls()
         {
             Play();
-            var start = At("_ball");
+            var start = Phone.At("_ball");
             Phone.Do("wait 0.2");
-            Assert.True(At("_ball").X > start.X && At("_ball").Y > start.Y);
+            Assert.True(Phone.At("_ball").X > start.X && Phone.At("_ball").Y > start.Y);
             // Down and right onto the paddle, then up to the right wall and back from it.
             double maxX = 0;
-            Until(() => { maxX = Math.Max(maxX, At("_ball").X); return At("_ball").X < maxX - 20; }, 5);
+            Phone.Until(() => { maxX = Math.Max(maxX, Phone.At("_ball").X); return Phone.At("_ball").X < maxX - 20; }, 5);
             Assert.InRange(maxX, 430, 465);
             Assert.Equal("3", Phone.Text("_livesText"));
         }
@@ -46,11 +37,11 @@ namespace Games.Tests
         public void E2_the_finger_moves_the_paddle()
         {
             Play();
-            var p = At("_player");
+            var p = Phone.At("_player");
             var y = (int)(p.Y + p.Height / 2);
             Phone.Do($"down {(int)(p.X + p.Width / 2)} {y}", $"move 200 {y}", $"move 150 {y}", $"move 100 {y}", $"up 100 {y}");
             Phone.Do("wait 1");
-            var now = At("_player");
+            var now = Phone.At("_player");
             Assert.Equal(100, now.X + now.Width / 2, tolerance: 2);
             Assert.Equal(y, now.Y + now.Height / 2, tolerance: 2);
         }
@@ -60,9 +51,9 @@ namespace Games.Tests
         {
             Play();
             Assert.Equal(5, Speed, 6);
-            Until(() => Phone.Text("_scoresText") == "1", 3);
+            Phone.Until(() => Phone.Text("_scoresText") == "1", 3);
             Assert.Equal(5.5, Speed, 6);
-            Assert.True(At("_ball").Y < At("_player").Y);
+            Assert.True(Phone.At("_ball").Y < Phone.At("_player").Y);
         }
 
         [Fact]
@@ -86,10 +77,10 @@ namespace Games.Tests
             Play();
             // Out of the ball's way: every fall is a miss.
             Phone.Do("down 240 656", "move 400 656", "up 400 656", "wait 1");
-            Until(() => Phone.Text("_livesText") == "2", 6);
+            Phone.Until(() => Phone.Text("_livesText") == "2", 6);
             Phone.Do("wait 0.3");
             Assert.Equal("2", Phone.Text("_livesText"));
-            Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 20);
+            Phone.Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 20);
         }
 
         [Fact]

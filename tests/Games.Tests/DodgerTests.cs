@@ -7,8 +7,6 @@ namespace Games.Tests
 {
     public class DodgerTests
     {
-        static Rect At(string name) => PhoneHost.Bounds(PhoneHost.Find(name));
-
         /// <summary>Starts the app and taps Start in the menu and on the Start overlay.</summary>
         static void Play()
         {
@@ -19,8 +17,7 @@ namespace Games.Tests
         /// <summary>Runs the game until a box has taken a life (the Continue overlay shows).</summary>
         static void UntilHit()
         {
-            for (int i = 0; i < 100 && PhoneHost.Find("_continue") == null; i++) Phone.Do("wait 0.2");
-            Assert.NotNull(PhoneHost.Find("_continue"));
+            Phone.Until(() => PhoneHost.Find("_continue") != null, 20);
         }
 
         [Fact]
@@ -38,16 +35,16 @@ namespace Games.Tests
         {
             Play();
             // _enemy4 heads down and right, 40 pixels from the right wall.
-            double maxX = At("_enemy4").X;
-            for (int i = 0; i < 50 && At("_enemy4").X >= maxX - 10; i++)
+            double maxX = Phone.At("_enemy4").X;
+            for (int i = 0; i < 50 && Phone.At("_enemy4").X >= maxX - 10; i++)
             {
                 Phone.Do("wait 0.1");
-                maxX = Math.Max(maxX, At("_enemy4").X);
+                maxX = Math.Max(maxX, Phone.At("_enemy4").X);
             }
             Assert.Equal("3", Phone.Text("_livesText"));
             Assert.True(maxX > 330 + 20);
-            Assert.True(At("_enemy4").X < maxX - 10);
-            Assert.True(At("_enemy4").Y > 626);
+            Assert.True(Phone.At("_enemy4").X < maxX - 10);
+            Assert.True(Phone.At("_enemy4").Y > 626);
         }
 
         [Fact]
@@ -55,7 +52,7 @@ namespace Games.Tests
         {
             Play();
             Phone.Do("down 240 426", "move 240 480", "move 240 540", "up 240 540", "wait 0.5");
-            Assert.True(At("_player").Y > 430);
+            Assert.True(Phone.At("_player").Y > 430);
         }
 
         [Fact]
@@ -66,9 +63,9 @@ namespace Games.Tests
             Assert.Equal("2", Phone.Text("_livesText"));
             Phone.Do("tap Continue");
             Assert.Null(PhoneHost.Find("_continue"));
-            Assert.Equal(new Rect(60, 106, 60, 60), At("_enemy1"));
+            Assert.Equal(new Rect(60, 106, 60, 60), Phone.At("_enemy1"));
             Phone.Do("wait 0.3");
-            Assert.NotEqual(new Rect(60, 106, 60, 60), At("_enemy1"));
+            Assert.NotEqual(new Rect(60, 106, 60, 60), Phone.At("_enemy1"));
         }
 
         [Fact]

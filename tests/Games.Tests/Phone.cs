@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using PhoneStandIn;
+using Xunit;
 
 namespace Games.Tests
 {
@@ -18,6 +20,16 @@ namespace Games.Tests
         public static string Do(params string[] lines) => string.Join("\n", lines.SelectMany(PhoneHost.Do));
         public static string Screen => PhoneHost.Screen();
         public static string Page => PhoneHost.Frame.CurrentSource.OriginalString;
+        /// <summary>Where the named element is on the screen.</summary>
+        public static Rect At(string name) => PhoneHost.Bounds(PhoneHost.Find(name));
+
+        /// <summary>Runs frames until the condition holds or the seconds are up.</summary>
+        public static void Until(Func<bool> done, double seconds)
+        {
+            for (int i = 0; i < seconds * 20 && !done(); i++) Do("wait 0.05");
+            Assert.True(done());
+        }
+
         public static string Text(string name) => PhoneHost.Find(name)?.GetType().GetProperty("Text")?.GetValue(PhoneHost.Find(name)) as string;
     }
 }

@@ -7,8 +7,6 @@ namespace Games.Tests
 {
     public class TestUiTests
     {
-        static Rect At(string name) => PhoneHost.Bounds(PhoneHost.Find(name));
-
         /// <summary>Runs frames one after another, so the game loop's steps do not hang on real time.</summary>
         internal static void Frames(int n) { for (int i = 0; i < n; i++) PhoneHost.RunFrame(); }
 
@@ -105,9 +103,9 @@ namespace Games.Tests
         {
             Phone.Start<TestUi.App>();
             Phone.Do("tap MoveObjectOnPathTest", "down 100 300", "move 150 300", "move 200 300", "up 200 300");
-            Assert.Equal(150, At("_ellipse").X + At("_ellipse").Width / 2, 0);
+            Assert.Equal(150, Phone.At("_ellipse").X + Phone.At("_ellipse").Width / 2, 0);
             Phone.Do("wait 0.8");
-            Assert.Equal(new Point(200, 300), new Point(At("_ellipse").X + At("_ellipse").Width / 2, At("_ellipse").Y + At("_ellipse").Height / 2));
+            Assert.Equal(new Point(200, 300), new Point(Phone.At("_ellipse").X + Phone.At("_ellipse").Width / 2, Phone.At("_ellipse").Y + Phone.At("_ellipse").Height / 2));
         }
 
         [Fact]
@@ -115,11 +113,11 @@ namespace Games.Tests
         {
             Phone.Start<TestUi.App>();
             Phone.Do("tap MoveOnPathBehaviorTest");
-            var start = At("_rect1");
+            var start = Phone.At("_rect1");
             Assert.Equal(new Rect(40, 250, 50, 50), start);
             Phone.Do("down 65 275", "move 100 300", "move 150 300", "up 150 300", "wait 0.8");
-            Assert.Equal(new Rect(125, 275, 50, 50), At("_rect1"));
-            Assert.Equal(new Rect(40, 100, 50, 50), At("_rect"));
+            Assert.Equal(new Rect(125, 275, 50, 50), Phone.At("_rect1"));
+            Assert.Equal(new Rect(40, 100, 50, 50), Phone.At("_rect"));
         }
 
         [Fact]
@@ -128,13 +126,13 @@ namespace Games.Tests
             Phone.Start<TestUi.App>();
             Phone.Do("tap Logic", "tap CollisionTypeTest", "tap Start");
             Frames(8);
-            var wall = At("_top");
-            double clamp = At("_clamp").Y, bounce = At("_bounce").Y, none = At("_none").Y;
+            var wall = Phone.At("_top");
+            double clamp = Phone.At("_clamp").Y, bounce = Phone.At("_bounce").Y, none = Phone.At("_none").Y;
             Frames(4);
-            Assert.Equal(clamp, At("_clamp").Y);
+            Assert.Equal(clamp, Phone.At("_clamp").Y);
             Assert.True(clamp >= wall.Bottom && clamp < wall.Y + 60, "clamp at " + clamp);
-            Assert.True(At("_bounce").Y > bounce, "bounce still going up");
-            Assert.True(At("_none").Y < none && At("_none").Y < wall.Y, "none at " + At("_none").Y);
+            Assert.True(Phone.At("_bounce").Y > bounce, "bounce still going up");
+            Assert.True(Phone.At("_none").Y < none && Phone.At("_none").Y < wall.Y, "none at " + Phone.At("_none").Y);
         }
 
         [Fact]
