@@ -22,7 +22,7 @@ namespace XamlBuild
         static readonly string[] DefaultNamespaces =
         {
             "System.Windows.Controls", "System.Windows.Shapes", "System.Windows",
-            "System.Windows.Media", "System.Windows.Media.Animation", "System.Windows.Media.Imaging",
+            "System.Windows.Media", "System.Windows.Media.Animation",
             "System.Windows.Controls.Primitives", "System.Windows.Documents",
         };
 
