@@ -20,6 +20,7 @@ namespace Basketball
         ucTutorial tutorial;
         DispatcherTimer roundTimer;
         int secondsLeft;
+        int finalScore;
 
         public GamePage()
         {
@@ -60,7 +61,8 @@ namespace Basketball
                 return;
             roundTimer.Stop();
             practice.pause = true;
-            lblFinalScore.Text = "Score: " + practice.score;
+            finalScore = practice.score;
+            lblFinalScore.Text = "Score: " + finalScore;
             gridSave.Visibility = Visibility.Visible;
         }
 
@@ -72,7 +74,7 @@ namespace Basketball
 
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
-            ReadWrite.SaveLocalScore(txtName.Text, practice.score);
+            ReadWrite.SaveLocalScore(txtName.Text, finalScore);
             NavigationService.GoBack();
         }
 

@@ -17,7 +17,7 @@ using Microsoft.Xna.Framework.Audio;
 
 namespace Basketball
 {
-    public partial class ucTutorial : UserControl
+    public partial class ucTutorial
     {
         public DispatcherTimer timer = null;
         public DispatcherTimer bounceTimer = null;

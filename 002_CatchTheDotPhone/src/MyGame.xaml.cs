@@ -95,7 +95,7 @@ namespace CatchTheDot.Phone {
             _infoText.Text = "Super, nächstes Level";
 
             _level++;
-            _currentLevel = _levels[Math.Min(_level, _levels.Length) - 1];
+            _currentLevel = _levels[_level - 1];
             _currentDotCount = 0;
         }
 

@@ -1,3 +1,4 @@
+// Start of the LanveFen leaderboard server stand-in (LeaderboardServer.cs) for 001_Basketball.
 using System;
 using System.Threading;
 

@@ -1,5 +1,5 @@
 // Stand-in for Silverlight's System.Windows.Controls: panels, text, templated controls, buttons,
-// lists. Layout follows the plain rules of DESIGN.md; nothing is drawn.
+// lists. Layout is plain (README.md); nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;

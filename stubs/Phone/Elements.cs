@@ -1,5 +1,5 @@
 // Stand-in for Silverlight's element tree: UIElement, FrameworkElement, the tree walk that applies
-// templates and raises Loaded/Unloaded, and the plain layout rules of DESIGN.md (no drawing).
+// templates and raises Loaded/Unloaded, and plain layout on a 480x800 screen (README.md); no drawing.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -90,12 +90,6 @@ namespace System.IO.IsolatedStorage
             return s;
         }
 
-        public bool TryGetValue<T>(string key, out T value)
-        {
-            if (base.TryGetValue(key, out var o) && o is T t) { value = t; return true; }
-            value = default; return false;
-        }
-
         public void Save()
         {
             using var store = IsolatedStorageFile.GetUserStoreForApplication();
@@ -110,7 +104,6 @@ namespace System.IO.IsolatedStorage
 namespace Microsoft.Phone.Tasks
 {
     public enum MarketplaceContentType { Applications = 1, Music = 2 }
-    public abstract class ChooserOrLauncher { }
 
     public class MarketplaceReviewTask { public void Show() => PhoneStandIn.PhoneHost.Print("task: marketplace review"); }
     public class MarketplaceSearchTask
@@ -174,9 +167,6 @@ namespace Microsoft.Xna.Framework
         public static Vector2 Zero => new Vector2(0, 0);
         public static Vector2 UnitY => new Vector2(0, 1);
         public float Length() => (float)Math.Sqrt(X * X + Y * Y);
-        public float LengthSquared() => X * X + Y * Y;
-        public void Normalize() { var l = Length(); if (l > 0) { X /= l; Y /= l; } }
-        public static Vector2 Normalize(Vector2 v) { v.Normalize(); return v; }
         public static float Dot(Vector2 a, Vector2 b) => a.X * b.X + a.Y * b.Y;
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.X + b.X, a.Y + b.Y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.X - b.X, a.Y - b.Y);
@@ -221,7 +211,7 @@ namespace Microsoft.Xna.Framework.Input.Touch
         public TouchLocationState State { get; internal set; }
     }
 
-    public class TouchCollection : List<TouchLocation> { public bool IsConnected => true; }
+    public class TouchCollection : List<TouchLocation> { }
 
     /// <summary>Sees the same finger as the mouse events: the host's down/move/up lines.</summary>
     public static class TouchPanel

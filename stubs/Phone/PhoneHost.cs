@@ -1,5 +1,5 @@
 // The phone itself, headless: starts an app as the phone would, runs frames (about 60 a second of
-// real time), and takes the input lines of DESIGN.md from standard input or from a test.
+// real time), and takes the input lines that README.md lists, from standard input or from a test.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -33,7 +33,7 @@ namespace GameLogic.Pages
 
                 _game.GameOver += (s1, e1) =>
                 {
-                    // Set only when the game ends; restarting on load resets it below.
+                    // Set only when the game ends.
                     _gameFinished = true;
 
                 };
