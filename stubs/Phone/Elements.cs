@@ -190,7 +190,7 @@ namespace System.Windows
                 if (HorizontalAlignment != HorizontalAlignment.Stretch) return NaturalSize().Width;
                 var p = parent as FrameworkElement;
                 var m = Margin;
-                var slot = p is Grid g ? g.CellWidth(this) : p is StackPanel sp && sp.Orientation == Orientation.Horizontal ? NaturalSize().Width : p.ActualWidth;
+                var slot = p is Grid g ? g.CellWidth(this) : p is StackPanel sp && sp.Orientation == Orientation.Horizontal ? NaturalSize().Width + m.Left + m.Right : p.ActualWidth;
                 return Math.Max(0, slot - m.Left - m.Right);
             }
         }
@@ -204,7 +204,7 @@ namespace System.Windows
                 if (VerticalAlignment != VerticalAlignment.Stretch) return NaturalSize().Height;
                 var p = parent as FrameworkElement;
                 var m = Margin;
-                var slot = p is Grid g ? g.CellHeight(this) : p is StackPanel sp && sp.Orientation == Orientation.Vertical ? NaturalSize().Height : p.ActualHeight;
+                var slot = p is Grid g ? g.CellHeight(this) : p is StackPanel sp && sp.Orientation == Orientation.Vertical ? NaturalSize().Height + m.Top + m.Bottom : p.ActualHeight;
                 return Math.Max(0, slot - m.Top - m.Bottom);
             }
         }
@@ -232,10 +232,13 @@ namespace System.Windows
             var slot = p.SlotOf(this);
             var m = Margin;
             double x = slot.X + m.Left, y = slot.Y + m.Top;
+            // A stretched element of a set size is centred in its slot where it fits, as Silverlight does.
             if (HorizontalAlignment == HorizontalAlignment.Center) x = slot.X + (slot.Width - ActualWidth) / 2;
             else if (HorizontalAlignment == HorizontalAlignment.Right) x = slot.X + slot.Width - ActualWidth - m.Right;
+            else if (HorizontalAlignment == HorizontalAlignment.Stretch && !double.IsNaN(Width)) x += Math.Max(0, (slot.Width - m.Left - m.Right - Width) / 2);
             if (VerticalAlignment == VerticalAlignment.Center) y = slot.Y + (slot.Height - ActualHeight) / 2;
             else if (VerticalAlignment == VerticalAlignment.Bottom) y = slot.Y + slot.Height - ActualHeight - m.Bottom;
+            else if (VerticalAlignment == VerticalAlignment.Stretch && !double.IsNaN(Height)) y += Math.Max(0, (slot.Height - m.Top - m.Bottom - Height) / 2);
             return new Point(x, y);
         }
 
@@ -277,6 +280,14 @@ namespace System.Windows
         internal void RaiseUnloaded() => Unloaded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
 
         protected virtual Size ArrangeOverride(Size finalSize) => finalSize;
+
+        /// <summary>The arrange pass: each visible element's ArrangeOverride gets its final size, parents first.</summary>
+        internal void ArrangePass()
+        {
+            if (Visibility != Visibility.Visible) return;
+            ArrangeOverride(new Size(ActualWidth, ActualHeight));
+            foreach (var c in VisualChildren.OfType<FrameworkElement>().ToList()) c.ArrangePass();
+        }
 
         /// <summary>Text shown for this element by the `screen` verb.</summary>
         internal virtual string ScreenText => null;

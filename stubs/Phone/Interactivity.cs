@@ -98,3 +98,67 @@ namespace System.Windows.Interactivity
         }
     }
 }
+
+namespace Microsoft.Expression.Interactivity.Layout
+{
+    using System.Windows;
+    using System.Windows.Input;
+    using System.Windows.Interactivity;
+    using System.Windows.Media;
+
+    /// <summary>
+    /// Stand-in for Blend's drag behavior (Microsoft.Expression.Interactions): while the finger is
+    /// down on the element, the element follows it by a translation composed onto its RenderTransform;
+    /// with ConstrainToParentBounds it stays inside its parent.
+    /// </summary>
+    public class MouseDragElementBehavior : Behavior<FrameworkElement>
+    {
+        Point grab;
+        bool dragging;
+
+        public bool ConstrainToParentBounds { get; set; }
+
+        protected override void OnAttached()
+        {
+            AssociatedObject.MouseLeftButtonDown += OnDown;
+            AssociatedObject.MouseMove += OnMove;
+            AssociatedObject.MouseLeftButtonUp += OnUp;
+        }
+
+        protected override void OnDetaching()
+        {
+            AssociatedObject.MouseLeftButtonDown -= OnDown;
+            AssociatedObject.MouseMove -= OnMove;
+            AssociatedObject.MouseLeftButtonUp -= OnUp;
+        }
+
+        void OnDown(object sender, MouseButtonEventArgs e)
+        {
+            dragging = true;
+            grab = e.GetPosition(AssociatedObject);
+            AssociatedObject.CaptureMouse();
+        }
+
+        void OnMove(object sender, MouseEventArgs e)
+        {
+            if (!dragging) return;
+            var parent = AssociatedObject.Parent as FrameworkElement;
+            var finger = e.GetPosition(parent);
+            var at = AssociatedObject.TransformToVisual(parent).Transform(new Point(0, 0));
+            double x = finger.X - grab.X, y = finger.Y - grab.Y;
+            if (ConstrainToParentBounds && parent != null)
+            {
+                x = Math.Max(0, Math.Min(x, parent.ActualWidth - AssociatedObject.ActualWidth));
+                y = Math.Max(0, Math.Min(y, parent.ActualHeight - AssociatedObject.ActualHeight));
+            }
+            var m = AssociatedObject.RenderTransform?.Value ?? Matrix.Identity;
+            AssociatedObject.RenderTransform = new MatrixTransform { Matrix = Matrix.Multiply(m, new Matrix(1, 0, 0, 1, x - at.X, y - at.Y)) };
+        }
+
+        void OnUp(object sender, MouseButtonEventArgs e)
+        {
+            dragging = false;
+            AssociatedObject.ReleaseMouseCapture();
+        }
+    }
+}

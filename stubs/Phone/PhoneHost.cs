@@ -1,4 +1,4 @@
-// The phone itself, headless: starts an app as the phone would, runs frames (about 60 a second of
+// The phone itself, headless: starts an app as the phone would, runs frames (60 a second, at least
 // real time), and takes the input lines that README.md lists, from standard input or from a test.
 using System;
 using System.Collections.Generic;
@@ -121,7 +121,7 @@ namespace PhoneStandIn
             }
         }
 
-        /// <summary>One frame: queued work, due timers, storyboards, then CompositionTarget.Rendering.</summary>
+        /// <summary>One frame: queued work, due timers, storyboards, CompositionTarget.Rendering, then layout.</summary>
         public static void RunFrame()
         {
             Dispatcher.Current.RunQueued();
@@ -129,7 +129,10 @@ namespace PhoneStandIn
             Storyboard.Tick();
             Guard(CompositionTarget.Raise);
             Dispatcher.Current.RunQueued();
+            Layout();
         }
+
+        static void Layout() => Guard(() => (App?.RootVisual as FrameworkElement)?.ArrangePass());
 
         /// <summary>Runs queued work (navigation, BeginInvoke) without letting time pass.</summary>
         public static void Settle()
@@ -138,20 +141,22 @@ namespace PhoneStandIn
             {
                 bool empty;
                 lock (Dispatcher.Current.queue) empty = Dispatcher.Current.queue.Count == 0;
-                if (empty) return;
+                if (empty) break;
                 Dispatcher.Current.RunQueued();
             }
+            Layout();
         }
 
+        /// <summary>Runs max(1, seconds x 60) frames, no faster than 60 a second of real time.</summary>
         public static void Wait(double seconds)
         {
-            var end = DateTime.Now + TimeSpan.FromSeconds(seconds);
-            while (DateTime.Now < end && !closed)
+            var start = DateTime.Now;
+            int frames = Math.Max(1, (int)Math.Round(seconds * 60));
+            for (int i = 1; i <= frames && !closed; i++)
             {
-                var next = DateTime.Now + FrameTime;
                 RunFrame();
-                var left = next - DateTime.Now;
-                if (left > TimeSpan.Zero) Thread.Sleep(left);
+                var left = start + i * FrameTime - DateTime.Now;
+                if (left > TimeSpan.Zero) Thread.Sleep((int)Math.Ceiling(left.TotalMilliseconds));
             }
         }
 
