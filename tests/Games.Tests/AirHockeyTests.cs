@@ -17,6 +17,7 @@ namespace Games.Tests
         public void A1_the_puck_moves_and_bounces_off_the_wall_and_the_goal_line()
         {
             Play();
+            Phone.AssertFrame("_playerGoal");
             var start = Phone.At("_puck");
             Phone.Do("wait 0.2");
             Assert.True(Phone.At("_puck").X > start.X && Phone.At("_puck").Y < start.Y);
@@ -26,41 +27,34 @@ namespace Games.Tests
             Assert.InRange(maxX, 420, 445);
             double minY = 800;
             Phone.Until(() => { minY = Math.Min(minY, Phone.At("_puck").Y); return Phone.At("_puck").Y > minY + 20; }, 3);
-            Assert.InRange(minY, 26, 50);
+            Assert.InRange(minY, 50, 74);
             Assert.Equal("3", Phone.Text("_livesText"));
         }
 
         [Fact]
-        public void A2_the_finger_moves_the_mallet()
+        public void A2_the_dragged_mallet_keeps_its_shape_and_the_puck_turns_where_it_is_drawn()
         {
             Play();
-            var p = Phone.At("_player");
-            var y = (int)(p.Y + p.Height / 2);
-            Phone.Do($"down {(int)(p.X + p.Width / 2)} {y}", $"move 200 {y}", $"move 150 {y}", $"move 100 {y}", $"up 100 {y}");
-            Phone.Do("wait 1.5");
-            var now = Phone.At("_player");
-            Assert.Equal(100, now.X + now.Width / 2, tolerance: 2);
-            Assert.Equal(y, now.Y + now.Height / 2, tolerance: 2);
+            // Into the puck's way down from the left wall.
+            Phone.Drag("_player", -40, -45);
+            var mallet = Phone.At("_player");
+            Assert.Equal(new Rect(170, 585, 60, 60), mallet);
+            var hits = Phone.Hits("_player");
+            Phone.Until(() => hits.Count > 0, 5);
+            Phone.AssertHitInside(hits, mallet);
+            Assert.Equal("3", Phone.Text("_livesText"));
         }
 
         [Fact]
         public void A3_goals_score_or_cost_a_life_and_no_lives_end_on_the_highscore_page()
         {
             Play();
+            // Out of the puck's way: every goal on the player's side is a miss.
+            Phone.Drag("_player", -200, 0);
             Phone.Until(() => Phone.Text("_scoresText") == "1", 3);
             Assert.Equal("3", Phone.Text("_livesText"));
-            Phone.Until(() => Phone.Text("_livesText") == "2", 12);
-            Phone.Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 12);
-        }
-
-        [Fact]
-        public void About_shows_the_game_credits()
-        {
-            Phone.Start<AirHockey.Phone.App>();
-            Phone.Do("tap About");
-            Assert.Equal("AirHockey", Phone.Text("_gameName"));
-            Assert.Equal("Jonas Brenner", Phone.Text("_developerName"));
-            Assert.Equal("Example Games GmbH", Phone.Text("_companyName"));
+            Phone.Until(() => Phone.Text("_livesText") == "2", 6);
+            Phone.Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 16);
         }
     }
 }

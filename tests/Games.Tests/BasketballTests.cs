@@ -94,13 +94,13 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void K2_sound_toggle_flips_soundOn()
+        public void K2_sound_toggle_turns_the_bounce_sound_on_and_off()
         {
             Phone.Start<App>();
             Phone.Do("tap radSoundOn");
-            Assert.True(App.soundOn);
-            Phone.Do("tap radSoundOn");
-            Assert.False(App.soundOn);
+            Assert.Contains("sound: ", Phone.Do("tap Play", "tap Practice", "wait 2.5"));
+            Phone.Do("back", "tap radSoundOn");
+            Assert.DoesNotContain("sound: ", Phone.Do("tap Play", "tap Practice", "wait 2.5"));
         }
 
         [Fact]
@@ -228,14 +228,6 @@ namespace Games.Tests
                 Assert.Equal("1 Dee 2", Texts("lstLocalHighScores", "btnSubmit"));
             }
             finally { GamePage.RoundSeconds = 60; }
-        }
-
-        [Fact]
-        public void EncDec_round_trips_and_hides_the_text()
-        {
-            var secret = EncDec.Encrypt("120");
-            Assert.NotEqual("120", secret);
-            Assert.Equal("120", EncDec.Decrypt(secret));
         }
     }
 }

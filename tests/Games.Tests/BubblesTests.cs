@@ -48,6 +48,9 @@ namespace Games.Tests
                 Assert.Equal("/GameLogic;component/Pages/MenuPage.xaml", Phone.Page);
                 Phone.Do("tap Start");
                 Assert.Equal(size * size, Bubbles.Count);
+                var board = PhoneHost.Bounds((Grid)((PlayGround)PhoneHost.Find("_playground")).Content);
+                Assert.Equal((480d, 480d), (board.Width, board.Height));
+                Assert.All(Bubbles, b => Assert.Equal(PhoneHost.Bounds(b).Width, PhoneHost.Bounds(b).Height, 6));
                 Assert.Equal(size - 1, Bubbles.Max(Grid.GetColumn));
                 Assert.Equal(size - 1, Bubbles.Max(Grid.GetRow));
             }

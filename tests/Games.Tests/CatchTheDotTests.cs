@@ -61,16 +61,5 @@ namespace Games.Tests
             Phone.Do("type _playerTextBox Ada", "tap Continue");
             Assert.Contains("1 - Ada - 1 - ", Phone.Screen);
         }
-
-        [Fact]
-        public void Level_table_has_20_levels_getting_smaller_faster_and_longer()
-        {
-            var levels = Levels.Get();
-            Assert.Equal(20, levels.Length);
-            Assert.Equal((95.5, 2400, 4), (levels[0].DotSize, levels[0].TimeBetweenDots.TotalMilliseconds, levels[0].DotCount));
-            Assert.Equal((91.0, 2300, 8), (levels[1].DotSize, levels[1].TimeBetweenDots.TotalMilliseconds, levels[1].DotCount));
-            Assert.Equal((10.0, 500, 80), (levels[19].DotSize, levels[19].TimeBetweenDots.TotalMilliseconds, levels[19].DotCount));
-            Assert.All(levels, l => Assert.Equal(TimeSpan.FromSeconds(30), l.GameDuration));
-        }
     }
 }

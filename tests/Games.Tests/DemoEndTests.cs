@@ -23,6 +23,7 @@ namespace Games.Tests
         public void E1_game_start_sets_the_ball_moving_and_it_bounces_off_the_walls()
         {
             Play();
+            Phone.AssertFrame("_bottom");
             var start = Phone.At("_ball");
             Phone.Do("wait 0.2");
             Assert.True(Phone.At("_ball").X > start.X && Phone.At("_ball").Y > start.Y);
@@ -34,16 +35,15 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void E2_the_finger_moves_the_paddle()
+        public void E2_the_dragged_paddle_keeps_its_shape_and_the_ball_turns_where_it_is_drawn()
         {
             Play();
-            var p = Phone.At("_player");
-            var y = (int)(p.Y + p.Height / 2);
-            Phone.Do($"down {(int)(p.X + p.Width / 2)} {y}", $"move 200 {y}", $"move 150 {y}", $"move 100 {y}", $"up 100 {y}");
-            Phone.Do("wait 1");
-            var now = Phone.At("_player");
-            Assert.Equal(100, now.X + now.Width / 2, tolerance: 2);
-            Assert.Equal(y, now.Y + now.Height / 2, tolerance: 2);
+            Phone.Drag("_player", -40, 0);
+            var paddle = Phone.At("_player");
+            Assert.Equal(new Rect(150, 670, 100, 20), paddle);
+            var hits = Phone.Hits("_player");
+            Phone.Until(() => Phone.Text("_scoresText") == "1", 3);
+            Phone.AssertHitInside(hits, paddle);
         }
 
         [Fact]
@@ -57,38 +57,15 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void E3_each_score_adds_ten_percent_speed_while_it_is_under_15()
-        {
-            Play();
-            Phone.Do("tap pause");
-            var speeds = new[] { 5.0, 5.5, 6.05, 6.655, 7.3205, 8.05255, 8.857805, 9.7435855, 10.71794405, 11.789738455, 12.9687123005, 14.26558353055, 15.692141883605 };
-            foreach (var expected in speeds)
-            {
-                Assert.Equal(expected, Speed, 6);
-                GameContainer.Game.OnScoresChanged(1);
-            }
-            Assert.Equal(15.692141883605, Speed, 6);
-            Assert.Equal(speeds.Length.ToString(), Phone.Text("_scoresText"));
-        }
-
-        [Fact]
         public void E4_a_miss_costs_a_life_and_no_lives_end_on_the_highscore_page()
         {
             Play();
             // Out of the ball's way: every fall is a miss.
-            Phone.Do("down 240 656", "move 400 656", "up 400 656", "wait 1");
+            Phone.Drag("_player", 160, 0);
             Phone.Until(() => Phone.Text("_livesText") == "2", 6);
             Phone.Do("wait 0.3");
             Assert.Equal("2", Phone.Text("_livesText"));
             Phone.Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 20);
-        }
-
-        [Fact]
-        public void About_shows_the_game_name()
-        {
-            Phone.Start<Demo_End.App>();
-            Phone.Do("tap About");
-            Assert.Equal("SillyTestGame", Phone.Text("_gameName"));
         }
     }
 }

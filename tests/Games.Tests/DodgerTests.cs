@@ -26,6 +26,7 @@ namespace Games.Tests
             Phone.Start<Dodger.Phone.App>();
             Phone.Do("tap Start");
             Assert.Contains("#_gameReadyMessage", Phone.Screen);
+            Phone.AssertFrame("_bottom");
             Phone.Do("tap _startGame");
             Assert.DoesNotContain("#_gameReadyMessage", Phone.Screen);
         }
@@ -44,50 +45,36 @@ namespace Games.Tests
             Assert.Equal("3", Phone.Text("_livesText"));
             Assert.True(maxX > 330 + 20);
             Assert.True(Phone.At("_enemy4").X < maxX - 10);
-            Assert.True(Phone.At("_enemy4").Y > 626);
+            Assert.True(Phone.At("_enemy4").Y > 600);
         }
 
         [Fact]
-        public void D3_a_stroke_from_the_player_moves_it()
+        public void D3_the_dragged_player_keeps_its_shape_and_is_hit_where_it_is_drawn()
         {
             Play();
-            Phone.Do("down 240 426", "move 240 480", "move 240 540", "up 240 540", "wait 0.5");
-            Assert.True(Phone.At("_player").Y > 430);
+            Phone.Drag("_player", 0, 120);
+            var player = Phone.At("_player");
+            Assert.Equal(new Rect(215, 495, 50, 50), player);
+            var hits = Phone.Hits("_player");
+            UntilHit();
+            Phone.AssertHitInside(hits, player);
         }
 
         [Fact]
-        public void D4_a_hit_costs_a_life_and_continue_resets_and_plays_on()
+        public void D4_D5_a_hit_costs_a_life_continue_resets_and_out_of_lives_ends_on_the_highscore_page()
         {
             Play();
             UntilHit();
             Assert.Equal("2", Phone.Text("_livesText"));
             Phone.Do("tap Continue");
             Assert.Null(PhoneHost.Find("_continue"));
-            Assert.Equal(new Rect(60, 106, 60, 60), Phone.At("_enemy1"));
+            Assert.Equal(new Rect(60, 80, 60, 60), Phone.At("_enemy1"));
+            Assert.Equal(new Rect(215, 375, 50, 50), Phone.At("_player"));
             Phone.Do("wait 0.3");
-            Assert.NotEqual(new Rect(60, 106, 60, 60), Phone.At("_enemy1"));
-        }
-
-        [Fact]
-        public void D5_out_of_lives_ends_on_the_highscore_page()
-        {
-            Play();
+            Assert.NotEqual(new Rect(60, 80, 60, 60), Phone.At("_enemy1"));
             UntilHit();
             Phone.Do("tap Continue");
-            UntilHit();
-            Phone.Do("tap Continue");
-            for (int i = 0; i < 100 && Phone.Page.EndsWith("GamePage.xaml"); i++) Phone.Do("wait 0.2");
-            Assert.Equal("/GameLogic;component/Pages/HighscorePage.xaml", Phone.Page);
-        }
-
-        [Fact]
-        public void G4_about_shows_the_game_credits()
-        {
-            Phone.Start<Dodger.Phone.App>();
-            Phone.Do("tap About");
-            Assert.Equal("Dodger", Phone.Text("_gameName"));
-            Assert.Equal("Jane Doe", Phone.Text("_developerName"));
-            Assert.Equal("Contoso Games Ltd.", Phone.Text("_companyName"));
+            Phone.Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 20);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void G7_wall_normal_bounce_reflection_clamp_and_reset_to_start()
+        public void G7_T9_wall_normal_bounce_reflection_clamp_none_and_reset_to_start()
         {
             Phone.Start<TestUi.App>();
             Phone.Do("tap Logic", "tap CollisionTypeTest", "tap Start");

@@ -121,21 +121,6 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void T9_clamp_stops_at_the_wall_bounce_turns_back_none_passes_through()
-        {
-            Phone.Start<TestUi.App>();
-            Phone.Do("tap Logic", "tap CollisionTypeTest", "tap Start");
-            Frames(8);
-            var wall = Phone.At("_top");
-            double clamp = Phone.At("_clamp").Y, bounce = Phone.At("_bounce").Y, none = Phone.At("_none").Y;
-            Frames(4);
-            Assert.Equal(clamp, Phone.At("_clamp").Y);
-            Assert.True(clamp >= wall.Bottom && clamp < wall.Y + 60, "clamp at " + clamp);
-            Assert.True(Phone.At("_bounce").Y > bounce, "bounce still going up");
-            Assert.True(Phone.At("_none").Y < none && Phone.At("_none").Y < wall.Y, "none at " + Phone.At("_none").Y);
-        }
-
-        [Fact]
         public void T10_single_collision_and_follow_mouse_show_their_games()
         {
             Phone.Start<TestUi.App>();
@@ -144,7 +129,7 @@ namespace Games.Tests
             Assert.Contains("#_topBorder", Phone.Screen);
             Phone.Start<TestUi.App>();
             Phone.Do("tap Logic", "tap FollowMouseTest", "tap Start");
-            Assert.Contains("Rectangle #_moveMe @0,26 50x50", Phone.Screen);
+            Assert.Contains("Rectangle #_moveMe @215,375 50x50", Phone.Screen);
         }
     }
 }
