@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Interactivity;
-using GameLogic.Controls;
 using GameLogic.Logic;
 using PhoneStandIn;
 using Xunit;

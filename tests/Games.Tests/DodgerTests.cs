@@ -64,6 +64,7 @@ namespace Games.Tests
         public void D4_D5_a_hit_costs_a_life_continue_resets_and_out_of_lives_ends_on_the_highscore_page()
         {
             Play();
+            Phone.Drag("_player", -100, 0);
             UntilHit();
             Assert.Equal("2", Phone.Text("_livesText"));
             Phone.Do("tap Continue");
