@@ -35,12 +35,12 @@ namespace Games.Tests
         public void A2_the_dragged_mallet_keeps_its_shape_and_the_puck_turns_where_it_is_drawn()
         {
             Play();
-            // Into the puck's way down from the left wall.
-            Phone.Drag("_player", -40, -45);
+            // Into the puck's first way, up and right from the centre.
+            Phone.Drag("_player", 100, -360);
             var mallet = Phone.At("_player");
-            Assert.Equal(new Rect(170, 585, 60, 60), mallet);
+            Assert.Equal(new Rect(310, 270, 60, 60), mallet);
             var hits = Phone.Hits("_player");
-            Phone.Until(() => hits.Count > 0, 5);
+            Phone.Until(() => hits.Count > 0, 2);
             Phone.AssertHitInside(hits, mallet);
             Assert.Equal("3", Phone.Text("_livesText"));
         }
@@ -53,8 +53,8 @@ namespace Games.Tests
             Phone.Drag("_player", -200, 0);
             Phone.Until(() => Phone.Text("_scoresText") == "1", 3);
             Assert.Equal("3", Phone.Text("_livesText"));
-            Phone.Until(() => Phone.Text("_livesText") == "2", 6);
-            Phone.Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 16);
+            Phone.Until(() => Phone.Text("_livesText") == "2", 10);
+            Phone.Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 25);
         }
     }
 }

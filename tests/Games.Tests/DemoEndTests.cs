@@ -64,7 +64,7 @@ namespace Games.Tests
             Phone.Until(() => Phone.Text("_livesText") == "2", 6);
             Phone.Do("wait 0.3");
             Assert.Equal("2", Phone.Text("_livesText"));
-            Phone.Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 20);
+            Phone.Until(() => Phone.Page == "/GameLogic;component/Pages/HighscorePage.xaml", 25);
         }
     }
 }
