@@ -187,10 +187,10 @@ namespace System.Windows
             {
                 if (!double.IsNaN(Width)) return Width;
                 if (parent is Canvas || parent == null) return NaturalSize().Width;
-                if (HorizontalAlignment != HorizontalAlignment.Stretch) return NaturalSize().Width;
+                if (HorizontalAlignment != HorizontalAlignment.Stretch || parent is StackPanel { Orientation: Orientation.Horizontal }) return NaturalSize().Width;
                 var p = parent as FrameworkElement;
                 var m = Margin;
-                var slot = p is Grid g ? g.CellWidth(this) : p is StackPanel sp && sp.Orientation == Orientation.Horizontal ? NaturalSize().Width + m.Left + m.Right : p.ActualWidth;
+                var slot = p is Grid g ? g.CellWidth(this) : p.ActualWidth;
                 return Math.Max(0, slot - m.Left - m.Right);
             }
         }
@@ -201,10 +201,10 @@ namespace System.Windows
             {
                 if (!double.IsNaN(Height)) return Height;
                 if (parent is Canvas || parent == null) return NaturalSize().Height;
-                if (VerticalAlignment != VerticalAlignment.Stretch) return NaturalSize().Height;
+                if (VerticalAlignment != VerticalAlignment.Stretch || parent is StackPanel { Orientation: Orientation.Vertical }) return NaturalSize().Height;
                 var p = parent as FrameworkElement;
                 var m = Margin;
-                var slot = p is Grid g ? g.CellHeight(this) : p is StackPanel sp && sp.Orientation == Orientation.Vertical ? NaturalSize().Height + m.Top + m.Bottom : p.ActualHeight;
+                var slot = p is Grid g ? g.CellHeight(this) : p.ActualHeight;
                 return Math.Max(0, slot - m.Top - m.Bottom);
             }
         }

@@ -114,7 +114,6 @@ namespace Microsoft.Expression.Interactivity.Layout
     public class MouseDragElementBehavior : Behavior<FrameworkElement>
     {
         Point grab;
-        bool dragging;
 
         public bool ConstrainToParentBounds { get; set; }
 
@@ -122,26 +121,18 @@ namespace Microsoft.Expression.Interactivity.Layout
         {
             AssociatedObject.MouseLeftButtonDown += OnDown;
             AssociatedObject.MouseMove += OnMove;
-            AssociatedObject.MouseLeftButtonUp += OnUp;
-        }
-
-        protected override void OnDetaching()
-        {
-            AssociatedObject.MouseLeftButtonDown -= OnDown;
-            AssociatedObject.MouseMove -= OnMove;
-            AssociatedObject.MouseLeftButtonUp -= OnUp;
         }
 
         void OnDown(object sender, MouseButtonEventArgs e)
         {
-            dragging = true;
             grab = e.GetPosition(AssociatedObject);
             AssociatedObject.CaptureMouse();
         }
 
+        // The capture, which the finger's release ends, is what marks a drag.
         void OnMove(object sender, MouseEventArgs e)
         {
-            if (!dragging) return;
+            if (InputState.Captured != AssociatedObject) return;
             var parent = AssociatedObject.Parent as FrameworkElement;
             var finger = e.GetPosition(parent);
             var at = AssociatedObject.TransformToVisual(parent).Transform(new Point(0, 0));
@@ -153,12 +144,6 @@ namespace Microsoft.Expression.Interactivity.Layout
             }
             var m = AssociatedObject.RenderTransform?.Value ?? Matrix.Identity;
             AssociatedObject.RenderTransform = new MatrixTransform { Matrix = Matrix.Multiply(m, new Matrix(1, 0, 0, 1, x - at.X, y - at.Y)) };
-        }
-
-        void OnUp(object sender, MouseButtonEventArgs e)
-        {
-            dragging = false;
-            AssociatedObject.ReleaseMouseCapture();
         }
     }
 }
