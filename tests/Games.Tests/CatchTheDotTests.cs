@@ -10,14 +10,15 @@ namespace Games.Tests
     {
         static readonly Regex DotLine = new Regex(@"Dot @([-\d.]+),([-\d.]+) ([\d.]+)x");
 
-        /// <summary>Waits for the next dot, taps its centre and returns its size.</summary>
+        /// <summary>Waits for the next dot, taps it near its bottom (its centre may lie under the
+        /// status row) and returns its size.</summary>
         static double CatchNextDot()
         {
             Phone.Do("wait 2.5");
             var m = DotLine.Match(Phone.Screen);
             Assert.True(m.Success, "no dot on screen");
             double x = double.Parse(m.Groups[1].Value), y = double.Parse(m.Groups[2].Value), size = double.Parse(m.Groups[3].Value);
-            Phone.Do($"down {x + size / 2} {y + size / 2}", $"up {x + size / 2} {y + size / 2}");
+            Phone.Do($"down {x + size / 2} {y + size - 5}", $"up {x + size / 2} {y + size - 5}");
             return size;
         }
 
