@@ -52,7 +52,7 @@ namespace Games.Tests
                 Assert.Equal(60, Phone.At("_enemy").Y);
                 maxX = Math.Max(maxX, ball.X);
                 maxY = Math.Max(maxY, ball.Y);
-                if (ball.Y < 100 && ball.Y > lastY) break;
+                if (ball.Y > lastY && lastY < 20) break;
                 lastY = ball.Y;
             }
             Assert.InRange(maxX, 444, 456);
