@@ -49,8 +49,8 @@ namespace Games.Tests
         public void A3_goals_score_or_cost_a_life_and_no_lives_end_on_the_highscore_page()
         {
             Play();
-            // Out of the puck's way: every goal on the player's side is a miss.
-            Phone.Drag("_player", -200, 0);
+            // Below the goal line, out of the puck's way: every goal on the player's side is a miss.
+            Phone.Drag("_player", -200, 120);
             Phone.Until(() => Phone.Text("_scoresText") == "1", 3);
             Assert.Equal("3", Phone.Text("_livesText"));
             Phone.Until(() => Phone.Text("_livesText") == "2", 10);

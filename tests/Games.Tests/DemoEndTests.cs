@@ -59,8 +59,8 @@ namespace Games.Tests
         public void E4_a_miss_costs_a_life_and_no_lives_end_on_the_highscore_page()
         {
             Play();
-            // Out of the ball's way: every fall is a miss.
-            Phone.Drag("_player", 160, 0);
+            // Below the bottom wall, out of the ball's way: every fall is a miss.
+            Phone.Drag("_player", 0, 80);
             Phone.Until(() => Phone.Text("_livesText") == "2", 6);
             Phone.Do("wait 0.3");
             Assert.Equal("2", Phone.Text("_livesText"));
