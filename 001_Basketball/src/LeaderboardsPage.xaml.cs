@@ -186,12 +186,12 @@ namespace Basketball
         /// </summary>
         private void btnSubmit_Click(object sender, RoutedEventArgs e)
         {
-            // With no local scores, indexing [0] throws. The catch turns that into a message and
+            // With no local scores, indexing [0] throws. Each catch turns that into a message and
             // skips the post.
             if (!settings.Contains("previousScore"))
             { try { settings.Add("previousScore", localHighScores[0].Score); } catch { MessageBox.Show("You don't have any local scores! Play challange mode to get high scores and be sure to save your score."); return; } }
             else
-                settings["previousScore"] = localHighScores[0].Score;
+            { try { settings["previousScore"] = localHighScores[0].Score; } catch { MessageBox.Show("You don't have any local scores! Play challange mode to get high scores and be sure to save your score."); return; } }
             onlineLeaderboards.PostScore(settings["id"].ToString(), EncDec.Encrypt("1"), localHighScores[0].Name, EncDec.Encrypt(localHighScores[0].Score.ToString()));
             // Disabled after one post so the same score is not sent twice from this visit.
             btnSubmit.IsEnabled = false;

@@ -244,7 +244,7 @@ namespace Basketball
 
                     if (numberOfFingers <= 1 && hasGone == false)
                     {
-                        if (touch.State == TouchLocationState.Pressed)
+                        if (touch.State == TouchLocationState.Pressed && numberOfFingers == 0)
                         {
                             numberOfFingers++;
                             currentPoint = new Point(touch.Position.X, touch.Position.Y);
@@ -252,7 +252,7 @@ namespace Basketball
                             // two points become the flick force on release.
                             previousPoint = new Point(basketball.Position.X, basketball.Position.Y);
                         }
-                        else if (touch.State == TouchLocationState.Moved)
+                        else if (touch.State == TouchLocationState.Moved && numberOfFingers == 1)
                         {
                             currentPoint = new Point(touch.Position.X, touch.Position.Y);
                             previousPoint = new Point(basketball.Position.X, basketball.Position.Y);
@@ -283,10 +283,10 @@ namespace Basketball
                             line.StrokeThickness = 2.5;
                             LayoutRoot.Children.Add(line);
                         }
-                        else if (touch.State == TouchLocationState.Released)
+                        else if (touch.State == TouchLocationState.Released && numberOfFingers == 1)
                         {
                             // Release launches the ball: hasGone blocks any new aim until the ball
-                            // scores, comes to rest or is reset.
+                            // scores, leaves the play area, comes to rest or is reset.
                             numberOfFingers--;
                             btnReset.Visibility = Visibility.Visible;
 
@@ -376,6 +376,7 @@ namespace Basketball
             // the hoop.
             if (sprite1.Name == "basketball" && sprite2.Name.StartsWith("RecBounds"))
             {
+                hasGone = false;
                 newLevel(0);
             }           
         }

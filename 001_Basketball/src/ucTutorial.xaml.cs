@@ -190,7 +190,7 @@ namespace Basketball
                     // not in flight.
                     if (numberOfFingers <= 1 && !hasGone)
                     {
-                        if (touch.State == TouchLocationState.Pressed)
+                        if (touch.State == TouchLocationState.Pressed && numberOfFingers == 0)
                         {
                             //Add new finger when a new finger is pressed
                             numberOfFingers++;
@@ -199,7 +199,7 @@ namespace Basketball
                             // position.
                             previousPoint = new Point(basketball.Position.X, basketball.Position.Y);
                         }
-                        else if (touch.State == TouchLocationState.Moved)
+                        else if (touch.State == TouchLocationState.Moved && numberOfFingers == 1)
                         {
                             currentPoint = new Point(touch.Position.X, touch.Position.Y);
                             previousPoint = new Point(basketball.Position.X, basketball.Position.Y);
@@ -227,7 +227,7 @@ namespace Basketball
                                 LayoutRoot.Children.Add(line);
                             
                         }
-                        else if (touch.State == TouchLocationState.Released)
+                        else if (touch.State == TouchLocationState.Released && numberOfFingers == 1)
                         {
                             numberOfFingers--;
                             // After the final throw of the tutorial, the reset controls are shown.
@@ -237,8 +237,8 @@ namespace Basketball
                                 lblReset.Visibility = Visibility.Visible;
                                 recReset.Visibility = Visibility.Visible;
                             }
-                            // hasGone blocks further aiming until a score or until the ball comes
-                            // to rest.
+                            // hasGone blocks further aiming until a score, until the ball leaves
+                            // the screen or until it comes to rest.
                             hasGone = true;
                             atRest = false;
                             // The bounce count starts over for each throw.
@@ -312,8 +312,9 @@ namespace Basketball
             // means the ball has left the screen.
             if (sprite1.Name == "basketball" && sprite2.Name.StartsWith("RecBounds"))
             {
-                //Ball left the screen, restart the tutorial
-                newLevel(0);
+                //Ball left the screen, replay the current level
+                hasGone = false;
+                newLevel(tutLevel);
             }
 
         }
@@ -423,6 +424,7 @@ namespace Basketball
         private void btnReset_Click(object sender, RoutedEventArgs e)
         {
             // Level 3 ends the tutorial by moving the basket off screen and showing grid4.
+            tutLevel = 3;
             newLevel(3);
         }
     }

@@ -214,9 +214,9 @@ namespace Bubbles
         {
             for (int i = 0; i < Settings.DimensionY; i++)
             {
-                for (int y = 0; y < Settings.DimensionY - 1; y++)
+                for (int y = 0; y < Settings.DimensionX - 1; y++)
                 {
-                    for (var x = 0; x < Settings.DimensionY - 1; x++)
+                    for (var x = 0; x < Settings.DimensionX - 1; x++)
                     {
                         if (_bubbleArea[x + 1, i] == null)
                         {

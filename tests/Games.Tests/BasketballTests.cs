@@ -136,6 +136,8 @@ namespace Games.Tests
                 Phone.Do("tap Leaderboards");
                 Assert.Contains("#lblNoLocalScores", Phone.Screen);
                 Assert.Contains("message: You don't have any local scores!", Phone.Do("tap Submit"));
+                IsolatedStorageSettings.ApplicationSettings["previousScore"] = "40";
+                Assert.Contains("message: You don't have any local scores!", Phone.Do("tap Submit"));
 
                 ReadWrite.SaveLocalScore("Ann", 40);
                 ReadWrite.SaveLocalScore("Bob", 120);
@@ -185,9 +187,30 @@ namespace Games.Tests
             Phone.Do("wait 0.6");
             ball = At("basketball");
             Drag(ball.X + 30, ball.Y);
-            Phone.Do("wait 2.5");
+            Phone.Do("wait 0.1", "down 240 400", "wait 2.5");
             Assert.Equal(hoop, At("basketDetect"));
             Assert.NotEqual(ball, At("basketball"));
+            // The press came while the ball flew, so its release throws nothing.
+            ball = At("basketball");
+            Phone.Do("up 240 400", "wait 0.5");
+            Assert.Equal(ball, At("basketball"));
+
+            // A ball thrown out through the top is replaced at once and the next throw goes.
+            for (int i = 0; i < 30 && Math.Abs(At("basketball").X + 30 - (hoop.X + 40)) < 115; i++)
+            {
+                ball = At("basketball");
+                Drag(ball.X + 30, ball.Y);
+                Phone.Do("tap btnReset", "wait 0.6");
+            }
+            ball = At("basketball");
+            Drag(ball.X + 30, ball.Y - 470);
+            Phone.Do("wait 1.2");
+            Assert.Equal(hoop, At("basketDetect"));
+            ball = At("basketball");
+            Assert.Equal(730, ball.Y);
+            Drag(ball.X + 30, ball.Y - 200);
+            Phone.Do("wait 0.3");
+            Assert.True(At("basketball").Y < ball.Y - 50);
         }
 
         [Fact]
