@@ -133,7 +133,7 @@ namespace Push_Things__WP7_
             }
             // TOP
             else if ((y2 + h2 / 2 <= y1 - (h1 / 2 - conGemDist) + 1 &&
-                y2 + h2 / 2 >= y1 - (w1 / 2 + conGemDist)) &&
+                y2 + h2 / 2 >= y1 - (h1 / 2 + conGemDist)) &&
                 (x2 + w2 / 2 >= x1 - (w1 / 2 - conGemDist) &&
                 x2 - w2 / 2 <= x1 + (w1 / 2 + conGemDist)))
             {
@@ -142,8 +142,8 @@ namespace Push_Things__WP7_
             // BOTTOM
             else if ((y2 - h2 / 2 >= y1 + (h1 / 2 - conGemDist) &&
                 y2 - h2 / 2 <= y1 + (h1 / 2 + conGemDist)) &&
-                (x2 + h2 / 2 >= x1 - (w1 / 2 - conGemDist) &&
-                x2 - h2 / 2 <= x1 + (w1 / 2 + conGemDist)))
+                (x2 + w2 / 2 >= x1 - (w1 / 2 - conGemDist) &&
+                x2 - w2 / 2 <= x1 + (w1 / 2 + conGemDist)))
             {
                 conGemMatch++;
             }
