@@ -171,8 +171,8 @@ namespace Push_Things__WP7_
                 matchingGemCheck.Add(matchingGems[g1]);
                 // The match state fires once the edge count reaches one less than the target, the
                 // number of links a chain of that many gems needs; with 3 gems, 2 touching pairs
-                // trigger it.
-                if (conGemMatch == conGemTargetMatch - 1)
+                // trigger it. One pass can add several pairs and step past that number.
+                if (conGemMatch >= conGemTargetMatch - 1)
                 {
                     VisualStateManager.GoToState(page, "match", false);
                     break;
@@ -203,8 +203,10 @@ namespace Push_Things__WP7_
 
         void podSprite_ManipulationCompleted(object sender, ManipulationCompletedEventArgs e)
         {
-            // Putting the body to sleep stops the pod once the drag ends; the joint stays in place
-            // and is reused on the next drag.
+            // Putting the body to sleep stops the pod once the drag ends; the joint is removed so
+            // later moves no longer pull the pod, and the next drag creates a new one.
+            physicsController.Simulator.RemoveJoint(mousePickSpring);
+            mousePickSpring = null;
             podSprite.BodyObject.Awake = false;
         }
 
@@ -215,8 +217,8 @@ namespace Push_Things__WP7_
 
         void cnvGame_MouseMove(object sender, MouseEventArgs e)
         {
-            // Moves the joint anchor to the finger so the pod is pulled toward it; ignored until
-            // the first drag creates the joint.
+            // Moves the joint anchor to the finger so the pod is pulled toward it; ignored while
+            // no drag has a joint.
             if (mousePickSpring != null)
             {
                 Point screenPt = e.GetPosition(cnvGame);
@@ -226,8 +228,8 @@ namespace Push_Things__WP7_
         }
 
         /// <summary>
-        /// Creates the mouse joint once, anchored at the pod's current position, and on later drags
-        /// only wakes the body.
+        /// Creates the mouse joint for a drag, anchored at the pod's current position, and while
+        /// it exists only wakes the body.
         /// </summary>
         private void CreatePickSpring()
         {

@@ -193,10 +193,11 @@ namespace Push_Things__WP7_
 
                     testedGems.Add(matchingGems[gem1]);
 
-                    // The "match" state is entered when the adjacent pair count is one less than
-                    // the number of gems, which is the count a chain of N gems has. Once it is
-                    // reached, the rest of the loop is skipped.
-                    if (conGemMatch == conGemTargetMatch - 1)
+                    // The "match" state is entered when the adjacent pair count reaches one less
+                    // than the number of gems, which is the count a chain of N gems has; one pass
+                    // can add several pairs and step past it. Once it is reached, the rest of the
+                    // loop is skipped.
+                    if (conGemMatch >= conGemTargetMatch - 1)
                     {
                         //Missing one to win
                         VisualStateManager.GoToState(page, "match", false);
@@ -240,8 +241,10 @@ namespace Push_Things__WP7_
 
         void podSprite_ManipulationCompleted(object sender, ManipulationCompletedEventArgs e)
         {
-            // Putting the body to sleep when the drag ends stops it drifting. The joint is kept,
-            // and the next drag only wakes the body again.
+            // Putting the body to sleep when the drag ends stops it drifting. The joint goes, so
+            // later moves over the canvas no longer pull the pod; the next drag makes a new one.
+            physicsController.Simulator.RemoveJoint(mousePickSpring);
+            mousePickSpring = null;
             podSprite.BodyObject.Awake = false;
         }
 
@@ -252,8 +255,8 @@ namespace Push_Things__WP7_
 
         private void cnvGame_MouseMove(object sender, MouseEventArgs e)
         {
-            // Moves before the first drag are ignored. After that the joint follows every move
-            // over the canvas.
+            // Moves outside a drag are ignored. During one the joint follows every move over the
+            // canvas.
             if (mousePickSpring != null)
             {
                 Point mouse = e.GetPosition(cnvGame);
@@ -265,7 +268,7 @@ namespace Push_Things__WP7_
 
         void CreatePickSpring()
         {
-            // Only one joint is ever created. Later drags reuse it and just wake the body.
+            // Each drag creates its joint; while it exists, the body is only woken.
             if (mousePickSpring == null)
             {
 

@@ -20,6 +20,7 @@ namespace FarseerPhysics.Dynamics
         readonly HashSet<(Body, Body)> touching = new HashSet<(Body, Body)>();
 
         public void AddJoint(Joint joint) => Joints.Add(joint);
+        public void RemoveJoint(Joint joint) => Joints.Remove(joint);
 
         internal void RemoveBody(Body body)
         {
