@@ -81,6 +81,8 @@ namespace Push_Things__WP7_.Behaviour
             w = this.cnvGame.Width;
             h = this.cnvGame.Height;
 
+            // Loaded comes again when the page is shown again, so the handler is taken off first.
+            cnvGame.MouseMove -= new MouseEventHandler(GameCanvas_MouseMove);
             cnvGame.MouseMove += new MouseEventHandler(GameCanvas_MouseMove);
         }
 
