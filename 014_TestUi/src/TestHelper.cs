@@ -86,6 +86,8 @@ namespace TestUi
         {
             ListBox lb = sender as ListBox;
             object o = lb.SelectedItem;
+            // Clearing the selection below comes back here with no item.
+            if (o == null) return;
             TextBlock tb = o as TextBlock;
             Type t = tb.Tag as Type;
 
@@ -93,6 +95,8 @@ namespace TestUi
             // "/Tests/Controls/TestLifeControl.xaml", so the XAML path must match the namespace.
             string navString = t.FullName.Replace('.','/').Replace("TestUi","") + ".xaml";
             Uri uri = new Uri(navString,UriKind.Relative);
+            // Cleared so the same entry can be opened again after Back.
+            lb.SelectedIndex = -1;
             _navigationService.Navigate(uri);
         }
     }

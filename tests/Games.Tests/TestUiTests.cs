@@ -19,6 +19,8 @@ namespace Games.Tests
             Assert.DoesNotContain("DrawPathControl", Phone.Screen);
             Phone.Do("tap TestLifeControl");
             Assert.Equal("/Tests/Controls/TestLifeControl.xaml", Phone.Page);
+            Phone.Do("back", "tap TestLifeControl");
+            Assert.Equal("/Tests/Controls/TestLifeControl.xaml", Phone.Page);
             Phone.Do("back", "tap Logic");
             Assert.Equal("/MainPage.xaml", Phone.Page);
             Assert.Contains("\"CollisionTypeTest\"", Phone.Screen);
@@ -106,6 +108,9 @@ namespace Games.Tests
             Assert.Equal(150, Phone.At("_ellipse").X + Phone.At("_ellipse").Width / 2, 0);
             Phone.Do("wait 0.8");
             Assert.Equal(new Point(200, 300), new Point(Phone.At("_ellipse").X + Phone.At("_ellipse").Width / 2, Phone.At("_ellipse").Y + Phone.At("_ellipse").Height / 2));
+            // A stroke released over the rectangle still ends: it starts at the stroke's first point.
+            Phone.Do("down 100 500", "move 150 500", "up 200 300");
+            Assert.Equal(new Point(150, 500), new Point(Phone.At("_ellipse").X + Phone.At("_ellipse").Width / 2, Phone.At("_ellipse").Y + Phone.At("_ellipse").Height / 2));
         }
 
         [Fact]

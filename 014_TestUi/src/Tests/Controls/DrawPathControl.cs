@@ -27,7 +27,8 @@ namespace TestUi.Tests.Controls {
             // Without a background brush, empty areas of the control would not be hit-tested and
             // presses there would be missed.
             this.Background = new SolidColorBrush(Colors.Black);
-            this.MouseLeftButtonDown += (s, e) => StartDrawing(e.GetPosition(this));
+            // The capture brings the release here even when it happens outside the control.
+            this.MouseLeftButtonDown += (s, e) => { CaptureMouse(); StartDrawing(e.GetPosition(this)); };
             this.MouseLeftButtonUp += (s, e) => StopDrawing();
             this.MouseMove += (s, e) => {
                 if(_isDrawing) {
