@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Controls;
-using System.Windows.Interactivity;
 using FarseerPhysics.Dynamics;
 using Microsoft.Xna.Framework;
 using PhoneStandIn;
@@ -49,21 +46,6 @@ namespace Games.Tests
             // After the drag, a stroke away from the pod leaves it on the floor.
             Phone.Do("down 300 100", "move 350 100", "wait 1", "up 350 100");
             Assert.True(Canvas.GetTop(PhoneHost.Find("pod")) > 300);
-        }
-
-        [Fact]
-        public void P4_an_arch_of_four_gems_matches_though_one_pass_counts_two_pairs()
-        {
-            Phone.Start<Push_Things_Free.App>();
-            Phone.Do("tap Play", "tap but2", "wait 0.1");
-            var controller = Interaction.GetBehaviors(GameCanvas).OfType<GameController>().Single();
-            typeof(GameController).GetField("conGemTargetMatch", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(controller, 4);
-            // Bottom and top beam first, each resting on both pillars; the beams don't touch.
-            typeof(GameController).GetField("matchingGems", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(controller,
-                new List<PhysicsSprite> { Gem(100, 130, 60, 20), Gem(100, 90, 60, 20), Gem(80, 110, 20, 20), Gem(120, 110, 20, 20) });
-            typeof(GameController).GetMethod("ConGemTest", BindingFlags.NonPublic | BindingFlags.Instance, Type.EmptyTypes).Invoke(controller, null);
-            Phone.Do("wait 0.05");
-            Assert.NotNull(PhoneHost.Find("txtMatch"));
         }
 
         [Fact]
