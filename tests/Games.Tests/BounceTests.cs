@@ -42,13 +42,14 @@ namespace Games.Tests
         {
             Play();
             // The ball heads down and right, turns at the right wall, lands on the paddle and goes
-            // up to the top wall; the enemy keeps its x at the ball's x less 60 (inside 0..380).
+            // up to the top wall; the enemy keeps its centre on the ball's: its x at the ball's x less
+            // 40 (inside 0..380).
             double maxX = 0, maxY = 0, lastY = Phone.At("_ball").Y;
             for (int i = 0; i < 400; i++)
             {
                 Phone.Do("wait 0.01");
                 var ball = Phone.At("_ball");
-                Assert.Equal(Math.Min(Math.Max(ball.X - 60, 0), 380), Phone.At("_enemy").X, 3);
+                Assert.Equal(Math.Min(Math.Max(ball.X - 40, 0), 380), Phone.At("_enemy").X, 3);
                 Assert.Equal(60, Phone.At("_enemy").Y);
                 maxX = Math.Max(maxX, ball.X);
                 maxY = Math.Max(maxY, ball.Y);
@@ -88,7 +89,7 @@ namespace Games.Tests
                 Assert.Null(PhoneHost.Find("_continueGameBtn"));
                 Assert.Equal(PaddleStart, Phone.At("_paddle"));
                 Phone.Do("wait 0.01");
-                Assert.Equal(new Point(Math.Min(Math.Max(Phone.At("_ball").X - 60, 0), 380), 60), new Point(Phone.At("_enemy").X, Phone.At("_enemy").Y));
+                Assert.Equal(new Point(Math.Min(Math.Max(Phone.At("_ball").X - 40, 0), 380), 60), new Point(Phone.At("_enemy").X, Phone.At("_enemy").Y));
                 Phone.Drag("_paddle", -200, 0);
                 Phone.Until(() => Phone.Text("_livesText") == life.ToString() || Phone.Page.EndsWith("HighscorePage.xaml"), 5);
             }

@@ -1,9 +1,14 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
+using System.Windows.Media;
 using System.Windows.Shapes;
 using GameLogic.Controls;
+using GameLogic.Dev;
 using GameLogic.Logic;
 using PhoneStandIn;
 using Xunit;
@@ -38,6 +43,14 @@ namespace Games.Tests
             score.StartValue = 10;
             Assert.DoesNotContain("message: Defeat", Phone.Do("tap Reset", "tap -3", "tap -3", "tap -3"));
             Assert.Contains("message: Defeat", Phone.Do("tap -3"));
+        }
+
+        [Fact]
+        public void G3_a_game_started_after_leaving_one_with_back_ends_once()
+        {
+            Phone.Start<TestUi.App>();
+            Phone.Do("tap TestGameContainer", "tap Start", "back", "tap Start");
+            Assert.Single(Regex.Matches(Phone.Do("wait 1.5"), "page: .*HighscorePage"));
         }
 
         [Fact]
@@ -78,6 +91,56 @@ namespace Games.Tests
         }
 
         [Fact]
+        public void G7_movers_attached_in_a_tree_built_in_code_and_one_started_later_move()
+        {
+            Phone.Start<TestUi.App>();
+            var canvas = new Canvas { Width = 480, Height = 400 };
+            var loop = new GameLoop();
+            Interaction.GetBehaviors(canvas).Add(loop);
+            MovingCollidableBehavior Add(Panel panel, double top, bool autoStart)
+            {
+                var box = new Rectangle { Width = 20, Height = 20 };
+                Canvas.SetTop(box, top);
+                panel.Children.Add(box);
+                var mover = new MovingCollidableBehavior { Speed = 10, AutoStart = autoStart };
+                Interaction.GetBehaviors(box).Add(mover);
+                return mover;
+            }
+            // On the canvas already; in a grid that joins the canvas later; started later.
+            var onCanvas = Add(canvas, 0, true);
+            var grid = new Grid();
+            var inGrid = Add(grid, 0, true);
+            Canvas.SetTop(grid, 100);
+            canvas.Children.Add(grid);
+            var later = Add(canvas, 200, false);
+            Root.Children.Add(canvas);
+            loop.StartGameLoop();
+
+            TestUiTests.Frames(3);
+            Assert.Equal((30d, 30d, 0d), (onCanvas.X, inGrid.X, later.X));
+            later.StartMoving();
+            TestUiTests.Frames(3);
+            Assert.Equal(30, later.X);
+        }
+
+        class ContainerProbe : GameContainerBehavior<FrameworkElement>
+        {
+            public bool Initialized;
+            protected override void OnGameContainerInitialized() { Initialized = true; }
+        }
+
+        [Fact]
+        public void G7_a_container_behavior_whose_container_is_found_at_once_is_initialized()
+        {
+            Phone.Start<TestUi.App>();
+            var container = new GameContainer();
+            new Grid().Children.Add(container);
+            var probe = new ContainerProbe();
+            Interaction.GetBehaviors(container).Add(probe);
+            Assert.True(probe.Initialized);
+        }
+
+        [Fact]
         public void G8_follow_object_keeps_to_the_named_element_on_its_axis()
         {
             Phone.Start<TestUi.App>();
@@ -95,10 +158,28 @@ namespace Games.Tests
             loop.StartGameLoop();
 
             TestUiTests.Frames(1);
-            Assert.Equal((230d, 350d), (Canvas.GetLeft(follower), Canvas.GetTop(follower)));
+            Assert.Equal((270d, 350d), (Canvas.GetLeft(follower), Canvas.GetTop(follower)));
             Canvas.SetLeft(target, 0);
             TestUiTests.Frames(1);
             Assert.Equal(0, Canvas.GetLeft(follower));
+        }
+
+        [Fact]
+        public void G9_a_release_on_the_element_after_a_press_beside_it_moves_nothing()
+        {
+            Phone.Start<TestUi.App>();
+            var canvas = new Canvas { Width = 480, Height = 400, Background = new SolidColorBrush(Colors.Black) };
+            var box = new Rectangle { Width = 40, Height = 40, Fill = new SolidColorBrush(Colors.Red) };
+            Canvas.SetLeft(box, 200);
+            Canvas.SetTop(box, 200);
+            canvas.Children.Add(box);
+            Interaction.GetBehaviors(box).Add(new MoveObjectOnPathBehavior());
+            Root.Children.Add(canvas);
+            var at = PhoneHost.Bounds(box);
+
+            var lines = Phone.Do(FormattableString.Invariant($"down {at.X - 100} {at.Y}"), FormattableString.Invariant($"up {at.X + 20} {at.Y + 20}"), "wait 0.1");
+            Assert.DoesNotContain("error:", lines);
+            Assert.Equal(at, PhoneHost.Bounds(box));
         }
 
         [Fact]

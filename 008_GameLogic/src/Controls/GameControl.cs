@@ -155,6 +155,9 @@ namespace GameLogic.Controls
 
         private void OnGameOver()
         {
+            // A frame of an earlier game page stays subscribed to the shared game; only the frame
+            // that hosts the game now ends it.
+            if (!gameContent.Children.Contains(Game as UIElement)) return;
             Game.Stop();
             timer.Stop();
             // The score is saved before Initialize clears it, so the high-score page can read it.

@@ -41,7 +41,11 @@ namespace GameLogic.Dev
                 if (!(AssociatedObject.Parent is Canvas))
                     throw new Exception("Parent of associated object must be canvas.");
 
+                // The mouse handlers are added at the first Loaded only; a later one (after
+                // navigating back) just takes the parent again.
+                var firstLoad = LayoutRoot == null;
                 LayoutRoot = AssociatedObject.Parent as Canvas;
+                if (!firstLoad) return;
 
                 AssociatedObject.MouseLeftButtonDown += (s, e) =>
                 {
@@ -61,6 +65,9 @@ namespace GameLogic.Dev
 
                 AssociatedObject.MouseLeftButtonUp += (s, e) =>
                 {
+                    // A release that no press on the element began draws nothing.
+                    if (!_isDrawing) return;
+
                     // The path is removed before the animation starts, but MoveObject still reads
                     // its geometry, which stays intact after removal.
                     if (HidePathAfterMouseUp)
@@ -246,8 +253,9 @@ namespace GameLogic.Dev
                             totalDistance += distance;
 
                             // Each keyframe's time is its share of the total distance times the
-                            // total duration. Halfway along a 3 second route gives 1.5 seconds.
-                            var durationStage = totalDistance / length * durationTemp;
+                            // total duration. Halfway along a 3 second route gives 1.5 seconds; a
+                            // route of no length (points all at the press) gives 0.
+                            var durationStage = length > 0 ? totalDistance / length * durationTemp : 0;
                             var durationStageAsInt = (int)(durationStage * 1000);
 
                             var time = new TimeSpan(0, 0, 0, 0, durationStageAsInt);

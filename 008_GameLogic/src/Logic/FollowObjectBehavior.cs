@@ -103,10 +103,10 @@ namespace GameLogic.Logic
         {
             Point p = (System.Windows.Point) obj.TransformToVisual(parent).Transform(new Point(0,0));
             
-            // Offsets the target by half the width of the followed object and half of this
-            // element's width.
-            double fTargetX = p.X - (obj.Width / 2) - (width / 2);
-            double fTargetY = p.Y - (obj.Height / 2) - (height / 2);
+            // Puts this element's centre on the followed object's centre: half the followed
+            // object's width on, half of this element's width back.
+            double fTargetX = p.X + (obj.Width / 2) - (width / 2);
+            double fTargetY = p.Y + (obj.Height / 2) - (height / 2);
 
             // Clamps into [min, max]; if max is below min, max wins.
             fTargetX = Math.Min(Math.Max(fTargetX, minX), maxX);

@@ -29,14 +29,18 @@ namespace GameLogic.Logic
 
             this.gameContainerFinder = new GameContainerFinder((FrameworkElement)this.AssociatedObject);            
             this.gameContainerFinder.OnGameContainerLoaded += OnGameContainerLoaded;
+            // A finder that searched at once has found the container before this subscription.
+            if (this.gameContainerFinder.GameContainer != null)
+                OnGameContainerLoaded(this.gameContainerFinder, EventArgs.Empty);
         }
         
         protected override void OnDetaching()
         {
             base.OnDetaching();
 
-            // The finder is dropped without unsubscribing, so a late load event can still call
-            // this handler.
+            // Unsubscribes before dropping the finder so a late load event does not call this
+            // handler.
+            this.gameContainerFinder.OnGameContainerLoaded -= OnGameContainerLoaded;
             this.gameContainerFinder = null;
         }
 

@@ -21,7 +21,7 @@ namespace GameLogic.Logic
         /// <summary>
         /// An element that already has a parent, or is the root visual, can be searched at once.
         /// Any other element has no visual ancestors until it loads, so the search waits for
-        /// Loaded.
+        /// Loaded, as it also does when the search at once finds no container.
         /// </summary>
         public GameContainerFinder(FrameworkElement contextElement)
         {
@@ -30,7 +30,7 @@ namespace GameLogic.Logic
             if (contextElement.Parent != null || (Application.Current.RootVisual != null &&
                 (Application.Current.RootVisual).Equals(contextElement)))
                 FindGameContainer(contextElement);
-            else
+            if (this.gameContainer == null)
                 contextElement.Loaded += OnContextElementLoaded;
         }
 

@@ -27,13 +27,18 @@ namespace GameLogic.Logic
             base.OnAttached();
             gameLoopFinder = new GameLoopFinder(AssociatedObject as FrameworkElement);
             gameLoopFinder.OnGameLoopLoaded += OnGameLoopLoaded;
+            // A finder that searched at once has raised its event before this subscription.
+            if (gameLoopFinder.GameLoop != null)
+                OnGameLoopLoaded(gameLoopFinder, EventArgs.Empty);
 
         }
 
         protected override void OnDetaching()
         {
             base.OnDetaching();
+            gameLoopFinder.OnGameLoopLoaded -= OnGameLoopLoaded;
             gameLoopFinder = null;
+            loaded = false;
         }
 
         private void OnGameLoopLoaded(object sender, EventArgs e)

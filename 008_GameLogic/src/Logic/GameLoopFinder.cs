@@ -24,12 +24,13 @@ namespace GameLogic.Logic
         public GameLoopFinder(FrameworkElement contextElement)
         {
             // An element with a parent, or the root visual itself, already sits in the tree, so
-            // the search can run now; otherwise it waits for Loaded.
+            // the search can run now; otherwise, or when the tree above does not reach a loop yet,
+            // it waits for Loaded.
             if (contextElement.Parent != null || (Application.Current.RootVisual != null && Application.Current.RootVisual.Equals(contextElement)))
             {
                 FindGameLoop(contextElement);
             }
-            else
+            if (gameLoop == null)
             {
                 contextElement.Loaded += OnContextElementLoaded;
             }

@@ -26,6 +26,9 @@ namespace GameLogic.Logic
             this.gameContainerFinder = new GameContainerFinder((FrameworkElement)this.AssociatedObject);
 
             this.gameContainerFinder.OnGameContainerLoaded += OnGameContainerLoaded;
+            // A finder that searched at once has found the container before this subscription.
+            if (this.gameContainerFinder.GameContainer != null)
+                OnGameContainerLoaded(this.gameContainerFinder, EventArgs.Empty);
         }        
 
         protected virtual void OnGameContainerInitialized() { }

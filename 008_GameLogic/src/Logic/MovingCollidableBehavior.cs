@@ -192,8 +192,8 @@ namespace GameLogic.Logic
 
         void OnAssociatedObjectLoaded(object sender, RoutedEventArgs e)
         {
-            // Without AutoStart the speed vo is zero, so the stored velocity stays zero even if
-            // StartMoving is called later.
+            // Without AutoStart the element stands still, but its velocity is still taken from
+            // Speed, so StartMoving later sets it off.
             if (AutoStart)
             {
                 vo = Speed;
@@ -201,7 +201,7 @@ namespace GameLogic.Logic
             }
             else
             {
-                vo = 0;
+                vo = Speed;
                 isMoving = false;
             }
             // Start values are captured at load and restored on every game loop Reset.
@@ -214,6 +214,13 @@ namespace GameLogic.Logic
 
         protected override void OnDetaching()
         {
+            // The loop outlives this behaviour, so its handlers go before the base drops the finder.
+            if (GameLoop != null)
+            {
+                GameLoop.Update -= OnGameLoop_Update;
+                GameLoop.Reset -= OnGameLoop_Reset;
+                GameLoop.Collision -= OnGameLoop_Collision;
+            }
             base.OnDetaching();
             AssociatedObject.Loaded -= OnAssociatedObjectLoaded;
         }

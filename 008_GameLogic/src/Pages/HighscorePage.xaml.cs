@@ -16,8 +16,9 @@ namespace GameLogic.Pages
         {
             InitializeComponent();
 
-            // A back-key press sends the user to the menu page through NavigationService.
-            BackKeyPress += (s, e) => NavigationService.Navigate(Const.MenuPageUri);
+            // A back-key press sends the user to the menu page through NavigationService, in place
+            // of the back navigation, which is cancelled.
+            BackKeyPress += (s, e) => { e.Cancel = true; NavigationService.Navigate(Const.MenuPageUri); };
         }
     }
 }
