@@ -1,4 +1,4 @@
-// Stands in for the LanveFen leaderboard server (LanveFenMobileService.asmx), for 001_Basketball.
+// Stands in for the LanveFen leaderboard server (LanveFenMobileService.asmx), for Basketball.
 // Answers SOAP 1.1 POSTs for PostHighScore, GetHighScores and GetPersonalScore on
 // http://127.0.0.1:<port>/ (any path) and keeps the scores in memory while it runs.
 using System;

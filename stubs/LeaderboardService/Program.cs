@@ -1,4 +1,4 @@
-// Start of the LanveFen leaderboard server stand-in (LeaderboardServer.cs) for 001_Basketball.
+// Start of the LanveFen leaderboard server stand-in (LeaderboardServer.cs) for Basketball.
 using System;
 using System.Threading;
 
