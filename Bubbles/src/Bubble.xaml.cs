@@ -15,20 +15,20 @@ namespace Bubbles
         private Color _bubbleColor;
 
         /// <summary>
-        /// Backed by the outer gradient stop _g0. The getter reads the stop, so an unset bubble
+        /// Backed by the outer gradient stop _outerStop. The getter reads the stop, so an unset bubble
         /// reports the XAML colour.
         /// </summary>
         public Color BubbleColor
         {
             get
             {
-                _bubbleColor = _g0.Color;
+                _bubbleColor = _outerStop.Color;
                 return _bubbleColor;
             }
             set
             {
                 _bubbleColor = value;
-                _g0.Color = _bubbleColor;
+                _outerStop.Color = _bubbleColor;
             }
         }
     }
