@@ -13,7 +13,7 @@ namespace Bubbles
             InitializeComponent();
 			// GameFinished is passed on as GameOver with fresh args; nothing is raised when
 			// GameOver has no subscribers.
-			_playground.GameFinished += new EventHandler((s, e) => { if (GameOver != null) { var args = new GameOverEventArgs(); GameOver(this, args); } });
+			_playground.GameFinished += new EventHandler((s, e) => { if (GameOver != null) { GameOver(this, new GameOverEventArgs()); } });
             // Each removal reports its own points, the bubble count squared: a count of 4 reports
             // 16.
             _playground.BubblesRemoved += new BubblesRemovedEventHandler((s, e) => OnScoresChanged(e.BubbleCount * e.BubbleCount));

@@ -36,11 +36,10 @@ namespace Bubbles
 			{
 				return base.ArrangeOverride(finalSize);
 			}
-			var s = finalSize;
 			// Both sides take the shorter length, so the board stays square: 480 by 800 gives 480
 			// by 480.
-			double w = s.Width > s.Height ? s.Height : s.Width;
-			double h = s.Width > s.Height ? s.Height : s.Width;
+			double w = finalSize.Width > finalSize.Height ? finalSize.Height : finalSize.Width;
+			double h = finalSize.Width > finalSize.Height ? finalSize.Height : finalSize.Width;
 			_grid.Height = h;
 			_grid.Width = w;
 			return base.ArrangeOverride(finalSize);
@@ -214,7 +213,7 @@ namespace Bubbles
         {
             for (int i = 0; i < Settings.DimensionY; i++)
             {
-                for (int y = 0; y < Settings.DimensionX - 1; y++)
+                for (int pass = 0; pass < Settings.DimensionX - 1; pass++)
                 {
                     for (var x = 0; x < Settings.DimensionX - 1; x++)
                     {
