@@ -139,7 +139,7 @@ namespace ColorReminder.Phone
         }
 
 
-        private void DoRound(int p)
+        private void DoRound(int round)
         {
             // Next(4) yields 0 to 3, one value per bumper.
             _gameValues.Add(_rnd.Next(4));
@@ -166,7 +166,7 @@ namespace ColorReminder.Phone
             timer.Start();
         }
 
-        private void ShowValue(int _round)
+        private void ShowValue(int valueIndex)
         {
             Bumper currentBumper;
             // The pad shown is chosen by the _currentValue field.
