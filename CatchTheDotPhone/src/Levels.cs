@@ -9,7 +9,7 @@ namespace CatchTheDot.Phone {
         /// 10, the gap between dots from 2400 ms to 500 ms, and DotCount from 4 to 80.
         /// </summary>
         public static Level[] Get() {
-            var l = new List<Level>();
+            var levels = new List<Level>();
             for (int i = 1; i < 21; i++) {
                 var level = new Level();
                 level.DotSize = 100 - i * 4.5;
@@ -17,11 +17,11 @@ namespace CatchTheDot.Phone {
                 level.GameDuration = new TimeSpan(0, 0, 30);
                 level.TimeBetweenDots = new TimeSpan(0, 0, 0, 0, 2500 - i * 100);
                 level.DotCount = i * 4;
-                l.Add(level);
+                levels.Add(level);
 
             }
 
-            return l.ToArray();
+            return levels.ToArray();
         }
     }
 }
