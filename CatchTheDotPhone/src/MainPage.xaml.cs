@@ -5,9 +5,6 @@ using Microsoft.Phone.Controls;
 
 namespace CatchTheDot.Phone {
 	public partial class MainPage : PhoneApplicationPage {
-		/// <summary>
-		/// The page XAML declares no content.
-		/// </summary>
 		public MainPage() {
 			InitializeComponent();
 		}
