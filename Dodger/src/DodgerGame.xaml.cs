@@ -113,14 +113,14 @@ namespace Dodger
         /// <summary>
         /// Raise the Score event
         /// </summary>
-        public void OnScoresChanged(int p)
+        public void OnScoresChanged(int scores)
         {
 
             // With no subscribers the score change is dropped.
             if (ScoresChanged != null)
             {
                 var eventArgs = new ScoresChangedEventArgs();
-                eventArgs.Scores = p;
+                eventArgs.Scores = scores;
                 ScoresChanged(this, eventArgs);
             }
         }
