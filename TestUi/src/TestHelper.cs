@@ -27,9 +27,7 @@ namespace TestUi
             Microsoft.Phone.Controls.Pivot pivot = new Microsoft.Phone.Controls.Pivot();
             Dictionary<string, ListBox> items = new Dictionary<string, ListBox>();
 
-            Assembly assem = Assembly.GetExecutingAssembly();
-
-            foreach (var type in assem.GetTypes())
+            foreach (var type in Assembly.GetExecutingAssembly().GetTypes())
             {
                 if (type.Namespace.Contains(".Tests"))
                 {
@@ -69,11 +67,11 @@ namespace TestUi
             }
 
             // Sorted by category name, so tab order does not follow reflection order.
-            foreach(var x in items.OrderBy(i => i.Key))
+            foreach(var category in items.OrderBy(i => i.Key))
             {
                 Microsoft.Phone.Controls.PivotItem pi = new Microsoft.Phone.Controls.PivotItem();
-                pi.Header = x.Key;
-                pi.Content = x.Value;
+                pi.Header = category.Key;
+                pi.Content = category.Value;
                 pivot.Items.Add(pi);
             }
 
@@ -85,10 +83,10 @@ namespace TestUi
         void lb_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ListBox lb = sender as ListBox;
-            object o = lb.SelectedItem;
+            object selectedItem = lb.SelectedItem;
             // Clearing the selection below comes back here with no item.
-            if (o == null) return;
-            TextBlock tb = o as TextBlock;
+            if (selectedItem == null) return;
+            TextBlock tb = selectedItem as TextBlock;
             Type t = tb.Tag as Type;
 
             // Turns "TestUi.Tests.Controls.TestLifeControl" into
