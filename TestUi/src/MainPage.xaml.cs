@@ -33,9 +33,7 @@ namespace TestUi
                     TestHelper test = new TestHelper();
 
                     // Built in Loaded because NavigationService is not yet set in the constructor.
-                    Pivot p = test.CreateTestPivot(NavigationService);
-
-                    LayoutRoot.Children.Add(p);
+                    LayoutRoot.Children.Add(test.CreateTestPivot(NavigationService));
                     _init = true;
                 }
             };
