@@ -52,10 +52,10 @@ namespace TestUi.Content {
         /// Raises the change as a signed delta, such as +50 or -50, not as a new total. Does
         /// nothing when no handler is attached.
         /// </summary>
-        public void ChangeScores(int p) {
+        public void ChangeScores(int inc) {
             if (ScoresChanged != null) {
                 var args = new ScoresChangedEventArgs();
-                args.Scores = p;
+                args.Scores = inc;
                 ScoresChanged(this, args);
             }
         }
@@ -68,10 +68,10 @@ namespace TestUi.Content {
             ChangeLives(1);
         }
 
-        public void ChangeLives(int p) {
+        public void ChangeLives(int inc) {
             if (LivesChanged != null) {
                 var args = new LivesChangedEventArgs();
-                args.Lives = p;
+                args.Lives = inc;
                 LivesChanged(this, args);
             }
         }
