@@ -51,21 +51,21 @@ namespace TestUi.Tests.Controls {
             double fSeconds = pathLength / pixelPerSecond;
 
             Storyboard storyboard = new Storyboard();
-            DoubleAnimationUsingKeyFrames animation1 = new DoubleAnimationUsingKeyFrames();
-            Storyboard.SetTargetProperty(animation1, new PropertyPath("(Canvas.Left)"));
+            DoubleAnimationUsingKeyFrames leftAnimation = new DoubleAnimationUsingKeyFrames();
+            Storyboard.SetTargetProperty(leftAnimation, new PropertyPath("(Canvas.Left)"));
             // Targeting is by name, so the element must have a Name.
-            Storyboard.SetTargetName(animation1, element.Name);
-            storyboard.Children.Add(animation1);
+            Storyboard.SetTargetName(leftAnimation, element.Name);
+            storyboard.Children.Add(leftAnimation);
 
-            DoubleAnimationUsingKeyFrames animation2 = new DoubleAnimationUsingKeyFrames();
-            Storyboard.SetTargetProperty(animation2, new PropertyPath("(Canvas.Top)"));
-            Storyboard.SetTargetName(animation2, element.Name);
-            storyboard.Children.Add(animation2);
+            DoubleAnimationUsingKeyFrames topAnimation = new DoubleAnimationUsingKeyFrames();
+            Storyboard.SetTargetProperty(topAnimation, new PropertyPath("(Canvas.Top)"));
+            Storyboard.SetTargetName(topAnimation, element.Name);
+            storyboard.Children.Add(topAnimation);
 
-            DoubleAnimationUsingKeyFrames animation3 = new DoubleAnimationUsingKeyFrames();
-            Storyboard.SetTargetProperty(animation3, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(RotateTransform.Angle)"));
-            Storyboard.SetTargetName(animation3, element.Name);
-            storyboard.Children.Add(animation3);
+            DoubleAnimationUsingKeyFrames angleAnimation = new DoubleAnimationUsingKeyFrames();
+            Storyboard.SetTargetProperty(angleAnimation, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(RotateTransform.Angle)"));
+            Storyboard.SetTargetName(angleAnimation, element.Name);
+            storyboard.Children.Add(angleAnimation);
 
             double length = 0d;
             Point? oldPoint = null;
@@ -82,21 +82,19 @@ namespace TestUi.Tests.Controls {
                         // at zero.
                         if(!firstPoint.HasValue) {
                             firstPoint = point;
-                            TimeSpan keytime1 = TimeSpan.FromMilliseconds(0);
-                            LinearDoubleKeyFrame keyframe1 = new LinearDoubleKeyFrame();
-                            keyframe1.KeyTime = keytime1;
-                            keyframe1.Value = point.X;
-                            animation1.KeyFrames.Add(keyframe1);
+                            LinearDoubleKeyFrame leftKeyFrame = new LinearDoubleKeyFrame();
+                            leftKeyFrame.KeyTime = TimeSpan.Zero;
+                            leftKeyFrame.Value = point.X;
+                            leftAnimation.KeyFrames.Add(leftKeyFrame);
 
-                            LinearDoubleKeyFrame keyframe2 = new LinearDoubleKeyFrame();
-                            keyframe2.KeyTime = keytime1;
-                            keyframe2.Value = point.Y;
-                            animation2.KeyFrames.Add(keyframe2);
+                            LinearDoubleKeyFrame topKeyFrame = new LinearDoubleKeyFrame();
+                            topKeyFrame.KeyTime = TimeSpan.Zero;
+                            topKeyFrame.Value = point.Y;
+                            topAnimation.KeyFrames.Add(topKeyFrame);
                         }
 
                         if(oldPoint != null) {
-                            double fLength = PathHelper.Distance2D(point, oldPoint.Value);
-                            length += fLength;
+                            length += PathHelper.Distance2D(point, oldPoint.Value);
                             // Key time follows the distance covered so far: 50 of 250 px over 2.5
                             // s gives 0.5 s, truncated to whole milliseconds (500).
                             double fSecondsForLenght = (length / pathLength) * fSeconds;
@@ -104,22 +102,22 @@ namespace TestUi.Tests.Controls {
                             TimeSpan keytime = TimeSpan.FromMilliseconds(msForLenght);
                             ExtendedPoint ePoint = PathHelper.GetPosition(path, length);
 
-                            LinearDoubleKeyFrame keyframe1 = new LinearDoubleKeyFrame();
-                            keyframe1.KeyTime = keytime;
-                            keyframe1.Value = point.X;
-                            animation1.KeyFrames.Add(keyframe1);
+                            LinearDoubleKeyFrame leftKeyFrame = new LinearDoubleKeyFrame();
+                            leftKeyFrame.KeyTime = keytime;
+                            leftKeyFrame.Value = point.X;
+                            leftAnimation.KeyFrames.Add(leftKeyFrame);
 
-                            LinearDoubleKeyFrame keyframe2 = new LinearDoubleKeyFrame();
-                            keyframe2.KeyTime = keytime;
-                            keyframe2.Value = point.Y;
-                            animation2.KeyFrames.Add(keyframe2);
+                            LinearDoubleKeyFrame topKeyFrame = new LinearDoubleKeyFrame();
+                            topKeyFrame.KeyTime = keytime;
+                            topKeyFrame.Value = point.Y;
+                            topAnimation.KeyFrames.Add(topKeyFrame);
 
                             // When GetPosition returns null, that point gets no angle frame.
                             if(ePoint != null) {
-                                LinearDoubleKeyFrame keyframe3 = new LinearDoubleKeyFrame();
-                                keyframe3.KeyTime = keytime;
-                                keyframe3.Value = ePoint.Angle;
-                                animation3.KeyFrames.Add(keyframe3);
+                                LinearDoubleKeyFrame angleKeyFrame = new LinearDoubleKeyFrame();
+                                angleKeyFrame.KeyTime = keytime;
+                                angleKeyFrame.Value = ePoint.Angle;
+                                angleAnimation.KeyFrames.Add(angleKeyFrame);
                             }
                         }
 
