@@ -10,7 +10,6 @@ namespace Bounce.Phone
     {
         public MainPage()
         {
-            // Builds the empty LayoutRoot grid declared in the page markup.
             InitializeComponent();
         }
     }
