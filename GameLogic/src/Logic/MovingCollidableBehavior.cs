@@ -272,12 +272,10 @@ namespace GameLogic.Logic
         {
             if (isMoving)
             {
-                // The names are misleading; these are simply the X and Y velocity components per
-                // update.
-                Double applicationTime = Velocity.X;
-                Double totalTime = Velocity.Y;
+                Double velocityX = Velocity.X;
+                Double velocityY = Velocity.Y;
 
-                SetPosition(new Point(X + applicationTime, Y + totalTime));
+                SetPosition(new Point(X + velocityX, Y + velocityY));
             }
         }
 
@@ -310,8 +308,8 @@ namespace GameLogic.Logic
         private void Bounce(Vector2D collisionNormal)
         {
 
-            double appliedtime = velocity.X;
-            double totaltime = velocity.Y;
+            double velocityX = velocity.X;
+            double velocityY = velocity.Y;
 
             Point objPosition = new Point(X, Y);
 
@@ -319,25 +317,25 @@ namespace GameLogic.Logic
             // it out of the obstacle.
             if (collisionNormal.X < 0)
             {
-                objPosition.X -= 2 * appliedtime;
+                objPosition.X -= 2 * velocityX;
             }
 
             if (collisionNormal.Y < 0)
             {
-                objPosition.Y -= 2 * totaltime;
+                objPosition.Y -= 2 * velocityY;
             }
 
             SetPosition(objPosition);
 
 
-            double dot = appliedtime * collisionNormal.X + totaltime * collisionNormal.Y;
+            double dot = velocityX * collisionNormal.X + velocityY * collisionNormal.Y;
 
-            appliedtime -= 2 * dot * collisionNormal.X;
-            totaltime -= 2 * dot * collisionNormal.Y;
+            velocityX -= 2 * dot * collisionNormal.X;
+            velocityY -= 2 * dot * collisionNormal.Y;
 
-            Velocity = new Vector2D(appliedtime, totaltime);
+            Velocity = new Vector2D(velocityX, velocityY);
             // Keeps Direction in degrees consistent with the new velocity.
-            Direction = Math.Atan2(totaltime, appliedtime) * 180 / Math.PI;
+            Direction = Math.Atan2(velocityY, velocityX) * 180 / Math.PI;
         }
 
         /// <summary>
@@ -346,19 +344,19 @@ namespace GameLogic.Logic
         /// </summary>
         private void Clamp(Vector2D collisionNormal)
         {
-            double appliedtime = velocity.X;
-            double totaltime = velocity.Y;
+            double velocityX = velocity.X;
+            double velocityY = velocity.Y;
 
             Point objPosition = new Point(this.X, this.Y);
 
             if (collisionNormal.X < 0)
             {
-                objPosition.X -= 2 * appliedtime;
+                objPosition.X -= 2 * velocityX;
             }
 
             if (collisionNormal.Y < 0)
             {
-                objPosition.Y -= 2 * totaltime;
+                objPosition.Y -= 2 * velocityY;
             }
 
             SetPosition(objPosition);
