@@ -46,8 +46,8 @@ namespace GameLogic.Logic
 
         private double width = 0;
         private double height = 0;
-        private double oX = 0;
-        private double oY = 0;
+        private double originX = 0;
+        private double originY = 0;
 
         private Vector2D mousePosition = new Vector2D();
         private Vector2D targetPosition = new Vector2D();
@@ -59,7 +59,7 @@ namespace GameLogic.Logic
         private double minY;
 
         private UIElement parent;
-        private FrameworkElement obj;
+        private FrameworkElement followedObject;
 
         protected override void OnAttached()
         {
@@ -81,17 +81,17 @@ namespace GameLogic.Logic
             maxY = parentFE.ActualHeight - AssociatedObject.ActualHeight - Margin.Bottom;
             minY = 0 + Margin.Top;
 
-            oX = AssociatedObject.RenderTransformOrigin.X;
-            oY = AssociatedObject.RenderTransformOrigin.Y;
+            originX = AssociatedObject.RenderTransformOrigin.X;
+            originY = AssociatedObject.RenderTransformOrigin.Y;
 
             width = AssociatedObject.Width;
             height = AssociatedObject.Height;
 
-            targetPosition.X = Canvas.GetLeft(AssociatedObject) + width * oX;
-            targetPosition.Y = Canvas.GetTop(AssociatedObject) + height * oX;
+            targetPosition.X = Canvas.GetLeft(AssociatedObject) + width * originX;
+            targetPosition.Y = Canvas.GetTop(AssociatedObject) + height * originX;
 
             // FollowObject is looked up by name in the parent's name scope.
-            obj = (parent as FrameworkElement).FindName(FollowObject) as FrameworkElement;
+            followedObject = (parent as FrameworkElement).FindName(FollowObject) as FrameworkElement;
 
             // Subscribes at Loaded, which needs the GameLoop to be found already.
             this.GameLoop.Update += HandleObjectMove;
@@ -101,12 +101,12 @@ namespace GameLogic.Logic
 
         private void HandleObjectMove(object sender, EventArgs e)
         {
-            Point p = (System.Windows.Point) obj.TransformToVisual(parent).Transform(new Point(0,0));
+            Point p = followedObject.TransformToVisual(parent).Transform(new Point(0,0));
             
             // Puts this element's centre on the followed object's centre: half the followed
             // object's width on, half of this element's width back.
-            double fTargetX = p.X + (obj.Width / 2) - (width / 2);
-            double fTargetY = p.Y + (obj.Height / 2) - (height / 2);
+            double fTargetX = p.X + (followedObject.Width / 2) - (width / 2);
+            double fTargetY = p.Y + (followedObject.Height / 2) - (height / 2);
 
             // Clamps into [min, max]; if max is below min, max wins.
             fTargetX = Math.Min(Math.Max(fTargetX, minX), maxX);
