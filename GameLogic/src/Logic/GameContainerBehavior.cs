@@ -15,7 +15,7 @@ namespace GameLogic.Logic
 
         public FrameworkElement Element
         {
-            get { return (FrameworkElement)this.AssociatedObject; }
+            get { return this.AssociatedObject; }
         }
 
         protected GameContainer GameContainer
@@ -27,7 +27,7 @@ namespace GameLogic.Logic
         {
             base.OnAttached();
 
-            this.gameContainerFinder = new GameContainerFinder((FrameworkElement)this.AssociatedObject);            
+            this.gameContainerFinder = new GameContainerFinder(this.AssociatedObject);            
             this.gameContainerFinder.OnGameContainerLoaded += OnGameContainerLoaded;
             // A finder that searched at once has found the container before this subscription.
             if (this.gameContainerFinder.GameContainer != null)

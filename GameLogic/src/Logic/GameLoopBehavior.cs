@@ -14,7 +14,7 @@ namespace GameLogic.Logic
         private GameLoopFinder gameLoopFinder;
         private bool loaded;
 
-        public FrameworkElement Element { get { return AssociatedObject as FrameworkElement; } }
+        public FrameworkElement Element { get { return AssociatedObject; } }
 
         /// <summary>
         /// Null until the finder has located a loop, and throws after detaching because the finder
@@ -25,7 +25,7 @@ namespace GameLogic.Logic
         protected override void OnAttached()
         {
             base.OnAttached();
-            gameLoopFinder = new GameLoopFinder(AssociatedObject as FrameworkElement);
+            gameLoopFinder = new GameLoopFinder(AssociatedObject);
             gameLoopFinder.OnGameLoopLoaded += OnGameLoopLoaded;
             // A finder that searched at once has raised its event before this subscription.
             if (gameLoopFinder.GameLoop != null)

@@ -23,7 +23,7 @@ namespace GameLogic.Logic
         {
             base.OnAttached();
 
-            this.gameContainerFinder = new GameContainerFinder((FrameworkElement)this.AssociatedObject);
+            this.gameContainerFinder = new GameContainerFinder(this.AssociatedObject);
 
             this.gameContainerFinder.OnGameContainerLoaded += OnGameContainerLoaded;
             // A finder that searched at once has found the container before this subscription.
