@@ -45,19 +45,19 @@ namespace GameLogic.Logic
         /// </summary>
         private void FindGameContainer(FrameworkElement contextElement)
         {
-            var p = contextElement;
-            while (p != null)
+            var element = contextElement;
+            while (element != null)
             {
                 // IsAssignableFrom also accepts subclasses of GameContainer.
-                if (typeof(GameLogic.Controls.GameContainer).IsAssignableFrom(p.GetType()))
+                if (typeof(GameLogic.Controls.GameContainer).IsAssignableFrom(element.GetType()))
                 {
-                    this.gameContainer = p as GameLogic.Controls.GameContainer;
+                    this.gameContainer = element as GameLogic.Controls.GameContainer;
                     if (OnGameContainerLoaded != null)
                         this.OnGameContainerLoaded(this, EventArgs.Empty);
                     break;
                 }
 
-                p = VisualTreeHelper.GetParent(p) as FrameworkElement;
+                element = VisualTreeHelper.GetParent(element) as FrameworkElement;
             }        
         }
     }

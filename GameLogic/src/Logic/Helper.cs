@@ -17,21 +17,21 @@ namespace GameLogic.Logic
         /// <summary>
         /// Return a NavigationService, used to navigate to other pages
         /// </summary>
-        /// <param name="p">The current behavior</param>
+        /// <param name="element">The current behavior</param>
         /// <returns>A NavigationService</returns>
-        public static NavigationService GetNavigationService(FrameworkElement p)
+        public static NavigationService GetNavigationService(FrameworkElement element)
         {
             // In a design tool there is no page, so null is returned instead of throwing.
             if (DesignerProperties.IsInDesignTool) return null;
 
-            while (p != null)
+            while (element != null)
             {
-                if (p is PhoneApplicationPage)
+                if (element is PhoneApplicationPage)
                     break;
                 // Uses the logical Parent, not the visual tree.
-                p = p.Parent as FrameworkElement;
+                element = element.Parent as FrameworkElement;
             }
-            PhoneApplicationPage page = p as PhoneApplicationPage;
+            PhoneApplicationPage page = element as PhoneApplicationPage;
             // Reached when no PhoneApplicationPage is an ancestor.
             if (page == null)
                 throw new Exception("Parent must be of PhoneApplicationPage");
@@ -41,35 +41,35 @@ namespace GameLogic.Logic
         /// <summary>
         /// Return a NavigationContext, used to find params in the query string
         /// </summary>
-        /// <param name="p">The current behavior</param>
+        /// <param name="element">The current behavior</param>
         /// <returns>A NavigationContext</returns>
-        public static System.Windows.Navigation.NavigationContext GetNavigationContext(FrameworkElement p)
+        public static System.Windows.Navigation.NavigationContext GetNavigationContext(FrameworkElement element)
         {
             if (DesignerProperties.IsInDesignTool) return null;
 
-            while (p != null)
+            while (element != null)
             {
-                if (p is PhoneApplicationPage)
+                if (element is PhoneApplicationPage)
                     break;
-                p = p.Parent as FrameworkElement;
+                element = element.Parent as FrameworkElement;
             }
-            PhoneApplicationPage page = p as PhoneApplicationPage;
+            PhoneApplicationPage page = element as PhoneApplicationPage;
             if (page == null)
                 throw new Exception("Parent must be of PhoneApplicationPage");
             return page.NavigationContext;
         }
 
-        internal static IApplicationBar GetApplicationBar(FrameworkElement p)
+        internal static IApplicationBar GetApplicationBar(FrameworkElement element)
         {
             if (DesignerProperties.IsInDesignTool) return null;
 
-            while (p != null)
+            while (element != null)
             {
-                if (p is PhoneApplicationPage)
+                if (element is PhoneApplicationPage)
                     break;
-                p = p.Parent as FrameworkElement;
+                element = element.Parent as FrameworkElement;
             }
-            PhoneApplicationPage page = p as PhoneApplicationPage;
+            PhoneApplicationPage page = element as PhoneApplicationPage;
             if (page == null)
                 throw new Exception("Parent must be of PhoneApplicationPage");
             if (page.ApplicationBar == null)
