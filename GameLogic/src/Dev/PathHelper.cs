@@ -26,13 +26,12 @@ namespace GameLogic.Dev
 
                 foreach (var seg in figure.Segments)
                 {
-                    var pl = seg as PolyLineSegment;
-                    foreach (var p in pl.Points)
+                    var polyLineSegment = seg as PolyLineSegment;
+                    foreach (var p in polyLineSegment.Points)
                     {
                         if (lastPoint.HasValue)
                         {
-                            var d1 = Distance2D(p, lastPoint.Value);
-                            length += d1;
+                            length += Distance2D(p, lastPoint.Value);
                         }
                         lastPoint = p;
                     }
@@ -52,7 +51,7 @@ namespace GameLogic.Dev
         public static ExtendedPoint GetPosition(Path path, double length)
         {
             var dist = 0.0;
-            var extp = new ExtendedPoint();
+            var extendedPoint = new ExtendedPoint();
             Point? lastPoint = null;
 
 
@@ -62,20 +61,19 @@ namespace GameLogic.Dev
             {
                 foreach (var seg in figure.Segments)
                 {
-                    var pl = seg as PolyLineSegment;
-                    foreach (var p in pl.Points)
+                    var polyLineSegment = seg as PolyLineSegment;
+                    foreach (var p in polyLineSegment.Points)
                     {
                         if (lastPoint.HasValue)
                         {
-                            var d1 = Distance2D(p, lastPoint.Value);
-                            dist += d1;
+                            dist += Distance2D(p, lastPoint.Value);
 
                             if (dist > length)
                             {
-                                extp.Point = p;
+                                extendedPoint.Point = p;
                                 // The angle is measured from p back towards the previous point.
-                                extp.Angle = Angle(p, (Point)lastPoint);
-                                return extp;
+                                extendedPoint.Angle = Angle(p, (Point)lastPoint);
+                                return extendedPoint;
                             }
                         }
                         lastPoint = p;
@@ -95,12 +93,12 @@ namespace GameLogic.Dev
         {
             var distance = 0.0;
 
-            var p1 = Math.Pow((x2 - x1), 2.0);
-            var p2 = Math.Pow((y2 - y1), 2.0);
+            var dxSquared = Math.Pow((x2 - x1), 2.0);
+            var dySquared = Math.Pow((y2 - y1), 2.0);
 
-            var p1p2 = p1 + p2;
+            var sumOfSquares = dxSquared + dySquared;
 
-            distance = Math.Sqrt(p1p2);
+            distance = Math.Sqrt(sumOfSquares);
 
             return distance;
         }
