@@ -165,7 +165,7 @@ namespace GameLogic.Dev
             double length = PathHelper.GetPathLength(path);
             // Seconds for the whole route. A 300 pixel path at 100 pixels per second lasts 3
             // seconds.
-            double durationTemp = length / pixelPerSecond;
+            double duration = length / pixelPerSecond;
 
             // Storyboard targets are found by name, so an unnamed element gets a unique one.
             if (element.Name == string.Empty)
@@ -255,7 +255,7 @@ namespace GameLogic.Dev
                             // Each keyframe's time is its share of the total distance times the
                             // total duration. Halfway along a 3 second route gives 1.5 seconds; a
                             // route of no length (points all at the press) gives 0.
-                            var durationStage = length > 0 ? totalDistance / length * durationTemp : 0;
+                            var durationStage = length > 0 ? totalDistance / length * duration : 0;
                             var durationStageAsInt = (int)(durationStage * 1000);
 
                             var time = new TimeSpan(0, 0, 0, 0, durationStageAsInt);
