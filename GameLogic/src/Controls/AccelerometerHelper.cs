@@ -285,11 +285,9 @@ namespace GameLogic.Controls
                 return;
             }
 
-            bool val = (bool)args.NewValue;
-
             AccelerometerHelper helper = sender as AccelerometerHelper;
 
-            if (val)
+            if ((bool)args.NewValue)
             {
                 helper.SensorOn();
             }

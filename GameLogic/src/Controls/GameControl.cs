@@ -164,8 +164,7 @@ namespace GameLogic.Controls
             GameContainer.LastPoints = scores.CurrentValue;
             scores.Initialize();
             lives.Initialize();
-            Uri HighscorePageUri = new Uri(Const.HighscorePageUrl, UriKind.Relative);
-            GameContainer.NavigationService.Navigate(HighscorePageUri);
+            GameContainer.NavigationService.Navigate(new Uri(Const.HighscorePageUrl, UriKind.Relative));
             
         }
     }
