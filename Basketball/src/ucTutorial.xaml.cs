@@ -344,7 +344,7 @@ namespace Basketball
             previousPosition = currentPosition;
         }
 
-        private void newLevel(int number)
+        private void newLevel(int level)
         {
             //x,y positions of the ball and the basket
             int ballX = 400;
@@ -352,7 +352,6 @@ namespace Basketball
             int ballY = 730;
             int xBask = 0;
             int yBask = 200;
-            int level = number;
             switch (level)
             {
                 // Each level hides the previous instruction grid and shows the next one.
