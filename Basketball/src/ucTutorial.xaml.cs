@@ -76,7 +76,7 @@ namespace Basketball
             // SoundEffect to play. Errors from it are ignored so the timer keeps running.
             var playAudioTimer = new DispatcherTimer();
             playAudioTimer.Interval = TimeSpan.FromMilliseconds(50);
-            playAudioTimer.Tick += (e, t) =>
+            playAudioTimer.Tick += (sender, e) =>
             {
                 try
                 {
@@ -258,9 +258,9 @@ namespace Basketball
                             // The force is the drag vector from the ball to the finger, scaled
                             // down by 70. For example, a finger 140 px right of and 70 px above
                             // the ball gives (2, -1).
-                            Vector2 velocity = new Vector2((float)((currentPoint.X - previousPoint.X) / 70), (float)((currentPoint.Y - previousPoint.Y) / 70));
+                            Vector2 force = new Vector2((float)((currentPoint.X - previousPoint.X) / 70), (float)((currentPoint.Y - previousPoint.Y) / 70));
                             Vector2 point = new Vector2((float)(-currentPoint.X), (float)(currentPoint.Y));
-                            basketball.BodyObject.ApplyForce(ref velocity, ref point);
+                            basketball.BodyObject.ApplyForce(ref force, ref point);
 
                         }
                     }
