@@ -86,12 +86,12 @@ namespace Basketball
                 {
                     foreach (var item in onlineLeaderboards.OnlineLeaderboardsList)
                     {
-                        HighScore home = new HighScore();
-                        home.Name = item.PlayerName;
-                        home.Score = item.Score.ToString();
+                        HighScore highScore = new HighScore();
+                        highScore.Name = item.PlayerName;
+                        highScore.Score = item.Score.ToString();
                         // Appends to the list created in OnNavigatedTo, which the request there
                         // expects to exist before this reply is raised.
-                        onlineHighScores.Add(home);
+                        onlineHighScores.Add(highScore);
                         onlineCount++;
                     }
                     try
@@ -146,10 +146,10 @@ namespace Basketball
                 {
                     foreach (var item in App.HighScoreList)
                     {
-                        HighScore home = new HighScore();
-                        home.Name = item.Name;
-                        home.Score = item.Score;
-                        localHighScores.Add(home);
+                        HighScore highScore = new HighScore();
+                        highScore.Name = item.Name;
+                        highScore.Score = item.Score;
+                        localHighScores.Add(highScore);
                     }
                     foreach (var item in localHighScores)
                         item.Score = EncDec.Decrypt(item.Score.ToString());
