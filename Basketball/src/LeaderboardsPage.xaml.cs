@@ -55,8 +55,7 @@ namespace Basketball
                     {
                         // Only records that the id was found; the number is never shown. With 10
                         // entries and a match at index 0 it is -9.
-                        int value = i - onlineLeaderboards.OnlineLeaderboardsList.Count + 1;
-                        change = value.ToString();
+                        change = (i - onlineLeaderboards.OnlineLeaderboardsList.Count + 1).ToString();
                     }
                 // The rank is never computed, so both branches show "Not available". Only the name
                 // and score depend on the match.
