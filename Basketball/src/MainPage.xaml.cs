@@ -33,8 +33,7 @@ namespace Basketball
             if (!settings.Contains("id"))
             {
                 //Create Unique ID
-                String id = Helper.CreateUniqueID();
-                settings.Add("id", id);               
+                settings.Add("id", Helper.CreateUniqueID());
             }
         }
 
