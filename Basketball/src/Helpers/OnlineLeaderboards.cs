@@ -88,7 +88,7 @@ namespace Basketball.Helpers
             XDocument config = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "ServiceReferences.ClientConfig"));
             XElement endpoint = config.Root.Element("system.serviceModel").Element("client").Element("endpoint");
             BasicHttpBinding binding = new BasicHttpBinding();
-            binding.MaxReceivedMessageSize = 2147483647;
+            binding.MaxReceivedMessageSize = int.MaxValue;
             return new LanveFenMobileServiceSoapClient(binding, new EndpointAddress((string)endpoint.Attribute("address")));
         }
     }
