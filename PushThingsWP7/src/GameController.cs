@@ -222,8 +222,8 @@ namespace Push_Things__WP7_
             if (mousePickSpring != null)
             {
                 Point screenPt = e.GetPosition(cnvGame);
-                Microsoft.Xna.Framework.Vector2 firstTouchPt = physicsController.ScreenToWorld(screenPt);
-                mousePickSpring.WorldAnchorB = firstTouchPt;
+                Microsoft.Xna.Framework.Vector2 worldPt = physicsController.ScreenToWorld(screenPt);
+                mousePickSpring.WorldAnchorB = worldPt;
             }
         }
 
@@ -236,9 +236,9 @@ namespace Push_Things__WP7_
             // Create the mouse tracking body
             if (mousePickSpring == null)
             {
-                Point theTouch = new Point(podSprite.Position.X, podSprite.Position.Y);
-                Microsoft.Xna.Framework.Vector2 firstTouchPt = physicsController.ScreenToWorld(theTouch);
-                mousePickSpring = new FixedMouseJoint(podSprite.BodyObject, firstTouchPt);
+                Point podScreenPt = new Point(podSprite.Position.X, podSprite.Position.Y);
+                Microsoft.Xna.Framework.Vector2 podWorldPt = physicsController.ScreenToWorld(podScreenPt);
+                mousePickSpring = new FixedMouseJoint(podSprite.BodyObject, podWorldPt);
                 // Scaling the force limit by mass gives the same pull acceleration whatever the
                 // pod weighs.
                 mousePickSpring.MaxForce = 1000.0f * podSprite.BodyObject.Mass;
